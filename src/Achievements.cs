@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine.UI;
-using Cyvolin.Socket.Data.Process;
 using UnityEngine;
 
 public class Achievements : MonoBehaviour {

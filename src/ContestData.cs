@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using FantasyEnum;
 
 /// <summary>
 /// Holds contest state parsed from server messages; numbers arrive boxed as long and are narrowed

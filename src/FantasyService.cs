@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Security.Cryptography;
 using System.Collections.Generic;
-using MyUtility;
-using GameSet;
+using static GameSet;
 using System;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Utility;
 
 /// <summary>
 /// Runs the bonus round: door animation, card chooser, result panel, then hands control back to the

@@ -1,4 +1,3 @@
-using DataAccess;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;

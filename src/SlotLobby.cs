@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using MyUtility;
-using GameSet;
+using static GameSet;
 using System.Collections.Generic;
 
 /// <summary>

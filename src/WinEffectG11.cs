@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using GameProtocol;
 
 /// <summary>
 /// Each value's position must match the same index in effectWinList, since showWinEffectUI casts

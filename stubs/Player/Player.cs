@@ -1,0 +1,109 @@
+// Stand-in of the Unity player, and the program's start: loads scene 0, runs frames and takes typed commands
+// (click, type, wait, show, send, quit) in place of a screen and a mouse.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public class GamePlayer
+    {
+        readonly TextWriter output;
+
+        public GamePlayer(TextWriter output) { this.output = output; }
+
+        public static int Main(string[] args)
+        {
+            var player = new GamePlayer(Console.Out);
+            player.Start();
+            TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+            string line;
+            while ((line = input.ReadLine()) != null)
+                if (!player.Execute(line)) break;
+            return 0;
+        }
+
+        public void Start()
+        {
+            EngineLoop.Reset();
+            SceneManager.scenesInBuild.Clear();
+            SceneManager.scenesInBuild.AddRange(Scenes.build);
+            SceneManager.builder = scene =>
+            {
+                output.WriteLine("scene " + scene.buildIndex + " " + scene.name + " loaded at " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s");
+                if (Scenes.table.TryGetValue(scene.name, out Action build)) build();
+                else Debug.LogError("Scene '" + scene.name + "' is not in the player's scene table");
+            };
+            SceneManager.LoadScene(0);
+            EngineLoop.Frame();
+        }
+
+        // Runs one command line; false on quit.
+        public bool Execute(string line)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) return true;
+            switch (words[0])
+            {
+                case "quit": return false;
+                case "wait": EngineLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
+                case "show": Show(words.Length > 1 ? line.Trim().Substring(5).Trim() : null); break;
+                case "click": With(Rest(line, 1), Click); break;
+                case "send": With(words[1], go => go.SendMessage(words[2])); break;
+                case "type":
+                    With(words[1], go => go.GetComponent<InputField>().SubmitText(words.Length > 2 ? words[2] : ""));
+                    break;
+                default: output.WriteLine("unknown command: " + words[0]); break;
+            }
+            return true;
+        }
+
+        static string Rest(string line, int skip) { return line.Trim().Split(new[] { ' ' }, skip + 1, StringSplitOptions.RemoveEmptyEntries)[skip]; }
+
+        void With(string path, Action<GameObject> act)
+        {
+            GameObject go = Lookup(path);
+            if (go == null) output.WriteLine("no active object " + path);
+            else act(go);
+        }
+
+        static void Click(GameObject go)
+        {
+            var data = new PointerEventData(EventSystem.current);
+            foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+            foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+            foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+        }
+
+        // The active object at a path from its scene root, without making it.
+        public static GameObject Lookup(string path)
+        {
+            string[] parts = path.Trim('/').Split('/');
+            Transform t = UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(x => x.parent == null && x.name == parts[0]);
+            foreach (string part in parts.Skip(1))
+            {
+                if (t == null) return null;
+                t = t.Cast<Transform>().FirstOrDefault(c => c.name == part && c.gameObject.activeInHierarchy);
+            }
+            return t == null ? null : t.gameObject;
+        }
+
+        public static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+        // Prints the path and text of each active Text under the path (the whole scene without one): the screen.
+        public void Show(string path)
+        {
+            GameObject under = path == null ? null : Lookup(path);
+            if (path != null && under == null) { output.WriteLine("no active object " + path); return; }
+            foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(x => x.isActiveAndEnabled))
+                if (under == null || text.transform.IsChildOf(under.transform))
+                    output.WriteLine(PathOf(text.transform) + ": " + text.text);
+        }
+    }
+}

@@ -1,0 +1,119 @@
+// Stand-in of the Unity engine: Component, Behaviour and MonoBehaviour with Unity's lifecycle.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute { }
+
+    public class Component : Object
+    {
+        internal GameObject m_gameObject;
+        public GameObject gameObject { get { return m_gameObject; } internal set { m_gameObject = value; } }
+        public Transform transform { get { return m_gameObject.transform; } }
+        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+
+        // Called on a copy made by Instantiate, right after the original's fields were copied into it.
+        protected internal virtual void OnClone(Component original) { }
+
+        public bool CompareTag(string t) { return gameObject.tag == t; }
+        public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
+        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
+        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
+        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
+        public void BroadcastMessage(string methodName, object value = null) { gameObject.BroadcastMessage(methodName, value); }
+    }
+
+    public class Behaviour : Component
+    {
+        bool m_enabled = true;
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set
+            {
+                if (m_enabled == value) return;
+                m_enabled = value;
+                if (this is MonoBehaviour mb && mb.awoken && gameObject.activeInHierarchy && !destroyed)
+                    EngineLoop.Call(mb, value ? "OnEnable" : "OnDisable");
+            }
+        }
+        public bool isActiveAndEnabled { get { return m_enabled && gameObject != null && gameObject.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started;
+        internal List<Coroutine> coroutines = new List<Coroutine>();
+        public bool useGUILayout = true;
+
+        // Awake once, then OnEnable, when the object becomes active in the hierarchy.
+        internal void Activate()
+        {
+            if (!awoken)
+            {
+                awoken = true;
+                EngineLoop.behaviours.Add(this);
+                EngineLoop.Call(this, "Awake");
+            }
+            if (enabled && !destroyed && gameObject.activeInHierarchy) EngineLoop.Call(this, "OnEnable");
+        }
+        internal void Deactivate()
+        {
+            if (!awoken) return;
+            if (enabled) EngineLoop.Call(this, "OnDisable");
+            StopAllCoroutines();
+        }
+
+        public static void print(object message) { Debug.Log(message); }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null) throw new NullReferenceException("routine is null");
+            if (!gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            var co = new Coroutine(this, routine, null);
+            coroutines.Add(co);
+            co.Step();
+            return co;
+        }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            object r = EngineLoop.Invoke(this, methodName, value, out bool found);
+            if (!found || !(r is IEnumerator routine))
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            Coroutine co = StartCoroutine(routine);
+            if (co != null) co.methodName = methodName;
+            return co;
+        }
+        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.Where(c => c.routine == routine).ToList()) c.Stop(); }
+        public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
+        public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName).ToList()) c.Stop(); }
+        public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToList()) c.Stop(); }
+
+        public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
+        public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.target == this); }
+        public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
+        public bool IsInvoking() { return EngineLoop.invokes.Any(i => i.target == this); }
+        public bool IsInvoking(string methodName) { return EngineLoop.invokes.Any(i => i.target == this && i.method == methodName); }
+    }
+}

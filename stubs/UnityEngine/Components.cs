@@ -1,0 +1,116 @@
+// Stand-in of the Unity engine: built-in components. They keep their state but draw, sound and animate nothing.
+using System.Collections.Generic;
+using UnityEngine.Audio;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public float speed { get; set; } = 1f;
+        public string lastPlayed { get; private set; }
+        protected internal override void OnClone(Component original) { parameters = new Dictionary<string, object>(((Animator)original).parameters); }
+        public void SetTrigger(string name) { parameters[name] = true; }
+        public void ResetTrigger(string name) { parameters[name] = false; }
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
+        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
+        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { lastPlayed = stateName; }
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { lastPlayed = stateNameHash.ToString(); }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool mute { get; set; }
+        public bool loop { get; set; }
+        public float pitch { get; set; } = 1f;
+        public int priority { get; set; } = 128;
+        public bool playOnAwake { get; set; } = true;
+        public AudioMixerGroup outputAudioMixerGroup { get; set; }
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+        public void UnPause() { if (clip != null) isPlaying = true; }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1f;
+        public static bool pause { get; set; }
+    }
+
+    public class Camera : Behaviour
+    {
+        public Vector3 ScreenToWorldPoint(Vector3 p) => p;
+    }
+
+    public class Renderer : Component
+    {
+        Material material_;
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get => material_ ??= new Material(); set => material_ = value; }
+        public Material material { get => sharedMaterial; set => material_ = value; }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Play(bool withChildren) { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void Stop(bool withChildren) { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+        public void Clear() { }
+    }
+
+    public class Collider2D : Behaviour { }
+
+    public class PolygonCollider2D : Collider2D
+    {
+        Vector2[] points_ = new Vector2[0];
+        public Vector2[] points { get => (Vector2[])points_.Clone(); set => points_ = value == null ? new Vector2[0] : (Vector2[])value.Clone(); }
+    }
+
+    public class Collision2D
+    {
+        public Collider2D collider { get; internal set; }
+        public GameObject gameObject => collider != null ? collider.gameObject : null;
+        public Transform transform => collider != null ? collider.transform : null;
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+    }
+
+    public static class Physics2D
+    {
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => default;
+    }
+
+    public class Canvas : Behaviour { }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+
+    public static class RectTransformUtility
+    {
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = rect != null ? screenPoint - (Vector2)rect.position : screenPoint;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,70 @@
+// Stand-in of the Unity engine: SceneManager. Scenes are built by the player's scene table (SceneManager.builder).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+        public bool isLoaded { get { return name != null; } }
+        public bool IsValid() { return name != null; }
+    }
+
+    public static class SceneManager
+    {
+        // Stand-in only: scene names by build index, and the player's table that makes a scene's root objects.
+        public static readonly List<string> scenesInBuild = new List<string>();
+        public static Action<Scene> builder;
+
+        internal static Scene active;
+        internal static Scene? pending;
+        internal static AsyncOperation pendingOp;
+
+        public static int sceneCountInBuildSettings { get { return scenesInBuild.Count; } }
+        public static Scene GetActiveScene() { return active; }
+
+        public static void LoadScene(int sceneBuildIndex) { LoadSceneAsync(sceneBuildIndex); }
+        public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadSceneAsync(sceneBuildIndex); }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName); }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
+        {
+            if (sceneBuildIndex < 0 || sceneBuildIndex >= scenesInBuild.Count)
+            {
+                Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded because it is not in the build settings");
+                return null;
+            }
+            return Queue(new Scene { name = scenesInBuild[sceneBuildIndex], buildIndex = sceneBuildIndex });
+        }
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            return Queue(new Scene { name = sceneName, buildIndex = scenesInBuild.IndexOf(sceneName) });
+        }
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(sceneName); }
+
+        static AsyncOperation Queue(Scene scene)
+        {
+            pending = scene;
+            pendingOp = new AsyncOperation(false);
+            return pendingOp;
+        }
+
+        // At the end of a frame: drops the old scene's objects (not those kept on load) and builds the new one.
+        internal static void LoadPending()
+        {
+            Scene scene = pending.Value;
+            AsyncOperation op = pendingOp;
+            pending = null;
+            foreach (GameObject go in EngineLoop.objects.ToArray())
+                if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) EngineLoop.DestroyNow(go);
+            active = scene;
+            EngineLoop.sceneLoadTime = Time.time;
+            EngineLoop.Batch(() => builder?.Invoke(scene));
+            op.done = true;
+        }
+    }
+}

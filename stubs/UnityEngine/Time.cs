@@ -1,0 +1,16 @@
+// Stand-in of the Unity engine: simulated time; each frame adds EngineLoop.step (times timeScale).
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get; internal set; }
+        public static float unscaledTime { get; internal set; }
+        public static float deltaTime { get; internal set; }
+        public static float unscaledDeltaTime { get { return EngineLoop.step; } }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float timeScale { get; set; } = 1f;
+        public static float realtimeSinceStartup { get { return unscaledTime; } }
+        public static float timeSinceLevelLoad { get { return time - EngineLoop.sceneLoadTime; } }
+        public static int frameCount { get; internal set; }
+    }
+}

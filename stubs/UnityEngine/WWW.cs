@@ -1,0 +1,94 @@
+// Stand-in of the Unity engine: WWW and WWWForm as real HTTP requests (GET, or POST of the form).
+// The setting WWW_HOSTS ("host=http://127.0.0.1:port,...") points a host that the code names at a server on this machine.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        volatile bool done;
+        byte[] m_bytes = new byte[0];
+        public string url { get; }
+        public string error { get; private set; }
+        public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
+
+        public WWW(string url) : this(url, null, null) { }
+        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
+        public WWW(string url, byte[] postData) : this(url, postData, null) { }
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            this.url = url;
+            EngineLoop.Track(Send(MapHost(url), postData, headers));
+        }
+
+        // Rewrites the scheme and host of a URL whose host the WWW_HOSTS setting names.
+        internal static string MapHost(string url)
+        {
+            string setting = Environment.GetEnvironmentVariable("WWW_HOSTS") ?? "";
+            if (!Uri.TryCreate(url, UriKind.Absolute, out Uri uri)) return url;
+            foreach (string pair in setting.Split(',', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] kv = pair.Split('=', 2);
+                if (kv.Length == 2 && kv[0].Trim() == uri.Host)
+                    return kv[1].Trim().TrimEnd('/') + uri.PathAndQuery;
+            }
+            return url;
+        }
+
+        async Task Send(string target, byte[] postData, Dictionary<string, string> headers)
+        {
+            try
+            {
+                var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, target);
+                if (postData != null)
+                {
+                    request.Content = new ByteArrayContent(postData);
+                    string type = headers != null && headers.TryGetValue("Content-Type", out string t) ? t : "application/x-www-form-urlencoded";
+                    request.Content.Headers.TryAddWithoutValidation("Content-Type", type);
+                }
+                if (headers != null)
+                    foreach (var h in headers.Where(h => h.Key != "Content-Type")) request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                using (HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false))
+                {
+                    m_bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    foreach (var h in response.Headers.Concat(response.Content.Headers)) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
+                    if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
+            finally { done = true; }
+        }
+
+        public bool isDone { get { return done; } }
+        public float progress { get { return done ? 1f : 0f; } }
+        public override bool keepWaiting { get { return !done; } }
+        public byte[] bytes { get { return done ? m_bytes : new byte[0]; } }
+        public string text { get { return done ? Encoding.UTF8.GetString(m_bytes) : ""; } }
+        public Texture2D texture { get { return new Texture2D(2, 2); } }
+        public void Dispose() { }
+
+        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
+        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
+    }
+
+    public class WWWForm
+    {
+        readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+        public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
+        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+        public Dictionary<string, string> headers
+        {
+            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
+        }
+        public byte[] data
+        {
+            get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value)))); }
+        }
+    }
+}
