@@ -9,8 +9,8 @@ namespace UnityEngine
     public static class Application
     {
         static string persistentPath;
-        public static string version => Environment.GetEnvironmentVariable("UNITY_APP_VERSION") is string v && v != "" ? v : "1.0.0";
-        public static string identifier => Environment.GetEnvironmentVariable("UNITY_APP_IDENTIFIER") is string v && v != "" ? v : "com.standin.game";
+        public static string version => "1.0.0";
+        public static string identifier => "com.standin.game";
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static bool isMobilePlatform => false;
         public static int targetFrameRate { get; set; } = -1;
