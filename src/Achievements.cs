@@ -155,7 +155,7 @@ public class Achievements : MonoBehaviour {
         data["Type"] = missionIdx.ToString();
         if (FB_Manager.inst.GetToken() != null)
             data["FBToken"] = FB_Manager.inst.GetToken();
-        FantasyService.intstance.sendCommand(FantasyEnum.eC2S.SendCompleteNormalMission, data, isBlock: true);
+        FantasyService.intstance.sendCommand(FantasyEnum.eC2S.SendCompleteNormalMission, data, isShowLoading: true);
     }
 
     /// <summary>
@@ -211,6 +211,6 @@ public class Achievements : MonoBehaviour {
             data["FBToken"] = FB_Manager.inst.GetToken();
 
         // The items themselves are rebuilt from the server's reply to this request.
-        FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetPlayerMissionInfo, data, isBlock: true);
+        FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetPlayerMissionInfo, data, isShowLoading: true);
     }
 }

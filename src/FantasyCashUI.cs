@@ -140,7 +140,7 @@ public class FantasyCashUI : MonoBehaviour
     public void openGiftPacakgPage(Dictionary<string,object> giftPackageInfo)
     {
         closeAllPage();
-        shopPageList[(int)ShopTypeEnum.GIFT_PACKAGE].SetActive(true);
+        shopPageList[(int)ShopTypeEnum.GiftPackage].SetActive(true);
         cashData.updateGiftPackageInfo(giftPackageInfo);
         setPackagePanel();
     }
@@ -175,7 +175,7 @@ public class FantasyCashUI : MonoBehaviour
     }
 
     private IEnumerator setCoinShopUI(List<Dictionary<string, object>> itemDataList){
-        Transform scrollViewCont = shopPageList[(int)ShopTypeEnum.COIN].transform.Find("ScrollView/Viewport/Content");
+        Transform scrollViewCont = shopPageList[(int)ShopTypeEnum.Coin].transform.Find("ScrollView/Viewport/Content");
         // Destroy takes effect at the end of the frame, so indexing by childCount stays valid. The
         // yield below lets the old items disappear before new ones are added.
         for (int i = 0; i < scrollViewCont.childCount; i++)
@@ -243,7 +243,7 @@ public class FantasyCashUI : MonoBehaviour
                 onClickChangeCoin(pid, goldPrice);
             });
         }
-        shopPageList[(int)ShopTypeEnum.COIN].SetActive(true);
+        shopPageList[(int)ShopTypeEnum.Coin].SetActive(true);
     }
 
     private void onClickChangeCoin(string pid, long goldPrice){
@@ -253,7 +253,7 @@ public class FantasyCashUI : MonoBehaviour
 
     private IEnumerator setGoldShopUI(List<Dictionary<string, object>> itemDataList)
     {
-        Transform scrollViewCont = shopPageList[(int)ShopTypeEnum.GOLD].transform.Find("ScrollView/Viewport/Content");
+        Transform scrollViewCont = shopPageList[(int)ShopTypeEnum.Gold].transform.Find("ScrollView/Viewport/Content");
         for (int i = 0; i < scrollViewCont.childCount; i++)
         {
             Destroy(scrollViewCont.GetChild(i).gameObject);
@@ -283,7 +283,7 @@ public class FantasyCashUI : MonoBehaviour
                 onClickItem(pid, iapID);
             });
         }
-        shopPageList[(int)ShopTypeEnum.GOLD].SetActive(true);
+        shopPageList[(int)ShopTypeEnum.Gold].SetActive(true);
     }
     void setPackagePanel()
     {
@@ -293,7 +293,7 @@ public class FantasyCashUI : MonoBehaviour
     void setFreeGiftPackage()
     {
         
-        Transform freePackageTran = shopPageList[(int)ShopTypeEnum.GIFT_PACKAGE].transform.Find("FreeGiftPackage/FreeGift");
+        Transform freePackageTran = shopPageList[(int)ShopTypeEnum.GiftPackage].transform.Find("FreeGiftPackage/FreeGift");
         freePackageTran.Find("DescTxt").GetComponent<UnityEngine.UI.Text>().text = Tables.instance.stringTable.getString("1007008");
         UnityEngine.UI.Button takenBtn = freePackageTran.Find("ClaimRewardBtn").GetComponent<UnityEngine.UI.Button>();
         takenBtn.transform.parent.Find("openEffect").gameObject.SetActive(false);
@@ -382,7 +382,7 @@ public class FantasyCashUI : MonoBehaviour
 
     private IEnumerator setMonthPackageAndIapPackageItem()
     {
-        Transform scrollView = shopPageList[(int)ShopTypeEnum.GIFT_PACKAGE].transform.Find("FreeGiftPackage/BannerScrollView/Viewport/Content");
+        Transform scrollView = shopPageList[(int)ShopTypeEnum.GiftPackage].transform.Find("FreeGiftPackage/BannerScrollView/Viewport/Content");
         for (int i = 0; i < scrollView.childCount; i++)
         {
             // Timers are keyed by the child's name, so month items must keep the "MonthPackage_"
@@ -470,7 +470,7 @@ public class FantasyCashUI : MonoBehaviour
 
     IEnumerator setActivityUI(List<Dictionary<string, object>> activityDataList)
     {
-        Transform scrollViewCont = shopPageList[(int)ShopTypeEnum.ACTIVITY].transform.Find("ScrollView/Viewport/Content");
+        Transform scrollViewCont = shopPageList[(int)ShopTypeEnum.Activity].transform.Find("ScrollView/Viewport/Content");
         for (int i = 0; i < scrollViewCont.childCount; i++)
         {
             CoolDownTimer.instance.removeTimer(scrollViewCont.GetChild(i).gameObject.name);
@@ -545,7 +545,7 @@ public class FantasyCashUI : MonoBehaviour
                 closeUI();
             });
         }
-        shopPageList[(int)ShopTypeEnum.ACTIVITY].SetActive(true);
+        shopPageList[(int)ShopTypeEnum.Activity].SetActive(true);
     }
     IEnumerator loadActivityImg(string url, GameObject obj)
     {

@@ -99,7 +99,7 @@ public class FantasyEnum{
     /// number, not name: 117 is GetBillBoardExclamtion on one side and GetBillBoardExclamation on
     /// the other, and 144 is Buy10FreeLuckyWheel versus GetTimes10_LuckyWheel.
     /// </summary>
-    public enum eS2c
+    public enum eS2C
     {
            /// <summary>
            /// 1 and 90 have no eC2S counterpart. Neither do 107, 137, 205 and 207.
@@ -193,4 +193,9 @@ public class FantasyEnum{
            GetContestInviteMsg = 11009,
            G15leave = 12010
     }
+
+    /// <summary>
+    /// Names of the fields sent with a command, as the server reads them.
+    /// </summary>
+    public enum eA { GID, Name, FriendGID, CONTENT, TARGETGID }
 }

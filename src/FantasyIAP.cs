@@ -8,8 +8,13 @@ using System.Linq;
 /// Bridges Unity IAP with the game server. Only one purchase runs at a time, and the PID and
 /// lucky-wheel flag it saves are read back when the store reports the result.
 /// </summary>
-public class FantasyIAP : IStoreListener
+public class PIAP : IStoreListener
 {
+    /// <summary>
+    /// Positions in the list that getIapInfo returns.
+    /// </summary>
+    public enum InfoIdx { price, curency }
+
     private string PID;
     private IStoreController m_Controller;
     private IAppleExtensions m_AppleExtensions;
@@ -18,7 +23,7 @@ public class FantasyIAP : IStoreListener
     bool isLuckyWheel;
     List<string> iapList = new List<string>();
 
-    public FantasyIAP(List<Dictionary<string, object>> itemDataList)
+    public PIAP(List<Dictionary<string, object>> itemDataList)
     {
         StandardPurchasingModule module = StandardPurchasingModule.Instance();
     	ConfigurationBuilder builder = ConfigurationBuilder.Instance(module);

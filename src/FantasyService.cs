@@ -165,15 +165,15 @@ public class FantasyService : WebService {
         /// <summary>
 		/// Web server 1 核心 (From1307)
 		/// </summary>
-        commandFuncDict[(int)FantasyEnum.eS2C.CreatorAccount] = new commFunc(Fantasy.instance.S2C_CreatorAccount);
-		commandFuncDict[(int)FantasyEnum.eS2C.PlayerLogin] = new commFunc(Fantasy.instance.S2C_PlayerLogin);
-		commandFuncDict[(int)FantasyEnum.eS2C.SendPlayerInfo] = new commFunc(Fantasy.instance.S2C_PlayerInfo);
-		commandFuncDict[(int)FantasyEnum.eS2C.RenamePlayerResult] = new commFunc(Fantasy.instance.S2C_PlayerRename);
-		commandFuncDict[(int)FantasyEnum.eS2C.GetPlayerInfoByGIDResult] = new commFunc(Fantasy.instance.S2C_GetPlayerInfoByGID);
-		commandFuncDict[(int)FantasyEnum.eS2C.GetPlayerRecordByGIDResult] = new commFunc(Fantasy.instance.S2C_GetPlayerRecordByGID);
-		commandFuncDict[(int)FantasyEnum.eS2C.GetOnlinePlayerListResult] = new commFunc(Fantasy.instance.S2C_GetOnlinePlayerList);
+        commandFuncDict[(int)FantasyEnum.eS2C.Creator] = new commFunc(Fantasy.instance.S2C_CreatorAccount);
+		commandFuncDict[(int)FantasyEnum.eS2C.Login] = new commFunc(Fantasy.instance.S2C_PlayerLogin);
+		commandFuncDict[(int)FantasyEnum.eS2C.PlayerInfo] = new commFunc(Fantasy.instance.S2C_PlayerInfo);
+		commandFuncDict[(int)FantasyEnum.eS2C.PlayerRename] = new commFunc(Fantasy.instance.S2C_PlayerRename);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetPlayerInfoByGID] = new commFunc(Fantasy.instance.S2C_GetPlayerInfoByGID);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetPlayerRecordByGID] = new commFunc(Fantasy.instance.S2C_GetPlayerRecordByGID);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetOnlinePlayerList] = new commFunc(Fantasy.instance.S2C_GetOnlinePlayerList);
 		commandFuncDict[(int)FantasyEnum.eS2C.GetRankingData] = new commFunc(Fantasy.instance.S2C_GetRankingData);
-		commandFuncDict[(int)FantasyEnum.eS2C.FacebookCheck] = new commFunc(Fantasy.instance.S2C_FacebookCheck);
+		commandFuncDict[(int)FantasyEnum.eS2C.AccountCheck] = new commFunc(Fantasy.instance.S2C_FacebookCheck);
 		commandFuncDict[(int)FantasyEnum.eS2C.FacebookBinding] = new commFunc(Fantasy.instance.S2C_FacebookBinding);
 		commandFuncDict[(int)FantasyEnum.eS2C.RegisterNotificationMessage] = new commFunc(Fantasy.instance.S2C_RegisterNotificationMessage);
 		commandFuncDict[(int)FantasyEnum.eS2C.CreateWebSiteAccount] = new commFunc(Fantasy.instance.S2C_CreateWebSiteAccount);
@@ -182,14 +182,14 @@ public class FantasyService : WebService {
         /// Web Server 2 核心(New From May)
         /// </summary>
         commandFuncDict[(int)FantasyEnum.eS2C.GetCashItemInfo] = new commFunc(Fantasy.instance.S2C_GetCashItemInfo);
-        // BuyItemCallBack and BuyItemCallBack_2 share one handler.
-        commandFuncDict[(int)FantasyEnum.eS2C.BuyItemCallBack] = new commFunc(Fantasy.instance.S2C_BuyItemCallBack);
-        commandFuncDict[(int)FantasyEnum.eS2C.BuyItemCallBack_2] = new commFunc(Fantasy.instance.S2C_BuyItemCallBack);
+        // The Android and lucky-wheel purchase replies share one handler.
+        commandFuncDict[(int)FantasyEnum.eS2C.AndroidBuyItem] = new commFunc(Fantasy.instance.S2C_BuyItemCallBack);
+        commandFuncDict[(int)FantasyEnum.eS2C.LuckyWheelBuyItem] = new commFunc(Fantasy.instance.S2C_BuyItemCallBack);
         commandFuncDict[(int)FantasyEnum.eS2C.UseGold] = new commFunc(Fantasy.instance.S2C_UseGold);
         commandFuncDict[(int)FantasyEnum.eS2C.GetAdvertisementData] = new commFunc(Fantasy.instance.S2C_GetAdvertisementData);
 
-        commandFuncDict[(int)FantasyEnum.eS2C.GetFreeSpinData] = new commFunc(Fantasy.instance.S2C_GetFreeSpinData);
-        commandFuncDict[(int)FantasyEnum.eS2C.GetPaidSpinData] = new commFunc(Fantasy.instance.S2C_GetPaidSpinData);
+        commandFuncDict[(int)FantasyEnum.eS2C.GetFreeSpin] = new commFunc(Fantasy.instance.S2C_GetFreeSpinData);
+        commandFuncDict[(int)FantasyEnum.eS2C.GetPaidSpin] = new commFunc(Fantasy.instance.S2C_GetPaidSpinData);
 
         commandFuncDict[(int)FantasyEnum.eS2C.GetFreeWheelTime] = new commFunc(Fantasy.instance.S2C_GetFreeWheelTime);
 
@@ -201,36 +201,36 @@ public class FantasyService : WebService {
 		/// 拉霸禮物系統
 		/// </summary>
 		commandFuncDict[(int)FantasyEnum.eS2C.SendGift] = new commFunc(Fantasy.instance.S2C_SendGift);
-		commandFuncDict[(int)FantasyEnum.eS2C.SendGiftALL] = new commFunc(Fantasy.instance.S2C_SendGiftAll);
+		commandFuncDict[(int)FantasyEnum.eS2C.SendGiftAll] = new commFunc(Fantasy.instance.S2C_SendGiftAll);
 		commandFuncDict[(int)FantasyEnum.eS2C.GetGiftData] = new commFunc(Fantasy.instance.S2C_GetGiftData);
-        commandFuncDict[(int)FantasyEnum.eS2C.ShowMessage] = new commFunc(Fantasy.instance.S2C_ShowMessage);
-        commandFuncDict[(int)FantasyEnum.eS2C.GetWebSiteData] = new commFunc(Fantasy.instance.S2C_ServerStatus);
+        commandFuncDict[(int)FantasyEnum.eS2C.Message] = new commFunc(Fantasy.instance.S2C_ShowMessage);
+        commandFuncDict[(int)FantasyEnum.eS2C.ServerStatus] = new commFunc(Fantasy.instance.S2C_ServerStatus);
 
-        commandFuncDict[(int)FantasyEnum.eS2C.GetGiftResult] = new commFunc(Fantasy.instance.S2C_GetGiftResult);
+        commandFuncDict[(int)FantasyEnum.eS2C.GetGift] = new commFunc(Fantasy.instance.S2C_GetGiftResult);
 
-		commandFuncDict[(int)FantasyEnum.eS2C.GetVipMessageInfoResult] = new commFunc(Fantasy.instance.S2C_GetVipMessageInfo);
-		commandFuncDict[(int)FantasyEnum.eS2C.GetMissMessageCountResult] = new commFunc(Fantasy.instance.S2C_GetMissMessageCount);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetVipMessage] = new commFunc(Fantasy.instance.S2C_GetVipMessageInfo);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetMissMessageCount] = new commFunc(Fantasy.instance.S2C_GetMissMessageCount);
 
 		commandFuncDict[(int)FantasyEnum.eS2C.GetFriendInviteList] = new commFunc(Fantasy.instance.S2C_GetFriendInviteList);
-		commandFuncDict[(int)FantasyEnum.eS2C.AddFBFriendsResult] = new commFunc(Fantasy.instance.S2C_AddFBFriendsResult);
-		commandFuncDict[(int)FantasyEnum.eS2C.AddFriendResult] = new commFunc(Fantasy.instance.S2C_AddFriendResult);
-		commandFuncDict[(int)FantasyEnum.eS2C.RemoveFriendResult] = new commFunc(Fantasy.instance.S2C_RemoveFriendResult);
-		commandFuncDict[(int)FantasyEnum.eS2C.CancelFriendInviteResult] = new commFunc(Fantasy.instance.S2C_CancelFriendInvite);
+		commandFuncDict[(int)FantasyEnum.eS2C.AddFBFriends] = new commFunc(Fantasy.instance.S2C_AddFBFriendsResult);
+		commandFuncDict[(int)FantasyEnum.eS2C.AddFriend] = new commFunc(Fantasy.instance.S2C_AddFriendResult);
+		commandFuncDict[(int)FantasyEnum.eS2C.RemoveFriend] = new commFunc(Fantasy.instance.S2C_RemoveFriendResult);
+		commandFuncDict[(int)FantasyEnum.eS2C.CancelFriendInvite] = new commFunc(Fantasy.instance.S2C_CancelFriendInvite);
 
-		commandFuncDict[(int)FantasyEnum.eS2C.GetMessagePlayerListResult] = new commFunc(Fantasy.instance.S2C_GetMessagePlayerList);
-		commandFuncDict[(int)FantasyEnum.eS2C.GetMessageContentResult] = new commFunc(Fantasy.instance.S2C_GetMessageContent);
-		commandFuncDict[(int)FantasyEnum.eS2C.DeleteChatMsgResult] = new commFunc(Fantasy.instance.S2C_RemoveChatMsg);
-		commandFuncDict[(int)FantasyEnum.eS2C.SendMessageToPlayerResult] = new commFunc(Fantasy.instance.S2C_SendMessageToPlayerResult);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetMessagePlayerList] = new commFunc(Fantasy.instance.S2C_GetMessagePlayerList);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetMessageContent] = new commFunc(Fantasy.instance.S2C_GetMessageContent);
+		commandFuncDict[(int)FantasyEnum.eS2C.RemoveChatMsg] = new commFunc(Fantasy.instance.S2C_RemoveChatMsg);
+		commandFuncDict[(int)FantasyEnum.eS2C.SendMessageToPlayer] = new commFunc(Fantasy.instance.S2C_SendMessageToPlayerResult);
 		commandFuncDict[(int)FantasyEnum.eS2C.GetFriendList] = new commFunc(Fantasy.instance.S2C_GetFriendList);
 		commandFuncDict[(int)FantasyEnum.eS2C.SearchPlayerByGID] = new commFunc(Fantasy.instance.S2C_SearchPlayerByGID);
 
-		commandFuncDict[(int)FantasyEnum.eS2C.ReceivedAllGiftResult] = new commFunc(Fantasy.instance.S2C_ReceivedAllGiftResult);
+		commandFuncDict[(int)FantasyEnum.eS2C.ReceivedAllGift] = new commFunc(Fantasy.instance.S2C_ReceivedAllGiftResult);
 
 		commandFuncDict[(int)FantasyEnum.eS2C.GetJackPot] = new commFunc(Fantasy.instance.S2C_GetJackPot);
 
 
 		//-------------------------------任務系統-----------------------
-		commandFuncDict[(int)FantasyEnum.eS2C.GetPlayerMissionInfo] = new commFunc(Fantasy.instance.s2C_GetPlayerMissionInfo);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetPlayerMissionInfo] = new commFunc(Fantasy.instance.s2c_GetPlayerMissionInfo);
 		commandFuncDict[(int)FantasyEnum.eS2C.SendCompleteNormalMission] = new commFunc(Fantasy.instance.s2c_SendCompleteNormalMission);
 
 		//Contest
@@ -251,14 +251,14 @@ public class FantasyService : WebService {
 		commandFuncDict[(int)FantasyEnum.eS2C.GetGameSetInfo] = new commFunc(Fantasy.instance.s2c_GetGameSetInfo);
 		commandFuncDict[(int)FantasyEnum.eS2C.GetPlayerMissionCompleteCount] = new commFunc(Fantasy.instance.s2c_GetPlayerMissionCompleteCount);
 
-		commandFuncDict[(int)FantasyEnum.eS2C.SignInAwardInfo] = new commFunc(Fantasy.instance.s2c_GetSignInAwardInfo);
-		commandFuncDict[(int)FantasyEnum.eS2C.GetSignInAward] = new commFunc(Fantasy.instance.s2c_GetSingInAward);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetSignInAwardInfo] = new commFunc(Fantasy.instance.s2c_GetSignInAwardInfo);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetSingInAward] = new commFunc(Fantasy.instance.s2c_GetSingInAward);
 
 		commandFuncDict[(int)FantasyEnum.eS2C.GetBillBoardInfo] = new commFunc (Fantasy.instance.s2c_GetBillBoardInfo);
 		commandFuncDict[(int)FantasyEnum.eS2C.TakenBillBoardReward] = new commFunc (Fantasy.instance.s2c_TakenBillBoardReward);
 		// The gift reply uses the same handler as TakenBillBoardReward.
-		commandFuncDict[(int)FantasyEnum.eS2C.TakenBillBoardGift] = new commFunc (Fantasy.instance.s2c_TakenBillBoardReward);
-		commandFuncDict[(int)FantasyEnum.eS2C.BillBoardExclamationResult] = new commFunc (Fantasy.instance.s2c_BillBoardExclamation);
+		commandFuncDict[(int)FantasyEnum.eS2C.TakenBillBoardAllReward] = new commFunc (Fantasy.instance.s2c_TakenBillBoardReward);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetBillBoardExclamation] = new commFunc (Fantasy.instance.s2c_BillBoardExclamation);
 		commandFuncDict[(int)FantasyEnum.eS2C.GetBillBoardLog] = new commFunc (Fantasy.instance.s2c_GetBillBoardLog);
 		commandFuncDict[(int)FantasyEnum.eS2C.GetAllMissionInfo] = new commFunc (Fantasy.instance.s2c_GetAllMissionInfo);
 		commandFuncDict[(int)FantasyEnum.eS2C.CompleteRookieMission] = new commFunc (Fantasy.instance.s2c_CompleteRookieMission);
@@ -269,7 +269,7 @@ public class FantasyService : WebService {
 		commandFuncDict[(int)FantasyEnum.eS2C.TakenFreePackageGift] = new commFunc (Fantasy.instance.s2c_TakenFreePackageGift);
 		commandFuncDict[(int)FantasyEnum.eS2C.TakenMonthPackageGift] = new commFunc (Fantasy.instance.s2c_TakenMonthPackageGift);
 
-		commandFuncDict[(int)FantasyEnum.eS2C.Get10FreeLuckyWheel] = new commFunc (Fantasy.instance.s2c_Get10FreeLuckyWheel);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetTimes10_LuckyWheel] = new commFunc (Fantasy.instance.s2c_Get10FreeLuckyWheel);
 
 		commandFuncDict[(int)FantasyEnum.eS2C.GoldUnlockGame] = new commFunc (Fantasy.instance.s2c_GoldUnlockGame);
 

@@ -379,13 +379,13 @@ public class TopInfoUIGame : MonoBehaviour
     void onClickSetting()
     {
         TopLayer_AudioPool.instance.PlatformStandard_Click();
-        Layer.instance.openSettingUI();
+        Layer.instance.openSettingUI(true);
         changeMenuStatus();
     }
     void onClickUser()
     {
         TopLayer_AudioPool.instance.PlatformStandard_Click();
-        Layer.instance.openPlayerInfoLayer();
+        Layer.instance.openPlayerInfoLayer(true);
         changeMenuStatus();
     }
     void onClickVIP()
@@ -447,7 +447,7 @@ public class TopInfoUIGame : MonoBehaviour
                     FantasyService.intstance.
                         sendCommand(FantasyEnum.eC2S.G15leave, null, true);
                     Layer.instance.topInfo.closeUI();
-                    Layer.instance.setting.switchLanguage();
+                    Layer.instance.setting.switchLanguage(false);
                 }
                 else
                 {

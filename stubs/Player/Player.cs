@@ -15,8 +15,14 @@ namespace Player
     public class GamePlayer
     {
         readonly TextWriter output;
+        public readonly GameServer.Server server;
 
-        public GamePlayer(TextWriter output) { this.output = output; }
+        public GamePlayer(TextWriter output) : this(output, new GameServer.Server()) { }
+        public GamePlayer(TextWriter output, GameServer.Server server)
+        {
+            this.output = output;
+            this.server = server;
+        }
 
         public static int Main(string[] args)
         {
@@ -29,8 +35,11 @@ namespace Player
             return 0;
         }
 
+        // Starts the server stand-in, points the version check's host at it, and loads scene 0.
         public void Start()
         {
+            server.Start();
+            Environment.SetEnvironmentVariable("WWW_HOSTS", "versioncheck.example=" + server.BaseUrl);
             EngineLoop.Reset();
             SceneManager.scenesInBuild.Clear();
             SceneManager.scenesInBuild.AddRange(Scenes.build);
@@ -44,14 +53,20 @@ namespace Player
             EngineLoop.Frame();
         }
 
-        // Runs one command line; false on quit.
+        // Runs one command line; false on quit. As in Unity, an exception of a handler is logged and the game goes on.
         public bool Execute(string line)
+        {
+            try { return Run(line); }
+            catch (Exception e) { Debug.LogException(e); return true; }
+        }
+
+        bool Run(string line)
         {
             string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || words[0].StartsWith("#")) return true;
             switch (words[0])
             {
-                case "quit": return false;
+                case "quit": server.Dispose(); return false;
                 case "wait": EngineLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
                 case "show": Show(words.Length > 1 ? line.Trim().Substring(5).Trim() : null); break;
                 case "click": With(Rest(line, 1), Click); break;

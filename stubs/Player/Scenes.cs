@@ -1,5 +1,6 @@
-// Stand-in of the Unity player: the scene table. Each row names a scene's root objects and their components;
-// the engine stand-in's blank-scene rules make the rest.
+// Stand-in of the Unity player: the scene table. Each row names a scene's root objects and their components
+// (and which of them start inactive, as windows do until the code opens them); the engine stand-in's
+// blank-scene rules make the rest.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,17 +9,99 @@ namespace Player
 {
     public static class Scenes
     {
-        public static readonly string[] build = { "init", "login" };
+        public static readonly string[] build = { "init", "login", "lobby", "slotlobby", "gamescene" };
+
+        // The rows of "gamescene", one a game, picked by Fantasy.instance.gameID.
+        public static readonly Dictionary<int, Action> games = new Dictionary<int, Action>();
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
         {
             ["init"] = () => Root("InitGame", typeof(InitGame)),
-            ["login"] = () => { },
+            ["login"] = Login,
+            ["lobby"] = () =>
+            {
+                Inactive("FantasyLobby/contest", typeof(ContestUI));
+                Inactive("FantasyLobby/luckyWheel", typeof(LuckyWheel));
+                Inactive("FantasyLobby/billBoard", typeof(BillBoard));
+                Inactive("FantasyLobby/mission", typeof(NewMission));
+                Inactive("FantasyLobby/signInAward", typeof(SignInAward));
+                Inactive("FantasyLobby/dailyBonusUI", typeof(DailyBonus));
+                Add("FantasyLobby", typeof(FantasyLobby), typeof(BgScrollController));
+                Inactive("LobbyUI/advertisingUI", typeof(AdvertisingUI));
+                Inactive("LobbyUI/friendsUI", typeof(FriendsUI));
+                Add("LobbyUI", typeof(LobbyUI), typeof(Online), typeof(CountryFlag));
+                Add("Lobby_AudioPool", typeof(Lobby_AudioPool));
+            },
+            ["slotlobby"] = () => Add("SlotLobby", typeof(SlotLobby)),
+            ["gamescene"] = () =>
+            {
+                if (games.TryGetValue(Fantasy.instance.gameID, out Action row)) row();
+                else Debug.LogError("No scene row for game " + Fantasy.instance.gameID);
+            },
         };
+
+        // The login scene: the managers live under "Fantasy", which is kept across scenes.
+        static void Login()
+        {
+            Root("Fantasy", typeof(Fantasy));
+            Inactive("Fantasy/Loading/bundleLoad", typeof(BundleLoading));
+            Inactive("Fantasy/Loading/gameLoad", typeof(GameLoading));
+            Inactive("Fantasy/Loading/baccaratLoading", typeof(BaccaratLoad));
+            Inactive("Fantasy/Loading/circleLoading");
+            Inactive("Fantasy/Loading/information");
+            Add("Fantasy/Loading", typeof(Loading));
+            Inactive("Fantasy/Layer/playerInfo", typeof(PlayerInfoUI));
+            Inactive("Fantasy/Layer/messageBox", typeof(MessageBox));
+            Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
+            Inactive("Fantasy/Layer/mailBox", typeof(MailBox));
+            Inactive("Fantasy/Layer/topInfo/n_TopInfo", typeof(TopInfoNormal));
+            Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
+            Add("Fantasy/Layer/topInfo", typeof(TopInfo));
+            Inactive("Fantasy/Layer/vipMessage", typeof(VipMessage));
+            Inactive("Fantasy/Layer/winEffectUI", typeof(WinEffectUI));
+            Inactive("Fantasy/Layer/levelUp", typeof(LevelUp));
+            // The languages of the settings' list are the scene's data (set in the editor in Unity).
+            Inactive("Fantasy/Layer/setting", typeof(Setting)).GetComponent<Setting>().languageList.AddRange(new[] { "zhTW", "en", "zhCN" });
+            Inactive("Fantasy/Layer/vipUI", typeof(VIPUI));
+            Inactive("Fantasy/Layer/contestGameUI", typeof(ContestGameUI));
+            Inactive("Fantasy/Layer/rewardUI", typeof(RewardUI));
+            Inactive("Fantasy/Layer/webViewShop", typeof(MOLWebView));
+            Inactive("Fantasy/Layer/createAccountUI", typeof(CreateAccount));
+            Inactive("Fantasy/Layer/marquee", typeof(Marquee));
+            Add("Fantasy/Layer", typeof(Layer));
+            Add("Fantasy/FantasyService", typeof(FantasyService));
+            Add("Fantasy/CoolDownTimer", typeof(CoolDownTimer));
+            Add("Fantasy/Audio", typeof(AudioSource), typeof(AudioController));
+            Add("Fantasy/Audio/TopLayer_AudioPool", typeof(TopLayer_AudioPool));
+            Add("Fantasy/Layer/SwitchOptionUI", typeof(SwitchOptionUI));
+            Root("Tables", typeof(Tables));
+            Root("AssetBundleManager", typeof(BaseLoader));
+            Root("LoginMgr", typeof(LoginMgr));
+        }
 
         public static GameObject Root(string name, params Type[] components)
         {
             var go = new GameObject(name);
+            foreach (Type t in components) go.AddComponent(t);
+            return go;
+        }
+
+        // The object at a path from a root (made where missing), with these components added.
+        public static GameObject Add(string path, params Type[] components)
+        {
+            string[] parts = path.Split('/');
+            GameObject root = UnityEngine.Object.FindObjectsOfType<Transform>() is var all && Array.Find(all, t => t.parent == null && t.name == parts[0]) is Transform r
+                ? r.gameObject : new GameObject(parts[0]);
+            GameObject go = parts.Length == 1 ? root : root.transform.Find(string.Join("/", parts, 1, parts.Length - 1)).gameObject;
+            foreach (Type t in components) go.AddComponent(t);
+            return go;
+        }
+
+        // An object that the scene holds inactive until the code opens it.
+        public static GameObject Inactive(string path, params Type[] components)
+        {
+            GameObject go = Add(path);
+            go.SetActive(false);
             foreach (Type t in components) go.AddComponent(t);
             return go;
         }

@@ -152,7 +152,7 @@ namespace UnityEngine
 
         static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
-            for (Type t = type; t != null && !IsEngineType(t); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(object) && !IsEngineType(t); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if ((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField)))
                         yield return f;
@@ -160,26 +160,45 @@ namespace UnityEngine
 
         static void FillFields(Component c)
         {
-            if (IsEngineType(c.GetType())) return;
-            foreach (FieldInfo f in SerializedFields(c.GetType()))
+            if (!IsEngineType(c.GetType())) FillObject(c, c, 0);
+        }
+
+        // Fills the serialized fields of a component, or of a [Serializable] class that it holds.
+        static void FillObject(object target, Component c, int depth)
+        {
+            foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
                 Type t = f.FieldType;
-                if (f.GetValue(c) != null || t.IsAbstract || t.IsInterface || !typeof(Object).IsAssignableFrom(t)) continue;
+                if (f.GetValue(target) != null || t.IsAbstract || t.IsInterface) continue;
                 object value;
-                if (t == typeof(GameObject)) value = new GameObject(f.Name, true, c.transform);
-                else if (typeof(Transform).IsAssignableFrom(t)) value = new GameObject(f.Name, true, c.transform).transform;
-                else if (typeof(Component).IsAssignableFrom(t))
+                // As Unity's deserializer does, a serialized string is never null, nor an instance of a [Serializable] class.
+                if (t == typeof(string)) value = "";
+                else if (!typeof(Object).IsAssignableFrom(t))
                 {
-                    Component existing = IsEngineType(t) ? null : objects.Where(g => !g.destroyed).Select(g => g.FindComponent(t)).FirstOrDefault(x => x != null);
-                    value = existing ?? new GameObject(f.Name, true, c.transform).AddComponent(t);
+                    if (!t.IsClass || !t.IsSerializable || t.IsArray || t.IsGenericType || depth > 5 || t.GetConstructor(Type.EmptyTypes) == null) continue;
+                    value = Activator.CreateInstance(t);
+                    FillObject(value, c, depth + 1);
                 }
                 else
                 {
-                    var asset = (Object)Activator.CreateInstance(t, true);
-                    asset.name = f.Name;
-                    value = asset;
+                    // A child already named after the field is the scene's object for it.
+                    GameObject named = c.transform.children.Select(x => x.gameObject).FirstOrDefault(g => !g.destroyed && g.name == f.Name);
+                    if (t == typeof(GameObject)) value = named ?? new GameObject(f.Name, true, c.transform);
+                    else if (typeof(Transform).IsAssignableFrom(t)) value = (named ?? new GameObject(f.Name, true, c.transform)).transform;
+                    else if (typeof(Component).IsAssignableFrom(t))
+                    {
+                        Component existing = named?.FindComponent(t) ?? (IsEngineType(t) ? null
+                            : objects.Where(g => !g.destroyed).Select(g => g.FindComponent(t)).FirstOrDefault(x => x != null));
+                        value = existing ?? (named ?? new GameObject(f.Name, true, c.transform)).AddComponent(t);
+                    }
+                    else
+                    {
+                        var asset = (Object)Activator.CreateInstance(t, true);
+                        asset.name = f.Name;
+                        value = asset;
+                    }
                 }
-                f.SetValue(c, value);
+                f.SetValue(target, value);
             }
         }
 
@@ -233,7 +252,7 @@ namespace UnityEngine
         {
             if (methods.TryGetValue((type, name), out MethodInfo[] found)) return found;
             var list = new List<MethodInfo>();
-            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(Behaviour); t = t.BaseType)
                 list.AddRange(t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethod));
             return methods[(type, name)] = list.ToArray();

@@ -31,6 +31,11 @@ namespace UnityEngine
         public static void Quit() { Debug.Log("Application.Quit"); }
     }
 
+    public static class Handheld
+    {
+        public static void Vibrate() { }
+    }
+
     public static class Screen
     {
         public static int width => 1280;

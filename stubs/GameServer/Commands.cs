@@ -1,0 +1,184 @@
+// Stand-in of the game's server: the answers to the commands that WebService.send posts. Each answer is a
+// JSON list of {"Comm": <eS2C number>, "Data": {...}} whose keys are those the client's handler reads.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MiniJSON;
+
+namespace GameServer
+{
+    public class Commands
+    {
+        public readonly State state;
+        public Commands(State state) { this.state = state; }
+
+        class Request
+        {
+            public int comm;
+            public Dictionary<string, object> data;
+            public string account, password;
+            public Account player;
+            public string Get(string key) { return data.TryGetValue(key, out object v) ? v?.ToString() : null; }
+        }
+
+        readonly List<object> replies = new List<object>();
+
+        void Reply(long comm, Dictionary<string, object> data)
+        {
+            replies.Add(new Dictionary<string, object> { ["Comm"] = comm, ["Data"] = data });
+        }
+
+        static Dictionary<string, object> D(params object[] kv)
+        {
+            var d = new Dictionary<string, object>();
+            for (int i = 0; i + 1 < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
+            return d;
+        }
+
+        static Dictionary<string, object> Failed(string message) { return D("Result", 0L, "Message", message); }
+
+        public string Handle(Dictionary<string, string> form)
+        {
+            replies.Clear();
+            var r = new Request
+            {
+                comm = int.Parse(form["Comm"]),
+                data = (form.TryGetValue("Data", out string d) ? Json.Deserialize(d) : null) as Dictionary<string, object> ?? new Dictionary<string, object>(),
+                account = form.TryGetValue("Key1", out string k1) ? k1 : "",
+                password = form.TryGetValue("Key2", out string k2) ? k2 : "",
+            };
+            r.player = state.Find(r.account, r.password);
+            switch (r.comm)
+            {
+                case 99: Creator(r); break;
+                case 111: AccountCheck(r); break;
+                case 114: CreateWebSiteAccount(r); break;
+                case 100: Login(r); break;
+                default:
+                    if (r.player == null) Reply(r.comm, D("Error", "not logged in"));
+                    else Player(r);
+                    break;
+            }
+            return Json.Serialize(replies);
+        }
+
+        // Credentials that the client keeps and logs in with (Creator 99, AccountCheck 111).
+        Dictionary<string, object> Credentials(Account a, bool withResult)
+        {
+            var d = D("Account", a.name, "Password", a.password, "Token", a.token);
+            if (withResult) d["Result"] = 1L;
+            return d;
+        }
+
+        void Creator(Request r)
+        {
+            Account a;
+            string bindID = r.Get("BindID");
+            if (r.Get("Type") == "1" && !string.IsNullOrEmpty(bindID))
+            {
+                a = state.accounts.Values.FirstOrDefault(x => x.FB == bindID);
+                if (a == null)
+                {
+                    a = state.NewAccount(null, state.NewToken());
+                    a.FB = bindID;
+                    a.PlayerName = r.Get("Name") ?? a.PlayerName;
+                }
+            }
+            else a = state.NewAccount(null, state.NewToken());
+            Reply(99, Credentials(a, false));
+        }
+
+        void AccountCheck(Request r)
+        {
+            Account a = state.Find(r.Get("BindID"), r.Get("Password"));
+            if (a == null) Reply(111, Failed("Wrong account or password."));
+            else { a.token = state.NewToken(); Reply(111, Credentials(a, true)); }
+        }
+
+        void CreateWebSiteAccount(Request r)
+        {
+            string name = r.Get("BindID"), password = r.Get("Password");
+            if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(password)) { Reply(114, Failed("Enter an account and a password.")); return; }
+            if (state.accounts.ContainsKey(name)) { Reply(114, Failed("This account is taken.")); return; }
+            Account a = r.player;
+            if (a == null) a = state.NewAccount(name, password);
+            else
+            {
+                state.accounts.Remove(a.name);
+                a.name = name;
+                a.password = password;
+                state.accounts[name] = a;
+            }
+            a.isCreatedWebSiteAccount = 1;
+            Reply(114, D("Result", 1L));
+        }
+
+        void Login(Request r)
+        {
+            Account a = r.player;
+            if (a == null) { Reply(100, Failed("Wrong account or password.")); return; }
+            Reply(100, D("Result", 1L, "Token", a.token, "IAPType", 0L, "FaceBookLinkURL", "", "MOL_URL_Link", "",
+                "GiftCount", 0L, "FriendInvitedCount", 0L, "PrivateChatPlayerCount", 0L, "PlayerData", a.PlayerData(), "MissionCount", 0L));
+        }
+
+        void Player(Request r)
+        {
+            Account a = r.player;
+            switch (r.comm)
+            {
+                case 101: Reply(101, D("PlayerData", a.PlayerData(), "MissionCount", 0L)); break;
+                case 206: Reply(206, D("GiftCount", 0L, "FriendInvitedCount", 0L, "PrivateChatPlayerCount", 0L)); break;
+                case 201: DailyBonus(a); break;
+                case 202: Reply(202, D("AdvertisementList", new List<object>())); break;
+                case 210:
+                    Reply(210, D("CurrentSignUpDate", a.CurrentSignUpDate, "SignUpRewardIdx", a.SignUpRewardIdx,
+                        "SignInAwardList", Enumerable.Range(1, 7).Select(i => (object)new List<object> { 1000L * i, 0L }).ToList()));
+                    break;
+                case 117: Reply(117, D("HasRewardBoardTypeList", Enumerable.Range(0, 4).Select(i => (object)new List<object>()).ToList())); break;
+                case 136: Reply(136, D("MissionCount", 0L)); break;
+                case 135: GameSet(a); break;
+                case 707: Reply(707, D("GameNo", long.Parse(r.Get("GameNo") ?? "0"))); break;
+                case 126: UseGold(r, a); break;
+                default: break; // not served by the stand-in: the client's wait for it times out
+            }
+        }
+
+        // The day's bonus on the first request of a day: (basic + level) coins, seven days in a row at most.
+        void DailyBonus(Account a)
+        {
+            long day = State.Now / 86400;
+            if (a.LastDailyBonusDay == day) { Reply(201, D("HasBonus", 0L)); return; }
+            a.LoginCount = a.LastDailyBonusDay == day - 1 ? Math.Min(a.LoginCount + 1, 6) : 0;
+            a.LastDailyBonusDay = day;
+            var basic = Enumerable.Range(1, 7).Select(i => (object)(1000L * i)).ToList();
+            long basicReward = (long)basic[(int)a.LoginCount], levelReward = 100 * a.LV;
+            a.Coin += basicReward + levelReward;
+            Reply(201, D("HasBonus", 1L, "IsBonusMax", a.LoginCount >= 6 ? 1L : 0L, "LoginCount", a.LoginCount, "BasicRewardList", basic,
+                "BasicReward", basicReward, "LevelReward", levelReward, "FriendReward", 0L, "FriendCount", 0L, "VipFold", 0L));
+        }
+
+        void GameSet(Account a)
+        {
+            var result = state.games.Select(g => (object)D("GameID", g.GameID, "GameName", g.GameID, "IconName", g.IconName,
+                "isOpen", 1L, "isComingSoon", 0L, "NewGame", 0L, "HotGame", 0L, "LevelLimit", g.LevelLimit, "PID", g.PID, "Price", g.Price,
+                "betSort", "1|100$0;2|500$0;3|1000$0;4|5000$0;5|10000$0;6|50000$0")).ToList();
+            Reply(135, D("GameSetVersion", 1L, "PlayerSlotUnlockData", a.unlockedGames.Cast<object>().ToList(), "Result", result));
+        }
+
+        // Gold paid for an item; type 2 unlocks the game whose PID was sent.
+        void UseGold(Request r, Account a)
+        {
+            long price = long.Parse(r.Get("Price") ?? "0"), type = long.Parse(r.Get("Type") ?? "0");
+            Game game = type == 2 ? state.games.FirstOrDefault(g => g.PID.ToString() == r.Get("PID")) : null;
+            bool paid = a.Gold >= price && (type != 2 || (game != null && game.Price == price));
+            if (!paid) { Reply(126, D("Result", 0L, "Type", type)); return; }
+            a.Gold -= price;
+            Reply(126, D("Result", 1L, "Type", type, "Gold", a.Gold, "Coin", a.Coin));
+            if (type == 2)
+            {
+                a.unlockedGames.Add(game.GameID);
+                Reply(145, D("GameID", game.GameID, "Gold", a.Gold));
+            }
+        }
+    }
+}
