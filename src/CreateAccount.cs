@@ -25,11 +25,11 @@ public class CreateAccount : MonoBehaviour {
 	}
 
 	public void openCreateAccountUI(){
+		gameObject.SetActive(true);
+		transform.SetAsLastSibling();
 		accountInput.text = string.Empty;
 		passwordInput.text = string.Empty;
 		confirmInput.text = string.Empty;
-		gameObject.SetActive(true);
-		transform.SetAsLastSibling();
 	}
 
 	private void onClickCreate(){
@@ -57,7 +57,11 @@ public class CreateAccount : MonoBehaviour {
 		Fantasy.instance.data.account = account;
 		Fantasy.instance.data.password = passwordHash;
 		Fantasy.instance.playerData.isCreatedWebSiteAccount = 1;
-		Layer.instance.setAccountPwd();
+		// The profile's lock button goes away when the profile is open; a closed one reads the
+		// account state when it opens.
+		if(Layer.instance.playerInfo.gameObject.activeSelf){
+			Layer.instance.setAccountPwd();
+		}
 		gameObject.SetActive(false);
 
 		if(LoginMgr.instance != null){

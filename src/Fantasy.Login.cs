@@ -331,8 +331,10 @@ public partial class Fantasy
 
     void login_updateMailBadge()
     {
-        Layer.instance.topInfo.n_TopInfo.setMialCount();
-        Layer.instance.topInfo.g_TopInfo.setMialCount();
+        if (Layer.instance.topInfo.n_TopInfo.gameObject.activeSelf)
+            Layer.instance.topInfo.n_TopInfo.setMialCount();
+        if (Layer.instance.topInfo.g_TopInfo.gameObject.activeSelf)
+            Layer.instance.topInfo.g_TopInfo.setMialCount();
     }
 
     void login_giftChanged()

@@ -58,6 +58,9 @@ public class FantasyLobby : MonoBehaviour {
 	}
 
 	void Start(){
+		// Entering the lobby: its top bar shows and the loading screen finishes.
+		Layer.instance.topInfo.openUI();
+		StartCoroutine(Loading.instance.gameLoad.percentToFull());
 		transform.Find("Gamelobby/SlotBtn").GetComponent<Button>().onClick.AddListener(() => {
 			Lobby_AudioPool.instance.IntoSlot_Click();
 			Loading.instance.loadSlotLobby();

@@ -5,16 +5,20 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class PlayerRun
+public class PlayerRun : System.IDisposable
 {
     public readonly StringWriter output = new StringWriter();
     public readonly GamePlayer player;
 
-    public PlayerRun()
+    // Each run keeps its PlayerPrefs in a file of its own (a new install), unless it is given one.
+    public PlayerRun(string prefsFile = null)
     {
+        System.Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefsFile ?? Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".json"));
         player = new GamePlayer(output);
         player.Start();
     }
+
+    public void Dispose() { player.server.Dispose(); }
 
     public PlayerRun Do(params string[] commands)
     {
