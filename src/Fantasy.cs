@@ -63,7 +63,7 @@ public partial class Fantasy : MonoBehaviour
         while (vipDiamondImgList.Count < VIP_LEVEL_COUNT)
             vipDiamondImgList.Add(new Sprite());
 
-        data.language = PlayerPrefs.GetString("Language", "en");
+        data.language = PlayerPrefs.GetString("Language", "EN");
         data.account = PlayerPrefs.GetString("Account", string.Empty);
         data.password = PlayerPrefs.GetString("Password", string.Empty);
         data.FBLogin = PlayerPrefs.GetInt("FBLogin", 0);
@@ -205,7 +205,7 @@ public partial class Fantasy : MonoBehaviour
         switch (data.language)
         {
             case "zhTW": return 0;
-            case "en": return 1;
+            case "EN": return 1;
             case "zhCN": return 2;
         }
         return 1;

@@ -11,10 +11,14 @@ public class PlayerRun : System.IDisposable
     public readonly GamePlayer player;
 
     // Each run keeps its PlayerPrefs in a file of its own (a new install), unless it is given one.
-    public PlayerRun(string prefsFile = null)
+    // A second start of the same install passes its prefs file and its server.
+    public readonly string prefsFile;
+
+    public PlayerRun(string prefsFile = null, GameServer.Server server = null)
     {
-        System.Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefsFile ?? Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".json"));
-        player = new GamePlayer(output);
+        this.prefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".json");
+        System.Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", this.prefsFile);
+        player = new GamePlayer(output, server ?? new GameServer.Server());
         player.Start();
     }
 

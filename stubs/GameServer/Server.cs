@@ -18,7 +18,8 @@ namespace GameServer
         public readonly int port;
         public readonly Commands commands;
         // The version check's answer; the app's version is its own and no setting changes it.
-        public string nowVer = "1.0", minVer = "1.0";
+        // MinVer from the setting GAME_SERVER_MINVER (the oldest version of the app that may play).
+        public string nowVer = "1.0", minVer = Environment.GetEnvironmentVariable("GAME_SERVER_MINVER") ?? "1.0";
         public long serverVer = 1;
 
         public string BaseUrl { get { return "http://127.0.0.1:" + port + "/"; } }
@@ -43,6 +44,7 @@ namespace GameServer
 
         public Server Start()
         {
+            if (listener.IsListening) return this;
             listener.Start();
             Task.Run(Loop);
             return this;

@@ -71,9 +71,7 @@ namespace Player
                 case "show": Show(words.Length > 1 ? line.Trim().Substring(5).Trim() : null); break;
                 case "click": With(Rest(line, 1), Click); break;
                 case "send": With(words[1], go => go.SendMessage(words[2])); break;
-                case "type":
-                    With(words[1], go => go.GetComponent<InputField>().SubmitText(words.Length > 2 ? words[2] : ""));
-                    break;
+                case "type": With(words[1], go => Type(go, words.Length > 2 ? words[2] : "")); break;
                 default: output.WriteLine("unknown command: " + words[0]); break;
             }
             return true;
@@ -86,6 +84,15 @@ namespace Player
             GameObject go = Lookup(path);
             if (go == null) output.WriteLine("no active object " + path);
             else act(go);
+        }
+
+        // Types into an InputField; on a Dropdown, picks the option with that text (or that index).
+        static void Type(GameObject go, string text)
+        {
+            Dropdown dropdown = go.GetComponents<Dropdown>().FirstOrDefault();
+            if (dropdown == null) { go.GetComponent<InputField>().SubmitText(text); return; }
+            int index = dropdown.options.FindIndex(o => o.text == text);
+            dropdown.value = index >= 0 ? index : int.Parse(text);
         }
 
         static void Click(GameObject go)

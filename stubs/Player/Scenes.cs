@@ -60,8 +60,10 @@ namespace Player
             Inactive("Fantasy/Layer/vipMessage", typeof(VipMessage));
             Inactive("Fantasy/Layer/winEffectUI", typeof(WinEffectUI));
             Inactive("Fantasy/Layer/levelUp", typeof(LevelUp));
-            // The languages of the settings' list are the scene's data (set in the editor in Unity).
-            Inactive("Fantasy/Layer/setting", typeof(Setting)).GetComponent<Setting>().languageList.AddRange(new[] { "zhTW", "en", "zhCN" });
+            // The languages of the settings' list and its options are the scene's data (set in the editor in Unity).
+            GameObject setting = Inactive("Fantasy/Layer/setting", typeof(Setting));
+            setting.GetComponent<Setting>().languageList.AddRange(new[] { "zhTW", "EN", "zhCN" });
+            setting.transform.Find("LangList").GetComponent<UnityEngine.UI.Dropdown>().AddOptions(new List<string> { "1900011", "1900012", "1900013" });
             Inactive("Fantasy/Layer/vipUI", typeof(VIPUI));
             Inactive("Fantasy/Layer/contestGameUI", typeof(ContestGameUI));
             Inactive("Fantasy/Layer/rewardUI", typeof(RewardUI));

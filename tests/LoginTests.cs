@@ -1,0 +1,121 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The start-up jobs, from the player's start through the server stand-in.
+public class LoginTests
+{
+    const string Guest = "click LoginMgr/login/login_bg2/GuestButton";
+
+    static bool Active(string path) { return Player.GamePlayer.Lookup(path) != null; }
+    static string Screen(PlayerRun run, string path)
+    {
+        run.output.GetStringBuilder().Clear();
+        run.Do("show " + path);
+        return run.output.ToString();
+    }
+
+    [Fact]
+    public void VersionCheckOpensTheLoaderWhichLoadsEveryTableThenTheLoginView()
+    {
+        using var run = new PlayerRun().Do("wait 3");
+        Assert.Equal(run.player.server.BaseUrl + "main", Fantasy.instance.data.mainURL);
+        Assert.False(Active("LoginMgr/login"));
+        run.Do("wait 5");
+        Assert.Equal("Log in every day to collect a bonus!", Tables.instance.stringTable.getString("1101002"));
+        Assert.Equal(30, Tables.instance.expTable.maxLevel());
+        Assert.NotNull(Fantasy.instance.pIAP);
+        Assert.False(Active("Fantasy/Loading/bundleLoad"));
+        Assert.True(Active("LoginMgr/login"));
+    }
+
+    [Fact]
+    public void AMinimumVersionAboveTheAppsForcesAnUpdateInsteadOfLoading()
+    {
+        var server = new GameServer.Server { minVer = "2.0" };
+        using var run = new PlayerRun(null, server).Do("wait 8");
+        Assert.Contains("Please update.", Screen(run, "Fantasy/Layer/messageBox"));
+        Assert.Empty(Tables.instance.stringTable.strDict);
+    }
+
+    [Fact]
+    public void AGuestGetsANewAccountAndEntersTheLobbyWithItsTopBar()
+    {
+        using var run = new PlayerRun().Do("wait 8", Guest, "wait 3");
+        Assert.Equal("lobby", SceneManager.GetActiveScene().name);
+        GameServer.Account account = run.player.server.commands.state.accounts.Values.Single();
+        Assert.Equal(account.name, PlayerPrefs.GetString("Account"));
+        Assert.Equal(account.GID, Fantasy.instance.playerData.GID);
+        string bar = Screen(run, "Fantasy/Layer/topInfo");
+        Assert.Contains("n_TopInfo/coins/Text: 100K", bar);
+        Assert.Contains("n_TopInfo/Level/Text: 1", bar);
+        Assert.Contains("n_TopInfo/gold/Text: 10", bar);
+    }
+
+    [Fact]
+    public void ASecondStartLogsInWithTheSavedAccount()
+    {
+        var first = new PlayerRun().Do("wait 8", Guest, "wait 3");
+        using var second = new PlayerRun(first.prefsFile, first.player.server).Do("wait 8");
+        Assert.Equal("lobby", SceneManager.GetActiveScene().name);
+        Assert.Contains("scene 2 lobby", second.output.ToString());
+        Assert.Equal(first.player.server.commands.state.accounts.Values.Single().GID, Fantasy.instance.playerData.GID);
+    }
+
+    [Fact]
+    public void AWebsiteAccountIsCreatedThenRefusedWithAWrongPasswordAndAcceptedWithTheRightOne()
+    {
+        using var run = new PlayerRun().Do("wait 8",
+            "click LoginMgr/login/login_bg2/EnterAccount/CreateBtn",
+            "type Fantasy/Layer/createAccountUI/InAccount alice",
+            "type Fantasy/Layer/createAccountUI/InPassword secret1",
+            "type Fantasy/Layer/createAccountUI/InConfirm secret1",
+            "click Fantasy/Layer/createAccountUI/CreateBtn", "wait 3");
+        Assert.Equal("lobby", SceneManager.GetActiveScene().name);
+        Assert.Equal(GoldenUtility.getHashStr("secret1"), run.player.server.commands.state.accounts["alice"].password);
+
+        run.Do("click Fantasy/Layer/topInfo/n_TopInfo/Button_Setting", "click Fantasy/Layer/setting/logout",
+            "click Fantasy/Layer/messageBox/okBtn", "wait 8");
+        Assert.Equal("login", SceneManager.GetActiveScene().name);
+        Assert.Equal("", PlayerPrefs.GetString("Account"));
+
+        run.Do("click LoginMgr/login/login_bg2/EnterAccount/LoginBtn", "wait 1");
+        Assert.Contains("Wrong account or password.", Screen(run, "Fantasy/Layer/messageBox"));
+        run.Do("click Fantasy/Layer/messageBox/okBtn",
+            "type LoginMgr/login/login_bg2/EnterAccount/InAccount alice",
+            "type LoginMgr/login/login_bg2/EnterAccount/InPassword wrong",
+            "click LoginMgr/login/login_bg2/EnterAccount/LoginBtn", "wait 1");
+        Assert.Contains("Wrong account or password.", Screen(run, "Fantasy/Layer/messageBox"));
+        Assert.Equal("login", SceneManager.GetActiveScene().name);
+
+        run.Do("click Fantasy/Layer/messageBox/okBtn",
+            "type LoginMgr/login/login_bg2/EnterAccount/InPassword secret1",
+            "click LoginMgr/login/login_bg2/EnterAccount/LoginBtn", "wait 3");
+        Assert.Equal("lobby", SceneManager.GetActiveScene().name);
+        Assert.Equal("alice", PlayerPrefs.GetString("Account"));
+    }
+
+    [Fact]
+    public void AnErrorReplyShowsTheMessageAndGoesBackToTheStartScene()
+    {
+        using var run = new PlayerRun().Do("wait 8", Guest, "wait 3");
+        run.player.server.commands.state.accounts.Clear();
+        run.Do("click Fantasy/Layer/topInfo/n_TopInfo/Button_user", "wait 1");
+        Assert.Contains("Connection lost.", Screen(run, "Fantasy/Layer/messageBox"));
+        run.Do("click Fantasy/Layer/messageBox/okBtn", "wait 0.1");
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void ChangingTheLanguageRestartsWithTheOtherLanguagesStrings()
+    {
+        using var run = new PlayerRun().Do("wait 8", Guest, "wait 3",
+            "click Fantasy/Layer/topInfo/n_TopInfo/Button_Setting",
+            "type Fantasy/Layer/setting/LangList Simplified Chinese", "wait 12");
+        Assert.Equal("zhCN", Fantasy.instance.data.language);
+        Assert.Equal("lobby", SceneManager.GetActiveScene().name);
+        run.Do("click Fantasy/Layer/topInfo/n_TopInfo/Button_Setting", "click Fantasy/Layer/setting/logout");
+        Assert.Contains("确定要登出吗？", Screen(run, "Fantasy/Layer/messageBox"));
+    }
+}
