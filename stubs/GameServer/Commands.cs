@@ -22,6 +22,8 @@ namespace GameServer
         }
 
         readonly List<object> replies = new List<object>();
+        // The command numbers received, in order.
+        public readonly List<int> received = new List<int>();
 
         void Reply(long comm, Dictionary<string, object> data)
         {
@@ -48,6 +50,7 @@ namespace GameServer
                 password = form.TryGetValue("Key2", out string k2) ? k2 : "",
             };
             r.player = state.Find(r.account, r.password);
+            received.Add(r.comm);
             switch (r.comm)
             {
                 case 99: Creator(r); break;
