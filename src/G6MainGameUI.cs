@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Fantasy;
 
 /// <summary>
 /// Inspector-assigned references for the main game screen. Marked Serializable so Unity shows and

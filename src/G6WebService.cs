@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Fantasy;
 
 public class G6WebService : WebService
 {
@@ -27,16 +26,16 @@ public class G6WebService : WebService
     {
 		Dictionary<string, string> value = new Dictionary<string, string>();
 		
-		if(Fantasy.Fantasy.instance.DebugListStr != string.Empty)
+		if(Fantasy.instance.DebugListStr != string.Empty)
 		{
-			value.Add("DebugTest", Fantasy.Fantasy.instance.DebugListStr);
+			value.Add("DebugTest", Fantasy.instance.DebugListStr);
 			value.Add("DebugRTP", "1");
 		}
 		
 		value.Add("LineBet", nowBet.ToString()); 
 
-		value.Add("GameSetVersion", Fantasy.Tables.instance.gameSet.GameSetVersionInfo.ToString());
-        URL = Fantasy.Fantasy.instance.data.mainURL;
+		value.Add("GameSetVersion", Tables.instance.gameSet.GameSetVersionInfo.ToString());
+        URL = Fantasy.instance.data.mainURL;
         // The callback is added, not assigned, so two sends before a reply would both fire on the
         // first reply.
         spinCallBack += func;
@@ -50,14 +49,14 @@ public class G6WebService : WebService
     {
 		Dictionary<string, string> value = new Dictionary<string, string>();
 		
-		if(Fantasy.Fantasy.instance.DebugListStr != string.Empty)
+		if(Fantasy.instance.DebugListStr != string.Empty)
 		{
-			value.Add("DebugTest", Fantasy.Fantasy.instance.DebugListStr);
+			value.Add("DebugTest", Fantasy.instance.DebugListStr);
 			value.Add("DebugRTP", "0");
 		}
 
-		value.Add("ContestEventID", Fantasy.Fantasy.instance.contestData.signUpInfo.ContestEventID.ToString());
-        URL = Fantasy.Fantasy.instance.data.contestURL;
+		value.Add("ContestEventID", Fantasy.instance.contestData.signUpInfo.ContestEventID.ToString());
+        URL = Fantasy.instance.data.contestURL;
         spinCallBack += func;
         send(contestSpinCommID, value);
     }

@@ -32,7 +32,7 @@ public class G7AudioPool : MonoBehaviour
 	void AudioSet()
 	{
 		SoundEffectPool = transform;
-		Background = Fantasy.Fantasy.instance.GetComponent<AudioSource>();
+		Background = Fantasy.instance.GetComponent<AudioSource>();
 		SoundEffectOutput = AudioController.instance.audioMixer.FindMatchingGroups("Sound")[0];
 	}
 
