@@ -192,7 +192,8 @@ public class Fantasy : MonoBehaviour
 
     public void phoneVibrate()
     {
-        if (data.isVibrate == 1)
+        // The settings' switch saves "Vibrate" straight to PlayerPrefs.
+        if (PlayerPrefs.GetInt("Vibrate", 1) == 1)
             Handheld.Vibrate();
     }
 
@@ -703,7 +704,7 @@ public class Fantasy : MonoBehaviour
         }
         LobbyUI.instance.advertisingUI.initAdvertisingData(adList);
         this.data.isOpenLuckyWheelAdvertising = this.data.advertisingList.ContainsKey((int)AdvertisingUI.TriggerType.LuckyWheelReturnLobby);
-        AdvertisingUI.TriggerType trigger = gameID > 0 ? AdvertisingUI.TriggerType.GameReturnLobby : AdvertisingUI.TriggerType.LoggingIntoLobby;
+        AdvertisingUI.TriggerType trigger = FantasyLobby.instance.isBackFromGame ? AdvertisingUI.TriggerType.GameReturnLobby : AdvertisingUI.TriggerType.LoggingIntoLobby;
         LobbyUI.instance.openAdvertisingUI((int)trigger);
     }
 
@@ -806,7 +807,7 @@ public class Fantasy : MonoBehaviour
     /// <summary>
     /// Achievements: seven keys an achievement ("Type{i}_Grade"...), nothing else in the reply.
     /// </summary>
-    public void s2c_GetPlayerMissionInfo(Dictionary<string, object> data, int commID)
+    public void s2C_GetPlayerMissionInfo(Dictionary<string, object> data, int commID)
     {
         FantasyLobby.instance.mission.setaAchievementsInfo(data);
     }

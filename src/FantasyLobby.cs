@@ -53,13 +53,21 @@ public class FantasyLobby : MonoBehaviour {
 	private bool isWaitMissionUI = false;
 	private int missionPage = 1;
 
+	/// <summary>
+	/// Whether the player came back from a game (the ads of that trigger show then).
+	/// </summary>
+	public bool isBackFromGame;
+
 	void Awake(){
 		instance = this;
 	}
 
 	void Start(){
-		// Entering the lobby: its top bar shows and the loading screen finishes.
+		// Entering the lobby: no game is on, its top bar shows and the loading screen finishes.
+		isBackFromGame = Fantasy.instance.gameID > 0;
+		Fantasy.instance.gameID = 0;
 		Layer.instance.topInfo.openUI();
+		Layer.instance.topInfo.n_TopInfo.setMialCount();
 		StartCoroutine(Loading.instance.gameLoad.percentToFull());
 		transform.Find("Gamelobby/SlotBtn").GetComponent<Button>().onClick.AddListener(() => {
 			Lobby_AudioPool.instance.IntoSlot_Click();
@@ -208,7 +216,7 @@ public class FantasyLobby : MonoBehaviour {
 				Layer.instance.openMailBoxUI();
 				break;
 			case SystemType.OnlinePlayer:
-				BgScrollController.instance.showOnlinePlayer();
+				Online.instance.openOnlineUI();
 				break;
 		}
 	}

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Security.Cryptography;
 using System.Collections.Generic;
-using static GameSet;
 using System;
 
 /// <summary>
@@ -230,7 +229,7 @@ public class FantasyService : WebService {
 
 
 		//-------------------------------任務系統-----------------------
-		commandFuncDict[(int)FantasyEnum.eS2C.GetPlayerMissionInfo] = new commFunc(Fantasy.instance.s2c_GetPlayerMissionInfo);
+		commandFuncDict[(int)FantasyEnum.eS2C.GetPlayerMissionInfo] = new commFunc(Fantasy.instance.s2C_GetPlayerMissionInfo);
 		commandFuncDict[(int)FantasyEnum.eS2C.SendCompleteNormalMission] = new commFunc(Fantasy.instance.s2c_SendCompleteNormalMission);
 
 		//Contest

@@ -19,6 +19,8 @@ public class LobbyUI : MonoBehaviour {
 	void Start(){
 		transform.Find("Button_friends").GetComponent<Button>().onClick.AddListener(openFriendsUI);
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetAdvertisementData, null, false);
+		// The first friend list only sets the friend count (FriendsUI.setFriendList).
+		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetFriendList, null, false);
 	}
 
 	/// <summary>

@@ -447,7 +447,7 @@ public class TopInfoUIGame : MonoBehaviour
                     FantasyService.intstance.
                         sendCommand(FantasyEnum.eC2S.G15leave, null, true);
                     Layer.instance.topInfo.closeUI();
-                    Layer.instance.setting.switchLanguage(false);
+                    Layer.instance.setting.switchLanguage(true);
                 }
                 else
                 {

@@ -33,7 +33,7 @@ public class LoginTests
     [Fact]
     public void AMinimumVersionAboveTheAppsForcesAnUpdateInsteadOfLoading()
     {
-        var server = new GameServer.Server { minVer = "2.0" };
+        var server = new GameServer.Server { minVer = 2.0 };
         using var run = new PlayerRun(null, server).Do("wait 8");
         Assert.Contains("Please update.", Screen(run, "Fantasy/Layer/messageBox"));
         Assert.Empty(Tables.instance.stringTable.strDict);
@@ -51,13 +51,16 @@ public class LoginTests
         Assert.Contains("n_TopInfo/coins/Text: 100K", bar);
         Assert.Contains("n_TopInfo/Level/Text: 1", bar);
         Assert.Contains("n_TopInfo/gold/Text: 10", bar);
+        Assert.DoesNotContain("FantasyLobby/", bar);
     }
 
     [Fact]
     public void ASecondStartLogsInWithTheSavedAccount()
     {
         var first = new PlayerRun().Do("wait 8", Guest, "wait 3");
-        using var second = new PlayerRun(first.prefsFile, first.player.server).Do("wait 8");
+        string copy = System.IO.Path.GetTempFileName();
+        System.IO.File.Copy(first.prefsFile, copy, true);   // the second start reads the file, not the first one's memory
+        using var second = new PlayerRun(copy, first.player.server).Do("wait 8");
         Assert.Equal("lobby", SceneManager.GetActiveScene().name);
         Assert.Contains("scene 2 lobby", second.output.ToString());
         Assert.Equal(first.player.server.commands.state.accounts.Values.Single().GID, Fantasy.instance.playerData.GID);

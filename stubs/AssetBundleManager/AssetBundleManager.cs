@@ -11,7 +11,11 @@ public static class AssetBundleManager
     static string sourceDirectory = string.Empty;
     static readonly Dictionary<string, AssetBundle> loadedBundles = new Dictionary<string, AssetBundle>();
 
-    public static void SetSourceAssetBundleDirectory(string path) { sourceDirectory = path; }
+    public static void SetSourceAssetBundleDirectory(string path)
+    {
+        sourceDirectory = path;
+        loadedBundles.Clear();
+    }
 
     public static AssetBundle GetLoadedAssetBundle(string assetBundleName)
     {

@@ -95,7 +95,15 @@ namespace GameServer
         {
             Account a = state.Find(r.Get("BindID"), r.Get("Password"));
             if (a == null) Reply(111, Failed("Wrong account or password."));
-            else { a.token = state.NewToken(); Reply(111, Credentials(a, true)); }
+            else Reply(111, Credentials(a, true));
+        }
+
+        void FacebookBinding(Request r, Account a)
+        {
+            string fb = r.Get("FB");
+            if (string.IsNullOrEmpty(fb) || state.accounts.Values.Any(x => x != a && x.FB == fb)) { Reply(110, Failed("This Facebook account is bound to another player.")); return; }
+            a.FB = fb;
+            Reply(110, D("Result", 1L));
         }
 
         void CreateWebSiteAccount(Request r)
@@ -104,6 +112,7 @@ namespace GameServer
             if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(password)) { Reply(114, Failed("Enter an account and a password.")); return; }
             if (state.accounts.ContainsKey(name)) { Reply(114, Failed("This account is taken.")); return; }
             Account a = r.player;
+            if (a != null && a.isCreatedWebSiteAccount == 1) { Reply(114, Failed("This player already has an account.")); return; }
             if (a == null) a = state.NewAccount(name, password);
             else
             {
@@ -143,7 +152,8 @@ namespace GameServer
                 case 135: GameSet(a); break;
                 case 707: Reply(707, D("GameNo", long.Parse(r.Get("GameNo") ?? "0"))); break;
                 case 126: UseGold(r, a); break;
-                default: break; // not served by the stand-in: the client's wait for it times out
+                case 110: FacebookBinding(r, a); break;
+                default: Console.Error.WriteLine("GameServer: command " + r.comm + " is not served by the stand-in"); break;
             }
         }
 
@@ -169,10 +179,12 @@ namespace GameServer
             Reply(135, D("GameSetVersion", 1L, "PlayerSlotUnlockData", a.unlockedGames.Cast<object>().ToList(), "Result", result));
         }
 
-        // Gold paid for an item; type 2 unlocks the game whose PID was sent.
+        // Gold paid for an item; type 2 unlocks the game whose PID was sent. The stand-in sells nothing else
+        // for gold (no coins, no lucky-wheel spins), so it refuses the other types without taking any.
         void UseGold(Request r, Account a)
         {
             long price = long.Parse(r.Get("Price") ?? "0"), type = long.Parse(r.Get("Type") ?? "0");
+            if (type != 2) { Reply(126, D("Result", 0L, "Type", type)); return; }
             Game game = type == 2 ? state.games.FirstOrDefault(g => g.PID.ToString() == r.Get("PID")) : null;
             bool paid = a.Gold >= price && (type != 2 || (game != null && game.Price == price));
             if (!paid) { Reply(126, D("Result", 0L, "Type", type)); return; }

@@ -2,6 +2,7 @@
 // commands that WebService.send posts, from a small in-memory state. Not the real server.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -19,7 +20,7 @@ namespace GameServer
         public readonly Commands commands;
         // The version check's answer; the app's version is its own and no setting changes it.
         // MinVer from the setting GAME_SERVER_MINVER (the oldest version of the app that may play).
-        public string nowVer = "1.0", minVer = Environment.GetEnvironmentVariable("GAME_SERVER_MINVER") ?? "1.0";
+        public double nowVer = 1.0, minVer = double.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_MINVER"), NumberStyles.Float, CultureInfo.InvariantCulture, out double v) ? v : 1.0;
         public long serverVer = 1;
 
         public string BaseUrl { get { return "http://127.0.0.1:" + port + "/"; } }

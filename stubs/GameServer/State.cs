@@ -36,7 +36,6 @@ namespace GameServer
     public class State
     {
         public readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
-        public readonly Random random = new Random();
         long nextGID = 100001;
 
         // The slot games of the game set: games 1 to 15, the last ones locked behind a level or gold.
@@ -48,6 +47,7 @@ namespace GameServer
         public Account NewAccount(string name, string password)
         {
             var a = new Account { GID = nextGID++, password = password, token = NewToken(), FirstSignUpDate = Now };
+            while (name == null && accounts.ContainsKey("guest" + a.GID)) a.GID = nextGID++;
             a.name = name ?? "guest" + a.GID;
             a.PlayerName = "Guest" + a.GID;
             accounts[a.name] = a;

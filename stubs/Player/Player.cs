@@ -70,7 +70,11 @@ namespace Player
                 case "wait": EngineLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
                 case "show": Show(words.Length > 1 ? line.Trim().Substring(5).Trim() : null); break;
                 case "click": With(Rest(line, 1), Click); break;
-                case "send": With(words[1], go => go.SendMessage(words[2])); break;
+                case "send":
+                    string rest = Rest(line, 1);
+                    int cut = rest.LastIndexOf(' ');
+                    With(rest.Substring(0, cut), go => go.SendMessage(rest.Substring(cut + 1)));
+                    break;
                 case "type": With(words[1], go => Type(go, words.Length > 2 ? words[2] : "")); break;
                 default: output.WriteLine("unknown command: " + words[0]); break;
             }
@@ -95,12 +99,24 @@ namespace Player
             dropdown.value = index >= 0 ? index : int.Parse(text);
         }
 
+        // As Unity's event system: each pointer event goes to the enabled handlers of the object, or of its
+        // nearest parent that has one.
         static void Click(GameObject go)
         {
             var data = new PointerEventData(EventSystem.current);
-            foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
-            foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
-            foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+            foreach (var h in Handlers<IPointerDownHandler>(go)) h.OnPointerDown(data);
+            foreach (var h in Handlers<IPointerUpHandler>(go)) h.OnPointerUp(data);
+            foreach (var h in Handlers<IPointerClickHandler>(go)) h.OnPointerClick(data);
+        }
+
+        static T[] Handlers<T>(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                T[] found = t.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToArray();
+                if (found.Length > 0) return found;
+            }
+            return new T[0];
         }
 
         // The active object at a path from its scene root, without making it.

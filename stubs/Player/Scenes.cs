@@ -21,14 +21,14 @@ namespace Player
             ["lobby"] = () =>
             {
                 Inactive("FantasyLobby/contest", typeof(ContestUI));
-                Inactive("FantasyLobby/luckyWheel", typeof(LuckyWheel));
+                Add("FantasyLobby/luckyWheel", typeof(LuckyWheel));
                 Inactive("FantasyLobby/billBoard", typeof(BillBoard));
                 Inactive("FantasyLobby/mission", typeof(NewMission));
                 Inactive("FantasyLobby/signInAward", typeof(SignInAward));
                 Inactive("FantasyLobby/dailyBonusUI", typeof(DailyBonus));
                 Add("FantasyLobby", typeof(FantasyLobby), typeof(BgScrollController));
                 Inactive("LobbyUI/advertisingUI", typeof(AdvertisingUI));
-                Inactive("LobbyUI/friendsUI", typeof(FriendsUI));
+                Add("LobbyUI/friendsUI", typeof(FriendsUI));
                 Add("LobbyUI", typeof(LobbyUI), typeof(Online), typeof(CountryFlag));
                 Add("Lobby_AudioPool", typeof(Lobby_AudioPool));
             },
@@ -58,7 +58,7 @@ namespace Player
             Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
             Add("Fantasy/Layer/topInfo", typeof(TopInfo));
             Inactive("Fantasy/Layer/vipMessage", typeof(VipMessage));
-            Inactive("Fantasy/Layer/winEffectUI", typeof(WinEffectUI));
+            Add("Fantasy/Layer/winEffectUI", typeof(WinEffectUI));
             Inactive("Fantasy/Layer/levelUp", typeof(LevelUp));
             // The languages of the settings' list and its options are the scene's data (set in the editor in Unity).
             GameObject setting = Inactive("Fantasy/Layer/setting", typeof(Setting));
@@ -66,10 +66,10 @@ namespace Player
             setting.transform.Find("LangList").GetComponent<UnityEngine.UI.Dropdown>().AddOptions(new List<string> { "1900011", "1900012", "1900013" });
             Inactive("Fantasy/Layer/vipUI", typeof(VIPUI));
             Inactive("Fantasy/Layer/contestGameUI", typeof(ContestGameUI));
-            Inactive("Fantasy/Layer/rewardUI", typeof(RewardUI));
+            Add("Fantasy/Layer/rewardUI", typeof(RewardUI));
             Inactive("Fantasy/Layer/webViewShop", typeof(MOLWebView));
             Inactive("Fantasy/Layer/createAccountUI", typeof(CreateAccount));
-            Inactive("Fantasy/Layer/marquee", typeof(Marquee));
+            Add("Fantasy/Layer/marquee", typeof(Marquee));
             Add("Fantasy/Layer", typeof(Layer));
             Add("Fantasy/FantasyService", typeof(FantasyService));
             Add("Fantasy/CoolDownTimer", typeof(CoolDownTimer));

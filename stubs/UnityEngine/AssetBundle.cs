@@ -35,7 +35,7 @@ namespace UnityEngine
             else if (type == typeof(GameObject))
             {
                 // A prefab: an object outside the scene, which Instantiate copies into it.
-                var go = new GameObject(name, true, null);
+                var go = new GameObject(name, true, null) { isAsset = true };
                 EngineLoop.objects.Remove(go);
                 asset = go;
             }

@@ -45,8 +45,11 @@ namespace UnityEngine
             {
                 if (m_enabled == value) return;
                 m_enabled = value;
-                if (this is MonoBehaviour mb && mb.awoken && gameObject.activeInHierarchy && !destroyed)
-                    EngineLoop.Call(mb, value ? "OnEnable" : "OnDisable");
+                if (this is MonoBehaviour mb && !destroyed)
+                {
+                    if (value) mb.Activate();
+                    else mb.SendOnDisable();
+                }
             }
         }
         public bool isActiveAndEnabled { get { return m_enabled && gameObject != null && gameObject.activeInHierarchy; } }
@@ -54,25 +57,36 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started;
+        internal bool awoken, started, onEnableSent;
         internal List<Coroutine> coroutines = new List<Coroutine>();
         public bool useGUILayout = true;
 
         // Awake once, then OnEnable, when the object becomes active in the hierarchy.
         internal void Activate()
         {
+            if (destroyed || !gameObject.activeInHierarchy) return;
             if (!awoken)
             {
                 awoken = true;
                 EngineLoop.behaviours.Add(this);
                 EngineLoop.Call(this, "Awake");
             }
-            if (enabled && !destroyed && gameObject.activeInHierarchy) EngineLoop.Call(this, "OnEnable");
+            if (enabled && !onEnableSent && !destroyed && gameObject.activeInHierarchy)
+            {
+                onEnableSent = true;
+                EngineLoop.Call(this, "OnEnable");
+            }
+        }
+        internal void SendOnDisable()
+        {
+            if (!onEnableSent) return;
+            onEnableSent = false;
+            EngineLoop.Call(this, "OnDisable");
         }
         internal void Deactivate()
         {
             if (!awoken) return;
-            if (enabled) EngineLoop.Call(this, "OnDisable");
+            SendOnDisable();
             StopAllCoroutines();
         }
 

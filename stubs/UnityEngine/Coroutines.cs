@@ -66,6 +66,7 @@ namespace UnityEngine
         object waitingOn;
         float resumeAt;
         int steppedFrame;
+        bool steppedAtEndOfFrame;
         Coroutine child;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, Coroutine parent)
@@ -73,30 +74,36 @@ namespace UnityEngine
             this.owner = owner; this.routine = routine; this.parent = parent;
         }
 
-        internal bool atEndOfFrame { get { return waitingOn is WaitForEndOfFrame; } }
-
         // Whether the wait of the last yield is over, in the Update phase of a later frame.
-        internal bool Ready()
+        // Whether the wait of the last yield is over: WaitForEndOfFrame in the end-of-frame pass of the same
+        // frame (unless it was yielded in that pass), the others in the Update pass of a later frame.
+        internal bool Ready(bool endOfFramePass)
         {
-            if (done || Time.frameCount <= steppedFrame) return false;
+            if (done) return false;
+            if (waitingOn is WaitForEndOfFrame) return endOfFramePass && (Time.frameCount > steppedFrame || !steppedAtEndOfFrame);
+            if (endOfFramePass || Time.frameCount <= steppedFrame) return false;
             switch (waitingOn)
             {
                 case WaitForSeconds _: return Time.time >= resumeAt;
                 case Coroutine c: return c.done;
-                case CustomYieldInstruction y: return !y.keepWaiting;
+                case CustomYieldInstruction y:
+                    try { return !y.keepWaiting; }
+                    catch (Exception e) { Debug.LogException(e); Stop(); return false; }
                 case AsyncOperation op: return op.isDone;
                 default: return true;
             }
         }
 
-        internal void Step()
+        internal void Step(bool atEndOfFrame = false)
         {
             if (done) return;
             steppedFrame = Time.frameCount;
+            steppedAtEndOfFrame = atEndOfFrame;
             bool more;
             try { more = routine.MoveNext(); }
             catch (Exception e) { Debug.LogException(e); Stop(); return; }
             if (!more) { Finish(); return; }
+            if (done) return;
             waitingOn = routine.Current;
             if (waitingOn is WaitForSeconds w) resumeAt = Time.time + w.seconds;
             else if (waitingOn is IEnumerator e && !(waitingOn is CustomYieldInstruction))

@@ -63,9 +63,10 @@ namespace UnityEngine
                 if (b.started && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
             foreach (MonoBehaviour b in behaviours.ToArray())
                 foreach (Coroutine c in b.coroutines.ToArray())
-                    if (!b.destroyed && !c.atEndOfFrame && c.Ready()) c.Step();
+                    if (!b.destroyed && c.Ready(false)) c.Step();
             foreach (Invocation i in invokes.Where(i => Time.time >= i.at).ToList())
             {
+                if (!invokes.Contains(i)) continue;
                 if (i.target.destroyed) { invokes.Remove(i); continue; }
                 if (i.rate < 0) invokes.Remove(i); else i.at += Math.Max(i.rate, step);
                 Invoke(i.target, i.method, null, out bool found);
@@ -75,13 +76,22 @@ namespace UnityEngine
                 if (b.started && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Call(b, "LateUpdate");
             foreach (MonoBehaviour b in behaviours.ToArray())
                 foreach (Coroutine c in b.coroutines.ToArray())
-                    if (!b.destroyed && c.atEndOfFrame && c.Ready()) c.Step();
+                    if (!b.destroyed && c.Ready(true)) c.Step(true);
+            DestroyDue();
+            if (SceneManagement.SceneManager.pending != null)
+            {
+                SceneManagement.SceneManager.LoadPending();
+                DestroyDue();
+            }
+        }
+
+        static void DestroyDue()
+        {
             foreach (var d in destroys.Where(d => Time.time >= d.at).ToList())
             {
                 destroys.Remove(d);
                 if (!d.obj.destroyed) DestroyNow(d.obj);
             }
-            if (SceneManagement.SceneManager.pending != null) SceneManagement.SceneManager.LoadPending();
         }
 
         // Drops every object and timer and sets the clock back to zero (for tests).
@@ -92,6 +102,7 @@ namespace UnityEngine
             lock (io) io.Clear();
             Time.time = Time.unscaledTime = Time.deltaTime = 0; Time.frameCount = 0; Time.timeScale = 1;
             SceneManagement.SceneManager.pending = null;
+            SceneManagement.SceneManager.pendingOps.Clear();
             SceneManagement.SceneManager.active = default;
         }
 
@@ -112,7 +123,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb)
                 {
-                    if (mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "OnDisable");
+                    mb.SendOnDisable();
                     mb.StopAllCoroutines();
                     invokes.RemoveAll(i => i.target == mb);
                     if (mb.awoken) Call(mb, "OnDestroy");
@@ -129,8 +140,11 @@ namespace UnityEngine
         {
             deserializing++;
             try { build(); }
-            finally { deserializing--; }
-            if (deserializing == 0) Wake();
+            finally
+            {
+                deserializing--;
+                if (deserializing == 0) Wake();
+            }
         }
 
         // A component just added: its serialized fields get blank placeholders, then it wakes (after its batch).
@@ -145,7 +159,7 @@ namespace UnityEngine
             List<Component> list = waking.ToList();
             waking.Clear();
             foreach (Component c in list)
-                if (c is MonoBehaviour mb && !mb.destroyed && !mb.awoken && mb.gameObject.activeInHierarchy) mb.Activate();
+                if (c is MonoBehaviour mb && !mb.awoken) mb.Activate();
         }
 
         static bool IsEngineType(Type t) { return t.Assembly == typeof(Object).Assembly; }
@@ -218,15 +232,22 @@ namespace UnityEngine
             }
             copy.destroyed = false;
             copy.id = Object.NextId();
-            if (copy is MonoBehaviour mb) { mb.awoken = mb.started = false; mb.coroutines = new List<Coroutine>(); }
+            if (copy is MonoBehaviour mb) { mb.awoken = mb.started = mb.onEnableSent = false; mb.coroutines = new List<Coroutine>(); }
             return copy;
         }
 
         internal static void CopyFields(Component copy, Component original, Dictionary<Object, Object> map)
         {
+            // An engine component's references into the copied objects point at the copies.
+            for (Type t = copy.GetType(); t != typeof(Component); t = t.BaseType)
+                if (IsEngineType(t))
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (f.GetValue(copy) is Object o && map.TryGetValue(o, out Object m)) f.SetValue(copy, m);
             copy.OnClone(original);
+            // Unity serializes neither delegates nor dictionaries: the copy keeps its own.
             foreach (FieldInfo f in SerializedFields(copy.GetType()))
-                f.SetValue(copy, CopyValue(f.GetValue(original), map));
+                if (!typeof(Delegate).IsAssignableFrom(f.FieldType) && !typeof(IDictionary).IsAssignableFrom(f.FieldType))
+                    f.SetValue(copy, CopyValue(f.GetValue(original), map));
         }
 
         static object CopyValue(object value, Dictionary<Object, Object> map)
@@ -242,6 +263,15 @@ namespace UnityEngine
             {
                 var copy = (IList)Activator.CreateInstance(value.GetType());
                 foreach (object item in list) copy.Add(CopyValue(item, map));
+                return copy;
+            }
+            Type type = value?.GetType();
+            if (type != null && type.IsClass && type.IsSerializable && !(value is string) && !(value is Delegate) && !(value is IDictionary)
+                && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            {
+                // A [Serializable] class is copied field by field, as Unity's serializer does.
+                object copy = Activator.CreateInstance(type, true);
+                foreach (FieldInfo f in SerializedFields(type)) f.SetValue(copy, CopyValue(f.GetValue(value), map));
                 return copy;
             }
             return value;

@@ -12,6 +12,8 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool keepOnLoad;
+        // A prefab loaded from a bundle: outside the scene, its scripts never wake; its copies are scene objects.
+        internal bool isAsset;
         bool m_active = true;
         public string tag = "Untagged";
         public int layer;
@@ -38,7 +40,7 @@ namespace UnityEngine
         public bool activeSelf { get { return m_active; } }
         public bool activeInHierarchy
         {
-            get { return m_active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return m_active && !destroyed && !isAsset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
         public bool isStatic { get; set; }
         public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
@@ -50,9 +52,9 @@ namespace UnityEngine
             m_active = value;
             if (value)
             {
-                foreach (GameObject g in Subtree().Where(g => g.activeInHierarchy).ToList())
+                foreach (GameObject g in Subtree().ToList())
                     foreach (Component c in g.components.ToArray())
-                        if (c is MonoBehaviour mb && !mb.destroyed) mb.Activate();
+                        if (c is MonoBehaviour mb) mb.Activate();
             }
             else
             {
@@ -173,7 +175,7 @@ namespace UnityEngine
             copy.name = name + "(Clone)";
             foreach (Component c in made) EngineLoop.CopyFields(c, (Component)map.First(p => p.Value == (Object)c).Key, map);
             foreach (Component c in made)
-                if (c is MonoBehaviour mb && copy.activeInHierarchy && mb.gameObject.activeInHierarchy) mb.Activate();
+                if (c is MonoBehaviour mb) mb.Activate();
             return copy;
         }
 

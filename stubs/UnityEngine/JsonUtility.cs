@@ -50,7 +50,11 @@ namespace UnityEngine
             if (type == typeof(bool)) return v.ValueKind == JsonValueKind.True || (v.ValueKind == JsonValueKind.Number && v.GetDouble() != 0);
             if (type.IsEnum) return Enum.ToObject(type, v.ValueKind == JsonValueKind.Number ? v.GetInt64() : 0);
             if (type.IsPrimitive || type == typeof(decimal))
-                return v.ValueKind == JsonValueKind.Number ? Convert.ChangeType(v.GetDouble(), type, CultureInfo.InvariantCulture) : current;
+            {
+                if (v.ValueKind != JsonValueKind.Number) return current ?? Activator.CreateInstance(type);
+                return v.TryGetInt64(out long whole) ? Convert.ChangeType(whole, type, CultureInfo.InvariantCulture)
+                    : Convert.ChangeType(v.GetDouble(), type, CultureInfo.InvariantCulture);
+            }
             if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
             {
                 Type item = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];

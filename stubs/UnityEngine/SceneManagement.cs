@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
     public struct Scene
     {
         public string name { get; internal set; }
@@ -22,15 +20,13 @@ namespace UnityEngine.SceneManagement
 
         internal static Scene active;
         internal static Scene? pending;
-        internal static AsyncOperation pendingOp;
+        internal static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
 
         public static int sceneCountInBuildSettings { get { return scenesInBuild.Count; } }
         public static Scene GetActiveScene() { return active; }
 
         public static void LoadScene(int sceneBuildIndex) { LoadSceneAsync(sceneBuildIndex); }
         public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadSceneAsync(sceneBuildIndex); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
             if (sceneBuildIndex < 0 || sceneBuildIndex >= scenesInBuild.Count)
@@ -42,29 +38,37 @@ namespace UnityEngine.SceneManagement
         }
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            return Queue(new Scene { name = sceneName, buildIndex = scenesInBuild.IndexOf(sceneName) });
+            int index = scenesInBuild.IndexOf(sceneName);
+            if (index < 0)
+            {
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
+                return null;
+            }
+            return Queue(new Scene { name = sceneName, buildIndex = index });
         }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(sceneName); }
 
+        // The last load asked for in a frame is the one made; every load asked for is done with it.
         static AsyncOperation Queue(Scene scene)
         {
             pending = scene;
-            pendingOp = new AsyncOperation(false);
-            return pendingOp;
+            var op = new AsyncOperation(false);
+            pendingOps.Add(op);
+            return op;
         }
 
         // At the end of a frame: drops the old scene's objects (not those kept on load) and builds the new one.
         internal static void LoadPending()
         {
             Scene scene = pending.Value;
-            AsyncOperation op = pendingOp;
             pending = null;
             foreach (GameObject go in EngineLoop.objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) EngineLoop.DestroyNow(go);
             active = scene;
             EngineLoop.sceneLoadTime = Time.time;
-            EngineLoop.Batch(() => builder?.Invoke(scene));
-            op.done = true;
+            try { EngineLoop.Batch(() => builder?.Invoke(scene)); }
+            catch (Exception e) { Debug.LogException(e); }
+            foreach (AsyncOperation op in pendingOps) op.done = true;
+            pendingOps.Clear();
         }
     }
 }

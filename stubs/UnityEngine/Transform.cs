@@ -39,8 +39,7 @@ namespace UnityEngine
             if (wasActive != isActive)
                 foreach (GameObject g in gameObject.Subtree().ToList())
                     foreach (Component c in g.components.ToArray())
-                        if (c is MonoBehaviour mb && !mb.destroyed && (isActive ? g.activeInHierarchy : true))
-                        { if (isActive) mb.Activate(); else mb.Deactivate(); }
+                        if (c is MonoBehaviour mb) { if (isActive) mb.Activate(); else mb.Deactivate(); }
         }
 
         // Finds a child by path; in the blank scene a missing one is made, blank and active.

@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine: WWW and WWWForm as real HTTP requests (GET, or POST of the form).
-// The setting WWW_HOSTS ("host=http://127.0.0.1:port,...") points a host that the code names at a server on this machine.
+// The setting WWW_HOSTS ("host=http://127.0.0.1:port,...") points a host that the code names at a server on this machine;
+// a request to any other host than this machine's fails at once and is never sent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,7 +25,9 @@ namespace UnityEngine
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
-            EngineLoop.Track(Send(MapHost(url), postData, headers));
+            string target = MapHost(url);
+            if (Uri.TryCreate(target, UriKind.Absolute, out Uri uri) && uri.IsLoopback) EngineLoop.Track(Send(target, postData, headers));
+            else { error = "Cannot resolve destination host: " + (uri?.Host ?? url); done = true; }
         }
 
         // Rewrites the scheme and host of a URL whose host the WWW_HOSTS setting names.
