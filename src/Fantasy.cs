@@ -302,6 +302,9 @@ public class Fantasy : MonoBehaviour
     {
         playerData.updateData((Dictionary<string, object>)data["PlayerData"]);
         this.data.missionCount = (int)(long)data["MissionCount"];
+        // The lobby's free-spin countdown reads FreeWheelTime, which may come after the lobby opened.
+        if (FantasyLobby.instance != null)
+            FantasyLobby.instance.CheckAndUpdateLuckyWheelCoundDown();
         setLobbyUI();
         Layer.instance.updateProfileData();
     }

@@ -94,6 +94,15 @@ public class FantasyLobby : MonoBehaviour {
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetDailyBonusInfo, null, false);
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetBillBoardExclamtion, null, false);
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetPlayerMissionCompleteCount, null, false);
+
+		// A window that the player left a game or the slot lobby for opens again here.
+		if (Fantasy.instance.isShowContestUI) {
+			openContestUI();
+		}
+		if (Fantasy.instance.isShowCoinShop) {
+			Fantasy.instance.isShowCoinShop = false;
+			Layer.instance.openCoinShopUI(ShopTypeEnum.GiftPackage);
+		}
 	}
 
 	#region 視窗

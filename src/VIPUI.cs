@@ -47,7 +47,7 @@ public class VIPUI : MonoBehaviour {
 		transform.Find("VIP/diamond").GetComponent<Image>().sprite = Fantasy.instance.vipDiamondImgList[vipLevel];
 		transform.Find("VIP/Title").GetComponent<Text>().text = vipTable.getVipTitleForLanguage(vipLevel);
 		if (idx + 1 < vipTable.Level.Count) {
-			long nextExp = vipTable.TotalExp[idx + 1];
+			long nextExp = vipTable.getNextLevleUpExp(vipLevel);
 			transform.Find("VIP/bar/barImg").GetComponent<Image>().fillAmount = (float)nowExp / nextExp;
 			transform.Find("VIP/bar/Text").GetComponent<Text>().text = nowExp.ToString("#,##0") + "/" + nextExp.ToString("#,##0");
 		} else {
