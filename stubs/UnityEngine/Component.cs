@@ -32,7 +32,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null) { gameObject.BroadcastMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -59,7 +58,6 @@ namespace UnityEngine
     {
         internal bool awoken, started, onEnableSent;
         internal List<Coroutine> coroutines = new List<Coroutine>();
-        public bool useGUILayout = true;
 
         // Awake once, then OnEnable, when the object becomes active in the hierarchy.
         internal void Activate()
@@ -90,7 +88,6 @@ namespace UnityEngine
             StopAllCoroutines();
         }
 
-        public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -127,7 +124,5 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.target == this); }
         public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-        public bool IsInvoking() { return EngineLoop.invokes.Any(i => i.target == this); }
-        public bool IsInvoking(string methodName) { return EngineLoop.invokes.Any(i => i.target == this && i.method == methodName); }
     }
 }

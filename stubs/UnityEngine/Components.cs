@@ -8,18 +8,14 @@ namespace UnityEngine
     {
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed { get; set; } = 1f;
-        public string lastPlayed { get; private set; }
         protected internal override void OnClone(Component original) { parameters = new Dictionary<string, object>(((Animator)original).parameters); }
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters[name] = false; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { lastPlayed = stateName; }
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { lastPlayed = stateNameHash.ToString(); }
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
     }
 
     public class AudioSource : Behaviour

@@ -7,15 +7,12 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { EngineLoop.log(LogType.Log, Convert.ToString(message)); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { EngineLoop.log(LogType.Warning, Convert.ToString(message)); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { EngineLoop.log(LogType.Error, Convert.ToString(message)); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { EngineLoop.log(LogType.Exception, exception.ToString()); }
         public static void Assert(bool condition) { if (!condition) EngineLoop.log(LogType.Assert, "Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) EngineLoop.log(LogType.Assert, Convert.ToString(message)); }

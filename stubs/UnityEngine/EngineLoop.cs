@@ -21,7 +21,6 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         static readonly List<Component> waking = new List<Component>();
         static int deserializing;
-        internal static float sceneLoadTime;
 
         internal class Invocation { public MonoBehaviour target; public string method; public float at, rate; }
 

@@ -141,10 +141,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (GameObject g in Subtree().ToList()) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
 
         // Finds an object by name, or by path from a root; in the blank scene a missing one is made, blank and active.
         public static GameObject Find(string name)
@@ -155,11 +151,6 @@ namespace UnityEngine
                 && (parts.Length == 1 ? true : g.transform.parent == null));
             if (root == null) root = new GameObject(parts[0]);
             return parts.Length == 1 ? root : root.transform.Find(string.Join("/", parts.Skip(1))).gameObject;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return EngineLoop.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.tag == tag);
         }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json;
-using System.Text.Json.Nodes;
 
 namespace UnityEngine
 {
@@ -19,13 +18,6 @@ namespace UnityEngine
             object target = Activator.CreateInstance(type, true);
             Read(JsonDocument.Parse(json).RootElement, target);
             return target;
-        }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) { Read(JsonDocument.Parse(json).RootElement, objectToOverwrite); }
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null) return "";
-            return Write(obj).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
         }
 
         static IEnumerable<FieldInfo> Fields(Type type)
@@ -75,26 +67,5 @@ namespace UnityEngine
             return nested;
         }
 
-        static JsonNode Write(object value)
-        {
-            switch (value)
-            {
-                case null: return null;
-                case string s: return JsonValue.Create(s);
-                case bool b: return JsonValue.Create(b);
-                case Enum en: return JsonValue.Create(Convert.ToInt64(en));
-                case float f: return JsonValue.Create(f);
-                case double d: return JsonValue.Create(d);
-                case IConvertible c when value.GetType().IsPrimitive: return JsonValue.Create(Convert.ToInt64(c));
-                case IEnumerable list:
-                    var array = new JsonArray();
-                    foreach (object x in list) array.Add(Write(x));
-                    return array;
-                default:
-                    var obj = new JsonObject();
-                    foreach (FieldInfo f in Fields(value.GetType())) obj[f.Name] = Write(f.GetValue(value));
-                    return obj;
-            }
-        }
     }
 }

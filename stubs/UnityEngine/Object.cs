@@ -21,7 +21,6 @@ namespace UnityEngine
             get { return this is Component c && c.m_gameObject != null ? c.m_gameObject.name : m_name; }
             set { if (this is Component c && c.m_gameObject != null) c.m_gameObject.name = value; else m_name = value ?? ""; }
         }
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
         public override int GetHashCode() { return id; }

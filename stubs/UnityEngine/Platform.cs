@@ -54,9 +54,7 @@ namespace UnityEngine
     {
         public static int touchCount => 0;
         public static Vector3 mousePosition => Vector3.zero;
-        public static bool GetKey(KeyCode key) => false;
         public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyUp(KeyCode key) => false;
     }
 
     public static class Resources

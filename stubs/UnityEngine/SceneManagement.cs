@@ -8,8 +8,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
-        public bool IsValid() { return name != null; }
     }
 
     public static class SceneManager
@@ -22,7 +20,6 @@ namespace UnityEngine.SceneManagement
         internal static Scene? pending;
         internal static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
 
-        public static int sceneCountInBuildSettings { get { return scenesInBuild.Count; } }
         public static Scene GetActiveScene() { return active; }
 
         public static void LoadScene(int sceneBuildIndex) { LoadSceneAsync(sceneBuildIndex); }
@@ -64,7 +61,6 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in EngineLoop.objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) EngineLoop.DestroyNow(go);
             active = scene;
-            EngineLoop.sceneLoadTime = Time.time;
             try { EngineLoop.Batch(() => builder?.Invoke(scene)); }
             catch (Exception e) { Debug.LogException(e); }
             foreach (AsyncOperation op in pendingOps) op.done = true;

@@ -7,10 +7,8 @@ namespace UnityEngine
         public static float unscaledTime { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get { return EngineLoop.step; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - EngineLoop.sceneLoadTime; } }
         public static int frameCount { get; internal set; }
     }
 }

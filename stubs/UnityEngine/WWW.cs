@@ -17,7 +17,6 @@ namespace UnityEngine
         byte[] m_bytes = new byte[0];
         public string url { get; }
         public string error { get; private set; }
-        public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
@@ -60,7 +59,6 @@ namespace UnityEngine
                 using (HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false))
                 {
                     m_bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    foreach (var h in response.Headers.Concat(response.Content.Headers)) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
                     if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
@@ -76,8 +74,6 @@ namespace UnityEngine
         public Texture2D texture { get { return new Texture2D(2, 2); } }
         public void Dispose() { }
 
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
     }
 
     public class WWWForm
