@@ -148,6 +148,7 @@ namespace GameServer
                     break;
                 case 117: Reply(117, D("HasRewardBoardTypeList", Enumerable.Range(0, 4).Select(i => (object)new List<object>()).ToList())); break;
                 case 136: Reply(136, D("MissionCount", 0L)); break;
+                case 502: Reply(502, D("FriendList", new List<object>())); break; // the stand-in's players make no friends
                 case 125: Reply(125, D()); break; // the lobby's coin-button state: the client has no handler for it
                 case 135: GameSet(a); break;
                 case 707: Reply(707, D("GameNo", long.Parse(r.Get("GameNo") ?? "0"))); break;

@@ -32,7 +32,11 @@ namespace Player
                 Add("LobbyUI", typeof(LobbyUI), typeof(Online), typeof(CountryFlag));
                 Add("Lobby_AudioPool", typeof(Lobby_AudioPool));
             },
-            ["slotlobby"] = () => Add("SlotLobby", typeof(SlotLobby)),
+            ["slotlobby"] = () =>
+            {
+                Add("SlotLobby", typeof(SlotLobby));
+                Add("Lobby_AudioPool", typeof(Lobby_AudioPool));
+            },
             ["gamescene"] = () =>
             {
                 if (games.TryGetValue(Fantasy.instance.gameID, out Action row)) row();
