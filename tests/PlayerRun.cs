@@ -19,7 +19,7 @@ public class PlayerRun : System.IDisposable
         this.prefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".json");
         System.Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", this.prefsFile);
         // The settings' defaults, whatever this machine has set; numbers written as the game's invariant culture does.
-        foreach (string setting in new[] { "GAME_SERVER_PORT", "GAME_SERVER_MINVER", "FB_USER_ID", "FB_USER_NAME" })
+        foreach (string setting in new[] { "GAME_SERVER_PORT", "GAME_SERVER_MINVER", "GAME_SERVER_SPINS", "FB_USER_ID", "FB_USER_NAME" })
             System.Environment.SetEnvironmentVariable(setting, null);
         System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         Facebook.Unity.FB.LogOut();

@@ -7,7 +7,7 @@ using MiniJSON;
 
 namespace GameServer
 {
-    public class Commands
+    public partial class Commands
     {
         public readonly State state;
         public Commands(State state) { this.state = state; }
@@ -151,10 +151,12 @@ namespace GameServer
                 case 502: Reply(502, D("FriendList", new List<object>())); break; // the stand-in's players make no friends
                 case 125: Reply(125, D()); break; // the lobby's coin-button state: the client has no handler for it
                 case 135: GameSet(a); break;
-                case 707: Reply(707, D("GameNo", long.Parse(r.Get("GameNo") ?? "0"))); break;
+                case 707: GetOtherGameInfo(r, a); break;
                 case 126: UseGold(r, a); break;
                 case 110: FacebookBinding(r, a); break;
-                default: Console.Error.WriteLine("GameServer: command " + r.comm + " is not served by the stand-in"); break;
+                default:
+                    if (!Slot(r, a)) Console.Error.WriteLine("GameServer: command " + r.comm + " is not served by the stand-in");
+                    break;
             }
         }
 

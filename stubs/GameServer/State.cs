@@ -10,6 +10,7 @@ namespace GameServer
         public string name, password, token;
         public long GID, Coin = 100000, Gold = 10, LV = 1, EXP, VIP, VIP_EXP, ProfilePic, FreeWheelTime;
         public long isCreatedWebSiteAccount, CurrentSignUpDate, SignUpRewardIdx, FirstSignUpDate, LastDailyBonusDay = -1, LoginCount;
+        public long GameNo;   // the game last launched (GetOtherGameInfo 707)
         public string PlayerName = "", FB = "", Country = "TW";
         public readonly List<long> unlockedGames = new List<long>();
 

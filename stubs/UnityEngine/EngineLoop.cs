@@ -171,6 +171,9 @@ namespace UnityEngine
                         yield return f;
         }
 
+        static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
+        static bool IsCollection(Type t) { return t.IsArray || IsList(t); }
+
         static void FillFields(Component c)
         {
             if (!IsEngineType(c.GetType())) FillObject(c, c, 0);
@@ -186,6 +189,9 @@ namespace UnityEngine
                 object value;
                 // As Unity's deserializer does, a serialized string is never null, nor an instance of a [Serializable] class.
                 if (t == typeof(string)) value = "";
+                // Nor a serialized array or list (Unity serializes no nested ones).
+                else if (t.IsArray ? t.GetArrayRank() == 1 && !IsCollection(t.GetElementType()) : IsList(t) && !IsCollection(t.GetGenericArguments()[0]))
+                    value = t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t);
                 else if (!typeof(Object).IsAssignableFrom(t))
                 {
                     if (!t.IsClass || !t.IsSerializable || t.IsArray || t.IsGenericType || depth > 5 || t.GetConstructor(Type.EmptyTypes) == null) continue;
