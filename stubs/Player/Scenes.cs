@@ -12,7 +12,9 @@ namespace Player
         public static readonly string[] build = { "init", "login", "lobby", "slotlobby", "gamescene" };
 
         // The rows of "gamescene", one a game, picked by Fantasy.instance.gameID.
-        public static readonly Dictionary<int, Action> games = new Dictionary<int, Action>();
+        public static readonly Dictionary<int, Action> games = new Dictionary<int, Action>
+        {
+        };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
         {
