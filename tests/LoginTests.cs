@@ -58,12 +58,15 @@ public class LoginTests
     public void ASecondStartLogsInWithTheSavedAccount()
     {
         var first = new PlayerRun().Do("wait 8", Guest, "wait 3");
+        first.Dispose();
         string copy = System.IO.Path.GetTempFileName();
-        System.IO.File.Copy(first.prefsFile, copy, true);   // the second start reads the file, not the first one's memory
-        using var second = new PlayerRun(copy, first.player.server).Do("wait 8");
+        System.IO.File.Copy(first.prefsFile, copy, true);   // the second start reads the files, not the first one's memory
+        using var second = new PlayerRun(copy, null, first.stateFile).Do("wait 8");
         Assert.Equal("lobby", SceneManager.GetActiveScene().name);
         Assert.Contains("scene 2 lobby", second.output.ToString());
-        Assert.Equal(first.player.server.commands.state.accounts.Values.Single().GID, Fantasy.instance.playerData.GID);
+        GameServer.Account account = first.player.server.commands.state.accounts.Values.Single();
+        Assert.Equal(account.GID, Fantasy.instance.playerData.GID);
+        Assert.Equal(account.Coin, Fantasy.instance.playerData.Coin);
     }
 
     [Fact]

@@ -9,7 +9,7 @@ namespace GameServer
 {
     public partial class Commands
     {
-        public readonly State state;
+        public State state;
         public Commands(State state) { this.state = state; }
 
         class Request
@@ -129,8 +129,11 @@ namespace GameServer
         {
             Account a = r.player;
             if (a == null) { Reply(100, Failed("Wrong account or password.")); return; }
-            Reply(100, D("Result", 1L, "Token", a.token, "IAPType", 0L, "FaceBookLinkURL", "", "MOL_URL_Link", "",
-                "GiftCount", 0L, "FriendInvitedCount", 0L, "PrivateChatPlayerCount", 0L, "PlayerData", a.PlayerData(), "MissionCount", 0L));
+            a.LastLogonTime = State.Now;
+            Dictionary<string, object> d = D("Result", 1L, "Token", a.token, "IAPType", 0L, "FaceBookLinkURL", "", "MOL_URL_Link", "",
+                "PlayerData", a.PlayerData(), "MissionCount", 0L);
+            foreach (var count in MailCounts(a)) d[count.Key] = count.Value;
+            Reply(100, d);
         }
 
         void Player(Request r)
@@ -139,7 +142,6 @@ namespace GameServer
             switch (r.comm)
             {
                 case 101: Reply(101, D("PlayerData", a.PlayerData(), "MissionCount", 0L)); break;
-                case 206: Reply(206, D("GiftCount", 0L, "FriendInvitedCount", 0L, "PrivateChatPlayerCount", 0L)); break;
                 case 201: DailyBonus(a); break;
                 case 202: Reply(202, D("AdvertisementList", new List<object>())); break;
                 case 210:
@@ -148,14 +150,13 @@ namespace GameServer
                     break;
                 case 117: Reply(117, D("HasRewardBoardTypeList", Enumerable.Range(0, 4).Select(i => (object)new List<object>()).ToList())); break;
                 case 136: Reply(136, D("MissionCount", 0L)); break;
-                case 502: Reply(502, D("FriendList", new List<object>())); break; // the stand-in's players make no friends
                 case 125: Reply(125, D()); break; // the lobby's coin-button state: the client has no handler for it
                 case 135: GameSet(a); break;
                 case 707: GetOtherGameInfo(r, a); break;
                 case 126: UseGold(r, a); break;
                 case 110: FacebookBinding(r, a); break;
                 default:
-                    if (!Slot(r, a)) Console.Error.WriteLine("GameServer: command " + r.comm + " is not served by the stand-in");
+                    if (!Slot(r, a) && !Social(r, a)) Console.Error.WriteLine("GameServer: command " + r.comm + " is not served by the stand-in");
                     break;
             }
         }

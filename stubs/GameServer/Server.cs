@@ -1,5 +1,6 @@
 // Stand-in of the game's server: an HttpListener on 127.0.0.1 that answers the version check and the
-// commands that WebService.send posts, from a small in-memory state. Not the real server.
+// commands that WebService.send posts, from a small state that it reads at start and saves after each command
+// (State.FilePath). Not the real server.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,6 +23,8 @@ namespace GameServer
         // MinVer from the setting GAME_SERVER_MINVER (the oldest version of the app that may play).
         public double nowVer = 1.0, minVer = double.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_MINVER"), NumberStyles.Float, CultureInfo.InvariantCulture, out double v) ? v : 1.0;
         public long serverVer = 1;
+
+        string stateFile;
 
         public string BaseUrl { get { return "http://127.0.0.1:" + port + "/"; } }
 
@@ -46,6 +49,8 @@ namespace GameServer
         public Server Start()
         {
             if (listener.IsListening) return this;
+            stateFile = State.FilePath;
+            commands.state = State.Load(stateFile);
             listener.Start();
             Task.Run(Loop);
             return this;
@@ -69,7 +74,11 @@ namespace GameServer
             {
                 Dictionary<string, string> form = ReadForm(ctx.Request);
                 if (ctx.Request.Url.AbsolutePath.EndsWith("versionsCheck")) body = VersionCheck();
-                else lock (commands) body = commands.Handle(form);
+                else lock (commands)
+                {
+                    body = commands.Handle(form);
+                    commands.state.Save(stateFile);
+                }
             }
             catch (Exception e)
             {
