@@ -489,10 +489,12 @@ public class Fantasy : MonoBehaviour
     }
 
     /// <summary>
-    /// The messages of one player were read: that player has no unread message left.
+    /// The messages of one player were read: the mail box shows them, and that player has no unread
+    /// message left.
     /// </summary>
     public void S2C_GetMessageContent(Dictionary<string, object> data, int commID)
     {
+        Layer.instance.mailBox.setChatUI((List<object>)data["MessageList"]);
         List<PlayerMsgListData> list = this.data.messageBoardPlayerList.playerListData;
         long gid = (long)data["GID"];
         for (int i = 0; i < list.Count; i++)
@@ -589,6 +591,8 @@ public class Fantasy : MonoBehaviour
         }
         data.privateChatPlayerCount = count;
         login_updateMailBadge();
+        if (Layer.instance.mailBox.gameObject.activeSelf)
+            Layer.instance.mailBox.setMessagePlayerUI();
     }
 
     // ---- Server replies: Shop, purchases, lucky wheel, daily bonus, sign-in award, missions, achievements, billboard ----

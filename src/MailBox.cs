@@ -3,9 +3,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 信箱: the gift page (Fantasy.instance.data.giftList) and the friend invite page
-/// (Fantasy.instance.data.friendInviteList). Opening asks the server for both lists; the replies
-/// fill the pages through setGiftUI and setFriendInviteUI.
+/// 信箱: the gift page (Fantasy.instance.data.giftList), the friend invite page
+/// (Fantasy.instance.data.friendInviteList) and the private message page
+/// (Fantasy.instance.data.messageBoardPlayerList). Opening asks the server for the three lists; the
+/// replies fill the pages through setGiftUI, setFriendInviteUI and setMessagePlayerUI.
 /// </summary>
 public class MailBox : MonoBehaviour {
 
@@ -17,13 +18,23 @@ public class MailBox : MonoBehaviour {
 	private GameObject inviteItem;		//好友邀請列
 	[SerializeField]
 	private Transform inviteContent;
+	[SerializeField]
+	private GameObject messageItem;		//私訊玩家列
+	[SerializeField]
+	private Transform messageContent;
+	[SerializeField]
+	private GameObject chatItem;		//對話的一則訊息
+	[SerializeField]
+	private Transform chatContent;
 
 	private GameObject giftPage;
 	private GameObject invitePage;
+	private GameObject messagePage;
 
 	void Awake(){
 		giftPage = transform.Find("GiftPage").gameObject;
 		invitePage = transform.Find("FollowPlayerPage").gameObject;
+		messagePage = transform.Find("MessagePage").gameObject;
 
 		transform.Find("Button_x").GetComponent<Button>().onClick.AddListener(() => {
 			TopLayer_AudioPool.instance.Exit_Click();
@@ -37,6 +48,10 @@ public class MailBox : MonoBehaviour {
 			TopLayer_AudioPool.instance.PlatformStandard_Click();
 			openPage(MailUI.FollowPlayerPage);
 		});
+		transform.Find("Tab/MessageBtn").GetComponent<Button>().onClick.AddListener(() => {
+			TopLayer_AudioPool.instance.PlatformStandard_Click();
+			openPage(MailUI.MessagePage);
+		});
 		giftPage.transform.Find("ReceiveAllBtn").GetComponent<Button>().onClick.AddListener(onClickReceiveAll);
 	}
 
@@ -47,6 +62,7 @@ public class MailBox : MonoBehaviour {
 
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetGiftData, null, true);
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetFriendInviteList, null, false);
+		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetMessagePlayerList, null, false);
 
 		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("LanguageSwitchTag")) {
 			obj.GetComponent<LanguageSwitchObject>().ReloadLanguage();
@@ -64,8 +80,10 @@ public class MailBox : MonoBehaviour {
 	private void openPage(MailUI page){
 		giftPage.SetActive(page == MailUI.GiftPage);
 		invitePage.SetActive(page == MailUI.FollowPlayerPage);
+		messagePage.SetActive(page == MailUI.MessagePage);
 		transform.Find("Tab/GiftBtn").GetComponent<Button>().interactable = page != MailUI.GiftPage;
 		transform.Find("Tab/FollowPlayerBtn").GetComponent<Button>().interactable = page != MailUI.FollowPlayerPage;
+		transform.Find("Tab/MessageBtn").GetComponent<Button>().interactable = page != MailUI.MessagePage;
 	}
 
 	/// <summary>
@@ -129,6 +147,53 @@ public class MailBox : MonoBehaviour {
 		}
 
 		invitePage.transform.Find("EmptyTxt").gameObject.SetActive(inviteList.Count == 0);
+	}
+
+	/// <summary>
+	/// 設定私訊玩家列表: one row a player who wrote or was written to, with the count of unread
+	/// messages; a row is read (its conversation shows) or deleted.
+	/// </summary>
+	public void setMessagePlayerUI(){
+		clearContent(messageContent);
+
+		List<PlayerMsgListData> playerList = Fantasy.instance.data.messageBoardPlayerList.playerListData;
+		for (int i = 0; i < playerList.Count; i++) {
+			PlayerMsgListData info = playerList[i];
+			GameObject item = newItem(messageItem, messageContent);
+
+			item.transform.Find("head/picture").GetComponent<Image>().sprite = Fantasy.instance.headImgList[info.HeadImgID];
+			item.transform.Find("nameTxt").GetComponent<Text>().text = info.PlayerName;
+			item.transform.Find("newMsg").gameObject.SetActive(info.NewMsgCount > 0);
+			item.transform.Find("newMsg/countTxt").GetComponent<Text>().text = info.NewMsgCount.ToString();
+
+			long gid = info.GID;
+			item.transform.Find("ReadBtn").GetComponent<Button>().onClick.AddListener(() => {
+				onClickChat(FantasyEnum.eC2S.GetMessageContent, gid);
+			});
+			item.transform.Find("DeleteBtn").GetComponent<Button>().onClick.AddListener(() => {
+				onClickChat(FantasyEnum.eC2S.RemoveChatMsg, gid);
+			});
+		}
+
+		messagePage.transform.Find("EmptyTxt").gameObject.SetActive(playerList.Count == 0);
+	}
+
+	/// <summary>
+	/// 設定對話內容: the messages of one conversation, oldest first, each as "name: text".
+	/// </summary>
+	public void setChatUI(List<object> messageList){
+		clearContent(chatContent);
+		foreach (Dictionary<string, object> message in messageList) {
+			GameObject item = newItem(chatItem, chatContent);
+			item.GetComponent<Text>().text = message["PlayerName"] + ": " + message["CONTENT"];
+		}
+	}
+
+	private void onClickChat(FantasyEnum.eC2S comm, long gid){
+		TopLayer_AudioPool.instance.PlatformStandard_Click();
+		Dictionary<string, string> d = new Dictionary<string, string>();
+		d["GID"] = gid.ToString();
+		FantasyService.intstance.sendCommand(comm, d, true);
 	}
 
 	private void onClickGetGift(int giftNo){

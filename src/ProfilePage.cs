@@ -321,8 +321,6 @@ public class ProfilePage : MonoBehaviour {
             }
             else
             {
-                // Here headImgList is indexed with headType directly, while onSelectAvatarHead
-                // stores index + 1 in headType, so the two shift by one.
                 headImg.sprite = Fantasy.instance.headImgList[Fantasy.instance.data.headType];
             }
         }
@@ -407,12 +405,10 @@ public class ProfilePage : MonoBehaviour {
     private void onSelectAvatarHead(Button btn)
     {
         TopLayer_AudioPool.instance.PlatformStandard_Click();
-        // IndexOf returns -1 for a button not in the list, which would store headType 0 and index
+        // IndexOf returns -1 for a button not in the list, which would store headType -1 and index
         // headImgList with -1.
         int index = avatarToggleList.IndexOf(btn);
-        // headType is stored one-based; openAvatarSelectUI treats 0 as the first avatar and
-        // subtracts one otherwise.
-        Fantasy.instance.data.headType = index + 1;
+        Fantasy.instance.data.headType = index;
 
         foreach (Button item in avatarToggleList)
         {
@@ -436,14 +432,14 @@ public class ProfilePage : MonoBehaviour {
         {
             item.transform.Find("Background/Checkmark").gameObject.SetActive(false);
         }
-        // headType 0 marks the first avatar; any other value must not exceed the list count.
+        // headType 0 marks the first avatar; any other value must be below the list count.
         if (Fantasy.instance.data.headType == 0)
         {
             avatarToggleList[0].transform.Find("Background/Checkmark").gameObject.SetActive(true);
         }
         else
         {
-            avatarToggleList[Fantasy.instance.data.headType - 1].transform.Find("Background/Checkmark").gameObject.SetActive(true);
+            avatarToggleList[Fantasy.instance.data.headType].transform.Find("Background/Checkmark").gameObject.SetActive(true);
         }
         avatarUI.SetActive(true);
     }

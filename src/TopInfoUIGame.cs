@@ -57,8 +57,8 @@ public class TopInfoUIGame : MonoBehaviour
 
     void Awake()
     {
-        // setMialCount can run before Awake and calls initUI itself. This flag keeps the widget
-        // lookups from running twice.
+        // setMialCount and updateHeadImg can run before Awake and call initUI themselves. This flag
+        // keeps the widget lookups from running twice.
         if (!isAwake)
         {
             initUI();
@@ -306,6 +306,10 @@ public class TopInfoUIGame : MonoBehaviour
 
     public void updateHeadImg()
     {
+        if (!isAwake)
+        {
+            initUI();
+        }
         if (Fantasy.instance.playerData.FB != string.Empty)
         {
             StartCoroutine("setFBHeadImg");

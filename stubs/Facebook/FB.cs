@@ -1,4 +1,4 @@
-// Stand-in of the Facebook SDK (Facebook.Unity.FB): init always works and login logs in one local user (id and name from the FB_USER_ID and FB_USER_NAME environment variables) with no friends; the Graph API answers from that user; requests and dialogs come back cancelled. Nothing goes to Facebook.
+// Stand-in of the Facebook SDK (Facebook.Unity.FB): init always works and login logs in one local user (id and name from the FB_USER_ID and FB_USER_NAME environment variables) whose friends are those of FB_USER_FRIENDS ("id:name,id:name", none by default); the Graph API answers from that user; requests and dialogs come back cancelled. Nothing goes to Facebook.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,7 +34,7 @@ namespace Facebook.Unity
             callback?.Invoke(Graph(query ?? ""));
         }
 
-        // me (or the user's id) answers the asked fields it knows, me/friends an empty list, a picture a blank texture; the rest is an error.
+        // me (or the user's id) answers the asked fields it knows, me/friends the setting's friends, a picture a blank texture; the rest is an error.
         static GraphResult Graph(string query)
         {
             if (!IsLoggedIn) return new GraphResult(null, "Not logged in");
@@ -51,16 +51,22 @@ namespace Facebook.Unity
                     string field = f.Split('{', '.')[0].Trim();
                     if (field == "id") user["id"] = UserId;
                     else if (field == "name") user["name"] = UserName;
-                    else if (field == "friends") user["friends"] = NoFriends();
+                    else if (field == "friends") user["friends"] = Friends();
                 }
                 return new GraphResult(user);
             }
-            if (me && path.Count == 2 && path[1] == "friends") return new GraphResult(NoFriends());
+            if (me && path.Count == 2 && path[1] == "friends") return new GraphResult(Friends());
             if (path.Count == 2 && path[1] == "picture") return new GraphResult(null, null, new Texture2D());
             return new GraphResult(null, "Unsupported Graph request: " + query);
         }
 
-        static Dictionary<string, object> NoFriends() => new Dictionary<string, object> { ["data"] = new List<object>(), ["summary"] = new Dictionary<string, object> { ["total_count"] = 0 } };
+        static Dictionary<string, object> Friends()
+        {
+            List<object> friends = Setting("FB_USER_FRIENDS", "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(f => f.Split(':', 2))
+                .Select(f => (object)new Dictionary<string, object> { ["id"] = f[0].Trim(), ["name"] = f.Length > 1 ? f[1].Trim() : "", ["installed"] = true,
+                    ["picture"] = new Dictionary<string, object> { ["data"] = new Dictionary<string, object> { ["url"] = "" } } }).ToList();
+            return new Dictionary<string, object> { ["data"] = friends, ["summary"] = new Dictionary<string, object> { ["total_count"] = friends.Count } };
+        }
 
         public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
         {

@@ -134,7 +134,7 @@ namespace Player
 
         public static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
-        // Prints the path and text of each active Text under the path (the whole scene without one): the screen.
+        // Prints the path and text of each active Text and InputField under the path (the whole scene without one): the screen.
         public void Show(string path)
         {
             GameObject under = path == null ? null : Lookup(path);
@@ -142,6 +142,9 @@ namespace Player
             foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(x => x.isActiveAndEnabled))
                 if (under == null || text.transform.IsChildOf(under.transform))
                     output.WriteLine(PathOf(text.transform) + ": " + text.text);
+            foreach (InputField field in UnityEngine.Object.FindObjectsOfType<InputField>().Where(x => x.isActiveAndEnabled))
+                if (under == null || field.transform.IsChildOf(under.transform))
+                    output.WriteLine(PathOf(field.transform) + ": " + field.text);
         }
     }
 }

@@ -3,6 +3,8 @@
 // blank-scene rules make the rest.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Player
@@ -30,6 +32,7 @@ namespace Player
                 Inactive("FantasyLobby/dailyBonusUI", typeof(DailyBonus));
                 Add("FantasyLobby", typeof(FantasyLobby), typeof(BgScrollController));
                 Inactive("LobbyUI/advertisingUI", typeof(AdvertisingUI));
+                Add("LobbyUI/friendsUI/friendScrollContent/Button_Who'sPlay?");   // the friend list's first row, kept when it is refilled
                 Add("LobbyUI/friendsUI", typeof(FriendsUI));
                 Add("LobbyUI", typeof(LobbyUI), typeof(Online), typeof(CountryFlag));
                 Add("Lobby_AudioPool", typeof(Lobby_AudioPool));
@@ -56,7 +59,11 @@ namespace Player
             Inactive("Fantasy/Loading/circleLoading");
             Inactive("Fantasy/Loading/information");
             Add("Fantasy/Loading", typeof(Loading));
-            Inactive("Fantasy/Layer/playerInfo", typeof(PlayerInfoUI));
+            // The profile's avatar buttons, one a head picture, and the play record's small icons, one a game of the game set.
+            PlayerInfoUI playerInfo = Inactive("Fantasy/Layer/playerInfo", typeof(PlayerInfoUI)).GetComponent<PlayerInfoUI>();
+            Fill(playerInfo.profilePage, "avatarToggleList", Enumerable.Range(0, 10)
+                .Select(i => playerInfo.profilePage.transform.Find("avatarChangePage/Selectyouravatar/head" + i).GetComponent<UnityEngine.UI.Button>()));
+            Fill(playerInfo.recodePage, "smallIconList", Enumerable.Range(0, 15).Select(i => new Sprite()));
             Inactive("Fantasy/Layer/messageBox", typeof(MessageBox));
             Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
             Inactive("Fantasy/Layer/mailBox", typeof(MailBox));
@@ -85,6 +92,12 @@ namespace Player
             Root("Tables", typeof(Tables));
             Root("AssetBundleManager", typeof(BaseLoader));
             Root("LoginMgr", typeof(LoginMgr));
+        }
+
+        // A private serialized list of a component, filled as the editor's scene data would.
+        static void Fill<T>(Component c, string field, IEnumerable<T> items)
+        {
+            ((List<T>)c.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c)).AddRange(items);
         }
 
         public static GameObject Root(string name, params Type[] components)
