@@ -130,7 +130,7 @@ namespace GameServer
             Account a = r.player;
             if (a == null) { Reply(100, Failed("Wrong account or password.")); return; }
             Reply(100, D("Result", 1L, "Token", a.token, "IAPType", 0L, "FaceBookLinkURL", "", "MOL_URL_Link", "",
-                "GiftCount", 0L, "FriendInvitedCount", 0L, "PrivateChatPlayerCount", 0L, "PlayerData", a.PlayerData(), "MissionCount", 0L));
+                "GiftCount", 0L, "FriendInvitedCount", 0L, "PrivateChatPlayerCount", 0L, "PlayerData", a.PlayerData(), "MissionCount", MissionCount(a)));
         }
 
         void Player(Request r)
@@ -138,40 +138,16 @@ namespace GameServer
             Account a = r.player;
             switch (r.comm)
             {
-                case 101: Reply(101, D("PlayerData", a.PlayerData(), "MissionCount", 0L)); break;
+                case 101: Reply(101, D("PlayerData", a.PlayerData(), "MissionCount", MissionCount(a))); break;
                 case 206: Reply(206, D("GiftCount", 0L, "FriendInvitedCount", 0L, "PrivateChatPlayerCount", 0L)); break;
-                case 201: DailyBonus(a); break;
-                case 202: Reply(202, D("AdvertisementList", new List<object>())); break;
-                case 210:
-                    Reply(210, D("CurrentSignUpDate", a.CurrentSignUpDate, "SignUpRewardIdx", a.SignUpRewardIdx,
-                        "SignInAwardList", Enumerable.Range(1, 7).Select(i => (object)new List<object> { 1000L * i, 0L }).ToList()));
-                    break;
-                case 117: Reply(117, D("HasRewardBoardTypeList", Enumerable.Range(0, 4).Select(i => (object)new List<object>()).ToList())); break;
-                case 136: Reply(136, D("MissionCount", 0L)); break;
                 case 502: Reply(502, D("FriendList", new List<object>())); break; // the stand-in's players make no friends
-                case 125: Reply(125, D()); break; // the lobby's coin-button state: the client has no handler for it
                 case 135: GameSet(a); break;
                 case 707: GetOtherGameInfo(r, a); break;
-                case 126: UseGold(r, a); break;
                 case 110: FacebookBinding(r, a); break;
                 default:
-                    if (!Slot(r, a)) Console.Error.WriteLine("GameServer: command " + r.comm + " is not served by the stand-in");
+                    if (!Bonuses(r, a) && !Shop(r, a) && !Slot(r, a)) Console.Error.WriteLine("GameServer: command " + r.comm + " is not served by the stand-in");
                     break;
             }
-        }
-
-        // The day's bonus on the first request of a day: (basic + level) coins, seven days in a row at most.
-        void DailyBonus(Account a)
-        {
-            long day = State.Now / 86400;
-            if (a.LastDailyBonusDay == day) { Reply(201, D("HasBonus", 0L)); return; }
-            a.LoginCount = a.LastDailyBonusDay == day - 1 ? Math.Min(a.LoginCount + 1, 6) : 0;
-            a.LastDailyBonusDay = day;
-            var basic = Enumerable.Range(1, 7).Select(i => (object)(1000L * i)).ToList();
-            long basicReward = (long)basic[(int)a.LoginCount], levelReward = 100 * a.LV;
-            a.Coin += basicReward + levelReward;
-            Reply(201, D("HasBonus", 1L, "IsBonusMax", a.LoginCount >= 6 ? 1L : 0L, "LoginCount", a.LoginCount, "BasicRewardList", basic,
-                "BasicReward", basicReward, "LevelReward", levelReward, "FriendReward", 0L, "FriendCount", 0L, "VipFold", 0L));
         }
 
         void GameSet(Account a)
@@ -180,24 +156,6 @@ namespace GameServer
                 "isOpen", 1L, "isComingSoon", 0L, "NewGame", 0L, "HotGame", 0L, "LevelLimit", g.LevelLimit, "PID", g.PID, "Price", g.Price,
                 "betSort", "1|100$0;2|500$0;3|1000$0;4|5000$0;5|10000$0;6|50000$0")).ToList();
             Reply(135, D("GameSetVersion", 1L, "PlayerSlotUnlockData", a.unlockedGames.Cast<object>().ToList(), "Result", result));
-        }
-
-        // Gold paid for an item; type 2 unlocks the game whose PID was sent. The stand-in sells nothing else
-        // for gold (no coins, no lucky-wheel spins), so it refuses the other types without taking any.
-        void UseGold(Request r, Account a)
-        {
-            long price = long.Parse(r.Get("Price") ?? "0"), type = long.Parse(r.Get("Type") ?? "0");
-            if (type != 2) { Reply(126, D("Result", 0L, "Type", type)); return; }
-            Game game = type == 2 ? state.games.FirstOrDefault(g => g.PID.ToString() == r.Get("PID")) : null;
-            bool paid = a.Gold >= price && (type != 2 || (game != null && game.Price == price));
-            if (!paid) { Reply(126, D("Result", 0L, "Type", type)); return; }
-            a.Gold -= price;
-            Reply(126, D("Result", 1L, "Type", type, "Gold", a.Gold, "Coin", a.Coin));
-            if (type == 2)
-            {
-                a.unlockedGames.Add(game.GameID);
-                Reply(145, D("GameID", game.GameID, "Gold", a.Gold));
-            }
         }
     }
 }

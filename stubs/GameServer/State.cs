@@ -13,6 +13,18 @@ namespace GameServer
         public long GameNo;   // the game last launched (GetOtherGameInfo 707)
         public string PlayerName = "", FB = "", Country = "TW";
         public readonly List<long> unlockedGames = new List<long>();
+        // The shop: the day the free package was taken, the monthly packages bought, the activity offers bought by PID.
+        public long FreePackageDay = -1;
+        public readonly List<MonthPackage> monthPackages = new List<MonthPackage>();
+        public readonly Dictionary<long, long> bought = new Dictionary<long, long>();
+        public long Bought(long pid) { return bought.TryGetValue(pid, out long n) ? n : 0; }
+        // The bonuses: the day's scores (total win, biggest win, spins), all spins, the ranking prizes won, the day
+        // of the last top-1 bulletin seen, the missions and the achievements' grades.
+        public readonly long[] dayScore = new long[3];
+        public long Spins, Top1Day = -1;
+        public readonly List<RankReward> rankRewards = new List<RankReward>();
+        public readonly List<Mission> missions = Commands.NewMissions();
+        public readonly long[] achievementGrades = new long[2];
 
         public Dictionary<string, object> PlayerData()
         {
@@ -20,12 +32,25 @@ namespace GameServer
             {
                 ["GID"] = GID, ["PlayerName"] = PlayerName, ["FB"] = FB, ["Coin"] = Coin, ["Gold"] = Gold,
                 ["LV"] = LV, ["EXP"] = EXP, ["VIP"] = VIP, ["VIP_EXP"] = VIP_EXP, ["ProfilePic"] = ProfilePic,
-                ["Country"] = Country, ["FreeWheelTime"] = FreeWheelTime, ["ContinuousDailyLoginCountForLuckyWheel"] = 0L,
+                ["Country"] = Country, ["FreeWheelTime"] = FreeWheelTime, ["ContinuousDailyLoginCountForLuckyWheel"] = LoginCount + 1,
                 ["Gemstone"] = 0L, ["ContestCoin"] = 0L, ["isCreatedWebSiteAccount"] = isCreatedWebSiteAccount,
                 ["FirstSignUpDate"] = FirstSignUpDate, ["CurrentSignUpDate"] = CurrentSignUpDate, ["SignUpRewardIdx"] = SignUpRewardIdx,
             };
         }
     }
+
+    // A monthly package: the day it was bought and the daily payments left.
+    public class MonthPackage { public long start, daysLeft; }
+
+    // An activity offer of the shop: coins for money until its end (0: none), a limit of purchases a player (0: none).
+    public class Offer { public long PID, TimeEnd, Limit, Coin; public string IAPID; }
+
+    // A ranking prize: the day and board, the place and score, the coins, whether taken.
+    public class RankReward { public long day, board, no, score, prize; public bool taken; }
+
+    // A mission: its category (0 rookie, 1 daily, 2 challenge, 3 three days), the spins it needs, its coins, the
+    // lobby system it goes to; done (a rookie one), taken, and the coins it paid.
+    public class Mission { public long id, type, need, coin, goTo, prize; public bool done, taken; }
 
     public class Game
     {
@@ -42,6 +67,16 @@ namespace GameServer
         // The slot games of the game set: games 1 to 15, the last ones locked behind a level or gold.
         public readonly List<Game> games = Enumerable.Range(1, 15)
             .Select(i => new Game(i, i <= 10 ? 1 : 5 * (i - 9), i > 10 ? 1000 + i : 0, i > 10 ? 5 : 0)).ToList();
+
+        // The shop's activity offer, and the billing receipts already credited.
+        public readonly List<Offer> offers = new List<Offer> { new Offer { PID = 401, IAPID = "gold_150", TimeEnd = Now + 7 * 86400, Limit = 1, Coin = 300000 } };
+        public readonly HashSet<string> purchaseTokens = new HashSet<string>();
+        // The day whose scores the rankings hold, the first of its total-win board once it closed, the games'
+        // jackpots, the big wins of the marquee.
+        public long rankDay = Now / 86400;
+        public readonly List<Account> top1 = new List<Account>();
+        public readonly Dictionary<long, long> jackpots = new Dictionary<long, long>();
+        public readonly List<List<object>> bigWins = new List<List<object>>();
 
         public static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
 

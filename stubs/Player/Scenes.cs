@@ -3,6 +3,7 @@
 // blank-scene rules make the rest.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Player
@@ -58,7 +59,14 @@ namespace Player
             Add("Fantasy/Loading", typeof(Loading));
             Inactive("Fantasy/Layer/playerInfo", typeof(PlayerInfoUI));
             Inactive("Fantasy/Layer/messageBox", typeof(MessageBox));
-            Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
+            // The shop's tabs (gold, coin, activity, gift package: the ActivityFlag each sends is its ShopTypeEnum value),
+            // its pages in that order, and a picture of each kind of item, are the scene's data.
+            GameObject shop = Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
+            foreach (string tab in new[] { "Gold", "Coin", "Activity", "GiftPackage" }) Add("Fantasy/Layer/coinShop/GroupBtn/Viewport/Content/" + tab, typeof(UnityEngine.UI.Button));
+            Fill(shop.GetComponent<FantasyCashUI>(), "shopTypeConstList", 0, 1, 2, 3);
+            Fill(shop.GetComponent<FantasyCashUI>(), "shopPageList", new[] { "goldPage", "coinPage", "activityPage", "giftPackagePage" }.Select(p => Add("Fantasy/Layer/coinShop/" + p)).ToArray());
+            Fill(shop.GetComponent<FantasyCashUI>(), "goldImgList", new Sprite());
+            Fill(shop.GetComponent<FantasyCashUI>(), "coinImgList", new Sprite());
             Inactive("Fantasy/Layer/mailBox", typeof(MailBox));
             Inactive("Fantasy/Layer/topInfo/n_TopInfo", typeof(TopInfoNormal));
             Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
@@ -85,6 +93,16 @@ namespace Player
             Root("Tables", typeof(Tables));
             Root("AssetBundleManager", typeof(BaseLoader));
             Root("LoginMgr", typeof(LoginMgr));
+        }
+
+        // A serialized list or array of a component, filled as the scene holds it.
+        public static void Fill(Component c, string field, params object[] items)
+        {
+            var f = c.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            var list = (System.Collections.IList)(f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), items.Length) : f.GetValue(c));
+            for (int i = 0; i < items.Length; i++)
+                if (f.FieldType.IsArray) list[i] = items[i]; else list.Add(items[i]);
+            f.SetValue(c, list);
         }
 
         public static GameObject Root(string name, params Type[] components)
