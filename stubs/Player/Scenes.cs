@@ -24,10 +24,18 @@ namespace Player
             ["lobby"] = () =>
             {
                 Inactive("FantasyLobby/contest", typeof(ContestUI));
-                Add("FantasyLobby/luckyWheel", typeof(LuckyWheel));
+                // The wheel's three wheels, their level-up effects and the pins' grey pictures are the scene's data.
+                LuckyWheel wheel = Add("FantasyLobby/luckyWheel", typeof(LuckyWheel)).GetComponent<LuckyWheel>();
+                Fill(wheel, "WheelGameObject", new[] { "green", "blue", "red" }.Select(w => Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + w)).ToArray());
+                Fill(wheel, "ChangeWheelEffect", new[] { "green", "blue", "red" }.Select(w => Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + w + "/levelUp")).ToArray());
+                Fill(wheel, "ArrowSpriteList_G", new Sprite(), new Sprite(), new Sprite());
                 Inactive("FantasyLobby/billBoard", typeof(BillBoard));
                 Inactive("FantasyLobby/mission", typeof(NewMission));
-                Inactive("FantasyLobby/signInAward", typeof(SignInAward));
+                // The sign-in award's seven days and its coin picture are the scene's data.
+                SignInAward signIn = Inactive("FantasyLobby/signInAward", typeof(SignInAward)).GetComponent<SignInAward>();
+                Fill(signIn, "giftList", Enumerable.Range(1, 7).Select(i => Add("FantasyLobby/signInAward/day" + i)).ToArray());
+                Fill(signIn, "coinImgList", new Sprite());
+                Fill(signIn, "g_coinImgList", new Sprite());
                 Inactive("FantasyLobby/dailyBonusUI", typeof(DailyBonus));
                 Add("FantasyLobby", typeof(FantasyLobby), typeof(BgScrollController));
                 Inactive("LobbyUI/advertisingUI", typeof(AdvertisingUI));
@@ -78,6 +86,9 @@ namespace Player
             GameObject setting = Inactive("Fantasy/Layer/setting", typeof(Setting));
             setting.GetComponent<Setting>().languageList.AddRange(new[] { "zhTW", "EN", "zhCN" });
             setting.transform.Find("LangList").GetComponent<UnityEngine.UI.Dropdown>().AddOptions(new List<string> { "1900011", "1900012", "1900013" });
+            // The settings' music, sound and vibrate switches and their on/off texts are the scene's data.
+            foreach (string item in new[] { "Music", "Sound", "Vibrate" })
+                setting.GetComponent<Setting>().sliderTextList.Add(Add("Fantasy/Layer/setting/Slider/" + item, typeof(UnityEngine.UI.Slider)).transform.Find("Text").GetComponent<UnityEngine.UI.Text>());
             Inactive("Fantasy/Layer/vipUI", typeof(VIPUI));
             Inactive("Fantasy/Layer/contestGameUI", typeof(ContestGameUI));
             Add("Fantasy/Layer/rewardUI", typeof(RewardUI));
