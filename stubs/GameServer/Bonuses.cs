@@ -130,19 +130,20 @@ namespace GameServer
 
         // One turn of the three wheels (coins, Facebook coins, VIP multiple) of a spin type (1 free, 2 paid) and
         // level, read from the wheel tables: the pins fall on the wheels at random (two on the first at most, three
-        // on the others), each pin wins the segment after the last; the Facebook wheel pays only a Facebook player,
-        // the VIP wheel only a VIP. The win is (coins + Facebook coins) times the multiples, paid at once.
+        // on the others), on a locked wheel only when the others are full (the Facebook wheel is open to a Facebook
+        // player, the VIP wheel to a VIP) where they win nothing; each pin wins the segment after the last. The win is (coins + Facebook coins) times the multiples, paid at once.
         Dictionary<string, object> WheelSpin(Account a, int spinType, int level)
         {
             var contents = new List<List<long>> { mainWheel.getMainWheelContent(spinType, level), fbWheel.getFBWheelContent(spinType, level),
                 vipWheel.getVIPWheelContent(a.VIP).Select(x => (long)x).ToList() };
             int[] room = { 2, 3, 3 }, segments = { 16, 10, 6 };
+            bool[] locked = { false, a.FB == "", a.VIP == 0 };
             long[] pins = new long[3];
             for (int p = spinType == 1 ? (int)Math.Min(a.LoginCount + 1, 3) : 5; p > 0; p--)
             {
-                int w;
-                do w = random.Next(3); while (pins[w] >= room[w]);
-                pins[w]++;
+                var free = Enumerable.Range(0, 3).Where(x => pins[x] < room[x]).ToList();
+                var open = free.Where(x => !locked[x]).ToList();
+                pins[(open.Count > 0 ? open : free)[random.Next((open.Count > 0 ? open : free).Count)]]++;
             }
             var index = new List<object>();
             var awards = new List<List<object>>();
@@ -150,11 +151,10 @@ namespace GameServer
             for (int w = 0; w < 3; w++)
             {
                 int at = random.Next(segments[w]);
-                bool locked = (w == 1 && a.FB == "") || (w == 2 && a.VIP == 0);
                 index.Add((long)at);
                 awards.Add(Enumerable.Range(0, (int)pins[w]).Select(j =>
                 {
-                    if (locked) return (object)0L;
+                    if (locked[w]) return (object)0L;
                     long value = contents[w][(at + j) % contents[w].Count];
                     sums[w] += value;
                     return w < 2 ? D("Coins", value) : D("Multiple", value);
