@@ -26,6 +26,18 @@ namespace GameServer
         public readonly Dictionary<long, long> giftSent = new Dictionary<long, long>();
         public readonly List<Message> messages = new List<Message>();
         public readonly Dictionary<long, PlayRecord> records = new Dictionary<long, PlayRecord>();
+        // The shop: the day the free package was taken, the monthly packages bought, the activity offers bought by PID.
+        public long FreePackageDay = -1;
+        public readonly List<MonthPackage> monthPackages = new List<MonthPackage>();
+        public readonly Dictionary<long, long> bought = new Dictionary<long, long>();
+        public long Bought(long pid) { return bought.TryGetValue(pid, out long n) ? n : 0; }
+        // The bonuses: the day's scores (total win, biggest win, spins), all spins, the ranking prizes won, the day
+        // of the last top-1 bulletin seen, the missions and the achievements' grades.
+        public readonly long[] dayScore = new long[3];
+        public long Spins, Top1Day = -1;
+        public readonly List<RankReward> rankRewards = new List<RankReward>();
+        public readonly List<Mission> missions = Commands.NewMissions();
+        public readonly long[] achievementGrades = new long[2];
 
         public Dictionary<string, object> PlayerData()
         {
@@ -33,12 +45,25 @@ namespace GameServer
             {
                 ["GID"] = GID, ["PlayerName"] = PlayerName, ["FB"] = FB, ["Coin"] = Coin, ["Gold"] = Gold,
                 ["LV"] = LV, ["EXP"] = EXP, ["VIP"] = VIP, ["VIP_EXP"] = VIP_EXP, ["ProfilePic"] = ProfilePic,
-                ["Country"] = Country, ["FreeWheelTime"] = FreeWheelTime, ["ContinuousDailyLoginCountForLuckyWheel"] = 0L,
+                ["Country"] = Country, ["FreeWheelTime"] = FreeWheelTime, ["ContinuousDailyLoginCountForLuckyWheel"] = LoginCount + 1,
                 ["Gemstone"] = 0L, ["ContestCoin"] = 0L, ["isCreatedWebSiteAccount"] = isCreatedWebSiteAccount,
                 ["FirstSignUpDate"] = FirstSignUpDate, ["CurrentSignUpDate"] = CurrentSignUpDate, ["SignUpRewardIdx"] = SignUpRewardIdx,
             };
         }
     }
+
+    // A monthly package: the day it was bought and the daily payments left.
+    public class MonthPackage { public long start, daysLeft; }
+
+    // An activity offer of the shop: coins for money until its end (0: none), a limit of purchases a player (0: none).
+    public class Offer { public long PID, TimeEnd, Limit, Coin; public string IAPID; }
+
+    // A ranking prize: the day and board, the place and score, the coins, whether taken.
+    public class RankReward { public long day, board, no, score, prize; public bool taken; }
+
+    // A mission: its category (0 rookie, 1 daily, 2 challenge, 3 three days), the spins it needs, its coins, the
+    // lobby system it goes to; done (a rookie one), taken, and the coins it paid.
+    public class Mission { public long id, type, need, coin, goTo, prize; public bool done, taken; }
 
     public class Game
     {
@@ -84,6 +109,15 @@ namespace GameServer
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
             File.WriteAllText(path, JsonSerializer.Serialize(this, json));
         }
+        // The shop's activity offer, and the billing receipts already credited.
+        public readonly List<Offer> offers = new List<Offer> { new Offer { PID = 401, IAPID = "gold_150", TimeEnd = Now + 7 * 86400, Limit = 1, Coin = 300000 } };
+        public readonly HashSet<string> purchaseTokens = new HashSet<string>();
+        // The day whose scores the rankings hold, the first of its total-win board once it closed, the games'
+        // jackpots, the big wins of the marquee.
+        public long rankDay = Now / 86400;
+        public readonly List<Account> top1 = new List<Account>();
+        public readonly Dictionary<long, long> jackpots = new Dictionary<long, long>();
+        public readonly List<List<object>> bigWins = new List<List<object>>();
 
         public static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
 

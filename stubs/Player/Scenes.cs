@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 namespace Player
@@ -25,10 +24,20 @@ namespace Player
             ["lobby"] = () =>
             {
                 Inactive("FantasyLobby/contest", typeof(ContestUI));
-                Add("FantasyLobby/luckyWheel", typeof(LuckyWheel));
+                // The wheel's three wheels, their level-up effects and the pins' grey pictures are the scene's data.
+                LuckyWheel wheel = Add("FantasyLobby/luckyWheel", typeof(LuckyWheel)).GetComponent<LuckyWheel>();
+                Fill(wheel, "WheelGameObject", new[] { "green", "blue", "red" }.Select(w => Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + w)).ToArray());
+                Fill(wheel, "ChangeWheelEffect", new[] { "green", "blue", "red" }.Select(w => Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + w + "/levelUp")).ToArray());
+                Fill(wheel, "ArrowSpriteList_G", new Sprite(), new Sprite(), new Sprite());
+                foreach (var (color, pads) in new[] { ("green", 16), ("blue", 10), ("red", 6) })
+                    for (int i = 0; i < pads; i++) Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + color + "/Image (1)/lightPads/" + i, typeof(UnityEngine.UI.Image));
                 Inactive("FantasyLobby/billBoard", typeof(BillBoard));
                 Inactive("FantasyLobby/mission", typeof(NewMission));
-                Inactive("FantasyLobby/signInAward", typeof(SignInAward));
+                // The sign-in award's seven days and its coin picture are the scene's data.
+                SignInAward signIn = Inactive("FantasyLobby/signInAward", typeof(SignInAward)).GetComponent<SignInAward>();
+                Fill(signIn, "giftList", Enumerable.Range(1, 7).Select(i => Add("FantasyLobby/signInAward/day" + i)).ToArray());
+                Fill(signIn, "coinImgList", new Sprite());
+                Fill(signIn, "g_coinImgList", new Sprite());
                 Inactive("FantasyLobby/dailyBonusUI", typeof(DailyBonus));
                 Add("FantasyLobby", typeof(FantasyLobby), typeof(BgScrollController));
                 Inactive("LobbyUI/advertisingUI", typeof(AdvertisingUI));
@@ -62,10 +71,17 @@ namespace Player
             // The profile's avatar buttons, one a head picture, and the play record's small icons, one a game of the game set.
             PlayerInfoUI playerInfo = Inactive("Fantasy/Layer/playerInfo", typeof(PlayerInfoUI)).GetComponent<PlayerInfoUI>();
             Fill(playerInfo.profilePage, "avatarToggleList", Enumerable.Range(0, 10)
-                .Select(i => playerInfo.profilePage.transform.Find("avatarChangePage/Selectyouravatar/head" + i).GetComponent<UnityEngine.UI.Button>()));
-            Fill(playerInfo.recodePage, "smallIconList", Enumerable.Range(0, 15).Select(i => new Sprite()));
+                .Select(i => playerInfo.profilePage.transform.Find("avatarChangePage/Selectyouravatar/head" + i).GetComponent<UnityEngine.UI.Button>()).ToArray());
+            Fill(playerInfo.recodePage, "smallIconList", Enumerable.Range(0, 15).Select(i => new Sprite()).ToArray());
             Inactive("Fantasy/Layer/messageBox", typeof(MessageBox));
-            Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
+            // The shop's tabs (gold, coin, activity, gift package: the ActivityFlag each sends is its ShopTypeEnum value),
+            // its pages in that order, and a picture of each kind of item, are the scene's data.
+            GameObject shop = Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
+            foreach (string tab in new[] { "Gold", "Coin", "Activity", "GiftPackage" }) Add("Fantasy/Layer/coinShop/GroupBtn/Viewport/Content/" + tab, typeof(UnityEngine.UI.Button));
+            Fill(shop.GetComponent<FantasyCashUI>(), "shopTypeConstList", 0, 1, 2, 3);
+            Fill(shop.GetComponent<FantasyCashUI>(), "shopPageList", new[] { "goldPage", "coinPage", "activityPage", "giftPackagePage" }.Select(p => Add("Fantasy/Layer/coinShop/" + p)).ToArray());
+            Fill(shop.GetComponent<FantasyCashUI>(), "goldImgList", new Sprite());
+            Fill(shop.GetComponent<FantasyCashUI>(), "coinImgList", new Sprite());
             Inactive("Fantasy/Layer/mailBox", typeof(MailBox));
             Inactive("Fantasy/Layer/topInfo/n_TopInfo", typeof(TopInfoNormal));
             Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
@@ -77,6 +93,9 @@ namespace Player
             GameObject setting = Inactive("Fantasy/Layer/setting", typeof(Setting));
             setting.GetComponent<Setting>().languageList.AddRange(new[] { "zhTW", "EN", "zhCN" });
             setting.transform.Find("LangList").GetComponent<UnityEngine.UI.Dropdown>().AddOptions(new List<string> { "1900011", "1900012", "1900013" });
+            // The settings' music, sound and vibrate switches and their on/off texts are the scene's data.
+            foreach (string item in new[] { "Music", "Sound", "Vibrate" })
+                setting.GetComponent<Setting>().sliderTextList.Add(Add("Fantasy/Layer/setting/Slider/" + item, typeof(UnityEngine.UI.Slider)).transform.Find("Text").GetComponent<UnityEngine.UI.Text>());
             Inactive("Fantasy/Layer/vipUI", typeof(VIPUI));
             Inactive("Fantasy/Layer/contestGameUI", typeof(ContestGameUI));
             Add("Fantasy/Layer/rewardUI", typeof(RewardUI));
@@ -94,10 +113,14 @@ namespace Player
             Root("LoginMgr", typeof(LoginMgr));
         }
 
-        // A private serialized list of a component, filled as the editor's scene data would.
-        static void Fill<T>(Component c, string field, IEnumerable<T> items)
+        // A serialized list or array of a component, filled as the scene holds it.
+        public static void Fill(Component c, string field, params object[] items)
         {
-            ((List<T>)c.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c)).AddRange(items);
+            var f = c.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            var list = (System.Collections.IList)(f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), items.Length) : f.GetValue(c));
+            for (int i = 0; i < items.Length; i++)
+                if (f.FieldType.IsArray) list[i] = items[i]; else list.Add(items[i]);
+            f.SetValue(c, list);
         }
 
         public static GameObject Root(string name, params Type[] components)
