@@ -14,6 +14,7 @@ namespace Player
         // The rows of "gamescene", one a game, picked by Fantasy.instance.gameID.
         public static readonly Dictionary<int, Action> games = new Dictionary<int, Action>
         {
+            [4] = G4,
         };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
@@ -61,7 +62,9 @@ namespace Player
             Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
             Inactive("Fantasy/Layer/mailBox", typeof(MailBox));
             Inactive("Fantasy/Layer/topInfo/n_TopInfo", typeof(TopInfoNormal));
-            Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
+            // The pay-table button's two looks (closed, open) are the scene's sprites.
+            Serialized<Sprite>(Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame)).GetComponent<TopInfoUIGame>(), "changTableSprite")
+                .AddRange(new[] { new Sprite(), new Sprite() });
             Add("Fantasy/Layer/topInfo", typeof(TopInfo));
             Inactive("Fantasy/Layer/vipMessage", typeof(VipMessage));
             Add("Fantasy/Layer/winEffectUI", typeof(WinEffectUI));
@@ -112,6 +115,58 @@ namespace Player
             go.SetActive(false);
             foreach (Type t in components) go.AddComponent(t);
             return go;
+        }
+
+        // Game 4: "MainGame" holds the controller and its web service; five columns of two strips of three slots, their
+        // animation slots and the 25 lines stand beside the column and line controllers. The symbol prefabs carry
+        // their picture's name as a label, the info pages their number.
+        static void G4()
+        {
+            for (int c = 0; c < 5; c++)
+                for (int r = 0; r < 3; r++)
+                {
+                    Add("MainGame/columnCtrl/" + c + "/1/" + r);
+                    Add("MainGame/columnCtrl/" + c + "/2/" + r);
+                    Add("MainGame/AnimSlot/" + c + "/" + r);
+                }
+            for (int i = 0; i < 25; i++) Add("MainGame/Line/" + i);
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject page = Add("MainGame/payTable/Page/" + i, typeof(UnityEngine.UI.Text));
+                page.GetComponent<UnityEngine.UI.Text>().text = "page " + (i + 1);
+                page.SetActive(i == 0);
+                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
+            }
+            Inactive("MainGame/payTable", typeof(G4InfoPage));
+            foreach (string name in new[] { "10", "50", "100", "Auto" }) Add("MainGame/autoPanelObj/" + name, typeof(UnityEngine.UI.Button));
+            Inactive("MainGame/freeSpinCount");
+            Inactive("MainGame/jpOddsPanel");
+            Inactive("MainGame/bonusGame/FreeSpinOpening");
+            Inactive("MainGame/bonusGame/FreeSpinEnding");
+            GameObject main = Add("MainGame", typeof(G4MainGame), typeof(G4WebService));
+            G4MainGame game = main.GetComponent<G4MainGame>();
+            for (int c = 0; c < 5; c++) game.columnCtrl.columnList.Add(Add("MainGame/columnCtrl/" + c, typeof(G4Column)).GetComponent<G4Column>());
+            game.gameUI.freeSpinCountTxt.transform.SetParent(game.gameUI.freeSpinCount.transform);
+            game.gameUI.jpCountTxt.transform.SetParent(game.gameUI.jpOddsPanel.transform);
+            List<GameObject> winEffectPanels = Serialized<GameObject>(game.bonusGame.gameObject.AddComponent<G4FreeGame>(), "winEffectPanelList");
+            for (int i = 0; i < 2; i++) winEffectPanels.Add(Inactive("MainGame/bonusGame/winEffect/" + i));
+            Transform prefabs = Root("G4Prefabs").transform;
+            for (int i = 0; i < 8; i++)
+            {
+                string name = ((G4SymbolType)i).ToString();
+                GameObject symbol = prefabs.Find(name).gameObject;
+                symbol.AddComponent<UnityEngine.UI.Text>().text = name;
+                game.gameUI.symbolList.Add(symbol);
+                game.gameUI.symbolAnimList.Add(prefabs.Find("Anim" + name).gameObject);
+            }
+            prefabs.gameObject.SetActive(false);
+        }
+
+        // A serialized list of a component, private or not (filled in the editor in Unity).
+        static List<T> Serialized<T>(object component, string field)
+        {
+            return (List<T>)component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                | System.Reflection.BindingFlags.NonPublic).GetValue(component);
         }
     }
 }
