@@ -86,8 +86,7 @@ namespace Player
             Inactive("Fantasy/Layer/mailBox", typeof(MailBox));
             Inactive("Fantasy/Layer/topInfo/n_TopInfo", typeof(TopInfoNormal));
             // The pay-table button's two looks (closed, open) are the scene's sprites.
-            Serialized<Sprite>(Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame)).GetComponent<TopInfoUIGame>(), "changTableSprite")
-                .AddRange(new[] { new Sprite(), new Sprite() });
+            Fill(Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame)).GetComponent<TopInfoUIGame>(), "changTableSprite", new Sprite(), new Sprite());
             Add("Fantasy/Layer/topInfo", typeof(TopInfo));
             Inactive("Fantasy/Layer/vipMessage", typeof(VipMessage));
             Add("Fantasy/Layer/winEffectUI", typeof(WinEffectUI));
@@ -184,8 +183,7 @@ namespace Player
             for (int c = 0; c < 5; c++) game.columnCtrl.columnList.Add(Add("MainGame/columnCtrl/" + c, typeof(G4Column)).GetComponent<G4Column>());
             game.gameUI.freeSpinCountTxt.transform.SetParent(game.gameUI.freeSpinCount.transform);
             game.gameUI.jpCountTxt.transform.SetParent(game.gameUI.jpOddsPanel.transform);
-            List<GameObject> winEffectPanels = Serialized<GameObject>(game.bonusGame.gameObject.AddComponent<G4FreeGame>(), "winEffectPanelList");
-            for (int i = 0; i < 2; i++) winEffectPanels.Add(Inactive("MainGame/bonusGame/winEffect/" + i));
+            Fill(game.bonusGame.gameObject.AddComponent<G4FreeGame>(), "winEffectPanelList", Inactive("MainGame/bonusGame/winEffect/0"), Inactive("MainGame/bonusGame/winEffect/1"));
             Transform prefabs = Root("G4Prefabs").transform;
             for (int i = 0; i < 8; i++)
             {
@@ -196,13 +194,6 @@ namespace Player
                 game.gameUI.symbolAnimList.Add(prefabs.Find("Anim" + name).gameObject);
             }
             prefabs.gameObject.SetActive(false);
-        }
-
-        // A serialized list of a component, private or not (filled in the editor in Unity).
-        static List<T> Serialized<T>(object component, string field)
-        {
-            return (List<T>)component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-                | System.Reflection.BindingFlags.NonPublic).GetValue(component);
         }
     }
 }
