@@ -287,7 +287,7 @@ public class G9MainGame : MonoBehaviour {
     }
 
     public void addWinMoney(long money) {
-        G9TweenTxt.valueTo(UI.WinMoneyText.gameObject, winMoneyCount, winMoneyCount + money, 0.3f, true);
+        TweenTxt.valueTo(UI.WinMoneyText.gameObject, winMoneyCount, winMoneyCount + money, 0.3f, true);
         winMoneyCount += money;
         UI.WinMoneyText.text = StringFromCommaNum(winMoneyCount);
     }
@@ -1080,6 +1080,10 @@ public class G9MainGame : MonoBehaviour {
             }
             CancelInvoke("closeAutoChose");
             Invoke("closeAutoChose", 2f);
+        }
+
+        void closeAutoChose(){
+            UI.MainGameAutoTable.SetActive(false);
         }
 
         void onClickAddAutoCount(int count){        

@@ -13,6 +13,7 @@ namespace GameServer
         public long GameNo;   // the game last launched (GetOtherGameInfo 707)
         public string PlayerName = "", FB = "", Country = "TW";
         public readonly List<long> unlockedGames = new List<long>();
+        public readonly List<long> G9LastBonus = new List<long>();   // G9's last bonus wins, the latest last
 
         public Dictionary<string, object> PlayerData()
         {

@@ -14,6 +14,7 @@ namespace Player
         // The rows of "gamescene", one a game, picked by Fantasy.instance.gameID.
         public static readonly Dictionary<int, Action> games = new Dictionary<int, Action>
         {
+            [9] = G9,
         };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
@@ -61,7 +62,10 @@ namespace Player
             Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
             Inactive("Fantasy/Layer/mailBox", typeof(MailBox));
             Inactive("Fantasy/Layer/topInfo/n_TopInfo", typeof(TopInfoNormal));
-            Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
+            GameObject gameTop = Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
+            // The game bar's pay-table button pictures (closed, open): a list that the editor fills.
+            var payTableSprites = (List<Sprite>)typeof(TopInfoUIGame).GetField("changTableSprite", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(gameTop.GetComponent<TopInfoUIGame>());
+            payTableSprites.AddRange(new[] { new Sprite { name = "PayTableClosed" }, new Sprite { name = "PayTableOpen" } });
             Add("Fantasy/Layer/topInfo", typeof(TopInfo));
             Inactive("Fantasy/Layer/vipMessage", typeof(VipMessage));
             Add("Fantasy/Layer/winEffectUI", typeof(WinEffectUI));
@@ -85,6 +89,60 @@ namespace Player
             Root("Tables", typeof(Tables));
             Root("AssetBundleManager", typeof(BaseLoader));
             Root("LoginMgr", typeof(LoginMgr));
+        }
+
+        // G9: the controller, its UI, web service and sounds on "MainGame". The scene's data: the bear pictures (one a
+        // BearType, each showing its colour number where its art would be) and the line pieces, kept under an inactive
+        // object as prefabs; the 36 slots of the board and of the bonus board; the five jackpot bears; the history and
+        // odds texts; the odds (the server stand-in's pay: 5, 10, 15 and 20 times the bet for 3 to 6 alike, each
+        // colour); the auto table's count buttons; the pay table's pages (G13InfoPage's, as G9 has no page script).
+        static void G9()
+        {
+            Inactive("MainGame/StopBtn");
+            Inactive("MainGame/Bonuslogo");
+            Inactive("MainGame/BonusGameJackPot");
+            foreach (string count in new[] { "10", "50", "100" }) Add("MainGame/MainGameAutoTable/" + count, typeof(UnityEngine.UI.Button));
+            for (int i = 0; i < 3; i++)
+            {
+                Add("MainGame/payTable/Page/" + i, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = "page " + (i + 1);
+                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
+                Add("MainGame/payTable/Page/" + i).SetActive(i == 0);
+            }
+            Inactive("MainGame/payTable", typeof(G13InfoPage));
+            Inactive("MainGame/Prefabs");
+            G9MainGameUI ui = Add("MainGame", typeof(G9MainGameUI)).GetComponent<G9MainGameUI>();
+            ui.BearItemList = new GameObject[8];
+            for (int i = 0; i < ui.BearItemList.Length; i++)
+            {
+                ui.BearItemList[i] = Add("MainGame/Prefabs/Bear" + i, typeof(UnityEngine.UI.Text));
+                ui.BearItemList[i].GetComponent<UnityEngine.UI.Text>().text = i.ToString();
+            }
+            ui.LineList = new GameObject[5];
+            ui.BearImageList = new GameObject[5];
+            ui.JackPotBearList = new Sprite[5];
+            for (int i = 0; i < 5; i++)
+            {
+                ui.LineList[i] = Add("MainGame/Prefabs/Line" + i);
+                ui.BearImageList[i] = Inactive("MainGame/BonusGameJackPot/Bear" + i);
+                ui.JackPotBearList[i] = new Sprite { name = "JackPotBear" + i };
+            }
+            ui.slotList = new GameObject[36];
+            ui.BonusSlotList = new GameObject[36];
+            for (int i = 0; i < 36; i++)
+            {
+                ui.slotList[i] = Add("MainGame/slotList/" + i);
+                ui.BonusSlotList[i] = Add("MainGame/BonusSlotList/" + i);
+            }
+            ui.HistoryTextList = new UnityEngine.UI.Text[5];
+            for (int i = 0; i < 5; i++) ui.HistoryTextList[i] = Add("MainGame/LastBonus/" + i, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+            ui.OddsTableText = new UnityEngine.UI.Text[20];
+            float[] odds = new float[20];
+            for (int i = 0; i < 20; i++)
+            {
+                ui.OddsTableText[i] = Add("MainGame/OddsTableText/" + i, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+                odds[i] = 5 * (i % 4 + 1);
+            }
+            Add("MainGame", typeof(G9WebService), typeof(G9AudioPool), typeof(G9MainGame)).GetComponent<G9MainGame>().OddsTable = odds;
         }
 
         public static GameObject Root(string name, params Type[] components)
