@@ -59,7 +59,7 @@ namespace GameServer
                 spin.win += pay;
                 winSymbol[round.ToString()] = new Dictionary<string, object>
                 {
-                    ["SymbolPos"] = List(lines, p => p), ["NewSymbol"] = List(lines, p => board[p]), ["LineWinPoint"] = pay,
+                    ["SymbolPos"] = PerLine(lines, p => p), ["NewSymbol"] = PerLine(lines, p => board[p]), ["LineWinPoint"] = pay,
                 };
                 if (popped.Count > 0) newSymbol[(round + 1).ToString()] = Positions(board, popped);
             }
@@ -83,7 +83,7 @@ namespace GameServer
                 if (lines.Count == 0 || round == BonusBoards) break;
                 long pay = lines.Sum(l => spin.Pay(l.Count));
                 won += pay;
-                wins[round.ToString()] = new Dictionary<string, object> { ["SymbolPos"] = List(lines, p => p), ["LineWinPoint"] = pay };
+                wins[round.ToString()] = new Dictionary<string, object> { ["SymbolPos"] = PerLine(lines, p => p), ["LineWinPoint"] = pay };
                 bears.Add(board[lines.Last().Last()]);
             }
             d["BonusNewSymbol"] = boards;
@@ -129,7 +129,7 @@ namespace GameServer
             return positions.ToDictionary(p => p.ToString(), p => (object)board[p]);
         }
 
-        static List<object> List(List<List<int>> lines, System.Func<int, long> value)
+        static List<object> PerLine(List<List<int>> lines, System.Func<int, long> value)
         {
             return lines.Select(l => (object)l.Select(p => (object)value(p)).ToList()).ToList();
         }

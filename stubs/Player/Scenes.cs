@@ -95,7 +95,8 @@ namespace Player
         // BearType, each showing its colour number where its art would be) and the line pieces, kept under an inactive
         // object as prefabs; the 36 slots of the board and of the bonus board; the five jackpot bears; the history and
         // odds texts; the odds (the server stand-in's pay: 5, 10, 15 and 20 times the bet for 3 to 6 alike, each
-        // colour); the auto table's count buttons; the pay table's pages (G13InfoPage's, as G9 has no page script).
+        // colour); the auto table's count buttons; the pay table's pages, each showing its number (G13InfoPage turns
+        // them, as G9 has no page script).
         static void G9()
         {
             Inactive("MainGame/StopBtn");
@@ -104,9 +105,10 @@ namespace Player
             foreach (string count in new[] { "10", "50", "100" }) Add("MainGame/MainGameAutoTable/" + count, typeof(UnityEngine.UI.Button));
             for (int i = 0; i < 3; i++)
             {
-                Add("MainGame/payTable/Page/" + i, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = "page " + (i + 1);
+                GameObject page = Add("MainGame/payTable/Page/" + i, typeof(UnityEngine.UI.Text));
+                page.GetComponent<UnityEngine.UI.Text>().text = "page " + (i + 1);
+                page.SetActive(i == 0);
                 Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
-                Add("MainGame/payTable/Page/" + i).SetActive(i == 0);
             }
             Inactive("MainGame/payTable", typeof(G13InfoPage));
             Inactive("MainGame/Prefabs");
