@@ -38,6 +38,7 @@ namespace GameServer
         public readonly List<RankReward> rankRewards = new List<RankReward>();
         public readonly List<Mission> missions = Commands.NewMissions();
         public readonly long[] achievementGrades = new long[2];
+        public readonly List<long> G9LastBonus = new List<long>();   // G9's last bonus wins, the latest last
 
         public Dictionary<string, object> PlayerData()
         {

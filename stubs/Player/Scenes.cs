@@ -16,6 +16,7 @@ namespace Player
         public static readonly Dictionary<int, Action> games = new Dictionary<int, Action>
         {
             [4] = G4,
+            [9] = G9,
         };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
@@ -123,6 +124,62 @@ namespace Player
             for (int i = 0; i < items.Length; i++)
                 if (f.FieldType.IsArray) list[i] = items[i]; else list.Add(items[i]);
             f.SetValue(c, list);
+        }
+
+        // G9: the controller, its UI, web service and sounds on "MainGame". The scene's data: the bear pictures (one a
+        // BearType, each showing its colour number where its art would be) and the line pieces, kept under an inactive
+        // object as prefabs; the 36 slots of the board and of the bonus board; the five jackpot bears; the history and
+        // odds texts; the odds (the server stand-in's pay: 5, 10, 15 and 20 times the bet for 3 to 6 alike, each
+        // colour); the auto table's count buttons; the pay table's pages, each showing its number (G13InfoPage turns
+        // them, as G9 has no page script).
+        static void G9()
+        {
+            Inactive("MainGame/StopBtn");
+            Inactive("MainGame/Bonuslogo");
+            Inactive("MainGame/BonusGameJackPot");
+            foreach (string count in new[] { "10", "50", "100" }) Add("MainGame/MainGameAutoTable/" + count, typeof(UnityEngine.UI.Button));
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject page = Add("MainGame/payTable/Page/" + i, typeof(UnityEngine.UI.Text));
+                page.GetComponent<UnityEngine.UI.Text>().text = "page " + (i + 1);
+                page.SetActive(i == 0);
+                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
+            }
+            Inactive("MainGame/payTable", typeof(G13InfoPage));
+            Inactive("MainGame/Prefabs");
+            G9MainGameUI ui = Add("MainGame", typeof(G9MainGameUI)).GetComponent<G9MainGameUI>();
+            ui.BearItemList = new GameObject[8];
+            for (int i = 0; i < ui.BearItemList.Length; i++)
+            {
+                ui.BearItemList[i] = Add("MainGame/Prefabs/Bear" + i, typeof(UnityEngine.UI.Text));
+                ui.BearItemList[i].GetComponent<UnityEngine.UI.Text>().text = i.ToString();
+            }
+            ui.LineList = new GameObject[5];
+            ui.BearImageList = new GameObject[5];
+            ui.JackPotBearList = new Sprite[5];
+            for (int i = 0; i < 5; i++)
+            {
+                ui.LineList[i] = Add("MainGame/Prefabs/Line" + i);
+                ui.BearImageList[i] = Inactive("MainGame/BonusGameJackPot/Bear" + i);
+                ui.JackPotBearList[i] = new Sprite { name = "JackPotBear" + i };
+            }
+            ui.slotList = new GameObject[36];
+            ui.BonusSlotList = new GameObject[36];
+            for (int i = 0; i < 36; i++)
+            {
+                ui.slotList[i] = Add("MainGame/slotList/" + i);
+                ui.BonusSlotList[i] = Add("MainGame/BonusSlotList/" + i);
+            }
+            ui.HistoryTextList = new UnityEngine.UI.Text[5];
+            for (int i = 0; i < 5; i++) ui.HistoryTextList[i] = Add("MainGame/LastBonus/" + i, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+            ui.OddsTableText = new UnityEngine.UI.Text[20];
+            float[] odds = new float[20];
+            for (int i = 0; i < 20; i++)
+            {
+                ui.OddsTableText[i] = Add("MainGame/OddsTableText/" + i, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+                odds[i] = 5 * (i % 4 + 1);
+            }
+            Add("MainGame", typeof(G9WebService), typeof(G9AudioPool), typeof(G9MainGame)).GetComponent<G9MainGame>().OddsTable = odds;
         }
 
         public static GameObject Root(string name, params Type[] components)
