@@ -39,9 +39,9 @@ public class G1ColumnCtrl : MonoBehaviour
     {
         for (int i = 0; i < columnList.Count; i++)
         {
-            // The delay comes before each column, so even column 0 waits 0.05 s.
-            yield return new WaitForSeconds(0.05f);
+            // Column 0 starts at once: a spin's answer arriving within the delay must find it spinning.
             columnList[i].startInit(i);
+            yield return new WaitForSeconds(0.05f);
         }
     }
 

@@ -42,8 +42,8 @@ public class G2ColumnCtrl : MonoBehaviour {
 
         for (int i = 0; i < columnList.Count; i++)
         {
-            yield return new WaitForSeconds(0.05f);
             columnList[i].startInit(i);
+            yield return new WaitForSeconds(0.05f);
         }
     }
 

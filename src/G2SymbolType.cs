@@ -16,4 +16,5 @@ public enum G2SymbolType
 	 BAR_WILD   ,        
 	 BAR_JACKPOT,        
 	 BAR_BONUS	,
+	 SCATTER = BAR_JACKPOT,
 }

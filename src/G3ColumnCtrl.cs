@@ -43,8 +43,8 @@ public class G3ColumnCtrl : MonoBehaviour
         jackPotRollFlag = false;
         for (int i = 0; i < columnList.Count; i++)
         {
-            yield return new WaitForSeconds(0.05f);
             columnList[i].startInit(i);
+            yield return new WaitForSeconds(0.05f);
         }
         
         
