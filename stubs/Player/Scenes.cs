@@ -3,7 +3,9 @@
 // blank-scene rules make the rest.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Player
 {
@@ -14,6 +16,9 @@ namespace Player
         // The rows of "gamescene", one a game, picked by Fantasy.instance.gameID.
         public static readonly Dictionary<int, Action> games = new Dictionary<int, Action>
         {
+            [1] = G1,
+            [2] = G2,
+            [3] = G3,
         };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
@@ -61,7 +66,9 @@ namespace Player
             Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
             Inactive("Fantasy/Layer/mailBox", typeof(MailBox));
             Inactive("Fantasy/Layer/topInfo/n_TopInfo", typeof(TopInfoNormal));
-            Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
+            // The game top bar's pay-table button has two looks, closed and open (scene data).
+            Serialized<Sprite>(Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame)), typeof(TopInfoUIGame), "changTableSprite")
+                .AddRange(new[] { new Sprite { name = "payTableClosed" }, new Sprite { name = "payTableOpen" } });
             Add("Fantasy/Layer/topInfo", typeof(TopInfo));
             Inactive("Fantasy/Layer/vipMessage", typeof(VipMessage));
             Add("Fantasy/Layer/winEffectUI", typeof(WinEffectUI));
@@ -112,6 +119,78 @@ namespace Player
             go.SetActive(false);
             foreach (Type t in components) go.AddComponent(t);
             return go;
+        }
+
+        // G1: the slot screen, the controller and its web service, the 11 symbol sprites and animations the code indexes,
+        // and the egg pick's 3 eggs (one for each count of free games: 6, 9, 12).
+        static void G1()
+        {
+            SlotScreen(typeof(G1InfoPage));
+            G1MainGameUI ui = Add("MainGame", typeof(G1MainGame), typeof(G1WebService)).GetComponent<G1MainGame>().gameUI;
+            for (int i = 0; i < 11; i++)
+            {
+                ui.symbolList.Add(new Sprite { name = "symbol" + i });
+                ui.symbolAnimList.Add(Add("MainGame/symbolAnim" + i));
+            }
+            List<GameObject> eggs = Serialized<GameObject>(Inactive("MainGame/bonusGame/FreeSpinChoose", typeof(G1BonusChose)), typeof(G1BonusChose), "choseList");
+            for (int i = 0; i < 3; i++) eggs.Add(Add("MainGame/bonusGame/FreeSpinChoose/Egg" + i, typeof(Button)));
+        }
+
+        // G2: as G1, with the 4 prefabs of the fifteen-symbol display and the box pick's 3 boxes.
+        static void G2()
+        {
+            SlotScreen(typeof(G2InfoPage));
+            G2MainGameUI ui = Add("MainGame", typeof(G2MainGame), typeof(G2WebService)).GetComponent<G2MainGame>().gameUI;
+            for (int i = 0; i < 11; i++)
+            {
+                ui.symbolList.Add(new Sprite { name = "symbol" + i });
+                ui.symbolAnimList.Add(Add("MainGame/symbolAnim" + i));
+            }
+            for (int i = 0; i < 4; i++) ui.FifteenSymbolList.Add(Add("MainGame/fifteenSymbol" + i));
+            List<GameObject> boxes = Serialized<GameObject>(Inactive("MainGame/bonusGame/FreeSpinChoose", typeof(G2BonusChose)), typeof(G2BonusChose), "choseList");
+            for (int i = 0; i < 3; i++) boxes.Add(Add("MainGame/bonusGame/FreeSpinChoose/Box" + i, typeof(Button)));
+        }
+
+        // G3: as G2, with its symbols as prefabs, and no pick.
+        static void G3()
+        {
+            SlotScreen(typeof(G3InfoPage));
+            G3MainGameUI ui = Add("MainGame", typeof(G3MainGame), typeof(G3WebService)).GetComponent<G3MainGame>().gameUI;
+            for (int i = 0; i < 11; i++)
+            {
+                ui.symbolList.Add(Add("MainGame/symbol" + i));
+                ui.symbolAnimList.Add(Add("MainGame/symbolAnim" + i));
+            }
+            for (int i = 0; i < 4; i++) ui.FifteenSymbolList.Add(Add("MainGame/fifteenSymbol" + i));
+        }
+
+        // The slot screen of games 1 to 3 under "MainGame", made before the controller that its fields name: 5 reels of two
+        // strips of 3 cells (columnCtrl) and their animation slots (AnimSlot), 25 lines (lineCtrl), the auto-count buttons
+        // (named by count), the closed pay table of 3 pages, and the bonus game (bonusGame).
+        static void SlotScreen(Type infoPage)
+        {
+            for (int c = 0; c < 5; c++)
+                for (int r = 0; r < 3; r++)
+                {
+                    Add("MainGame/columnCtrl/" + c + "/0/" + r);
+                    Add("MainGame/columnCtrl/" + c + "/1/" + r);
+                    Add("MainGame/AnimSlot/" + c + "/" + r);
+                }
+            for (int i = 0; i < 25; i++) Add("MainGame/lineCtrl/" + i);
+            foreach (string count in new[] { "10", "20", "50", "100", "Auto" }) Add("MainGame/autoPanelObj/" + count, typeof(Button));
+            Inactive("MainGame/payTable", infoPage);
+            for (int i = 0; i < 3; i++)
+            {
+                Add("MainGame/payTable/Page/" + i).SetActive(i == 0);
+                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
+            }
+            Add("MainGame/bonusGame");
+        }
+
+        // The list that a private serialized field of a component holds.
+        static List<T> Serialized<T>(GameObject go, Type component, string field)
+        {
+            return (List<T>)component.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(go.GetComponent(component));
         }
     }
 }
