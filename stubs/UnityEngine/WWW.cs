@@ -13,7 +13,11 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-        volatile bool done;
+        // As over a network, an answer is seen no sooner than a round trip of game time after its request.
+        const float roundTrip = 0.1f;
+        readonly float sentAt = Time.unscaledTime;
+        volatile bool answered;
+        bool done { get { return answered && Time.unscaledTime >= sentAt + roundTrip; } set { answered = value; } }
         byte[] m_bytes = new byte[0];
         public string url { get; }
         public string error { get; private set; }
