@@ -11,6 +11,8 @@ public class InitGame : MonoBehaviour
 
     void Start()
     {
+        // The frame rate the game is drawn at; G5's reels move by it.
+        Application.targetFrameRate = 60;
         // Drops the persistent managers so scene 1 builds them afresh.
         Destroy(GameObject.Find("Fantasy"));
         Destroy(GameObject.Find("AssetBundleManager"));

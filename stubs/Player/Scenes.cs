@@ -3,6 +3,7 @@
 // blank-scene rules make the rest.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Player
@@ -14,6 +15,8 @@ namespace Player
         // The rows of "gamescene", one a game, picked by Fantasy.instance.gameID.
         public static readonly Dictionary<int, Action> games = new Dictionary<int, Action>
         {
+            [5] = G5,
+            [7] = G7,
         };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
@@ -61,7 +64,10 @@ namespace Player
             Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
             Inactive("Fantasy/Layer/mailBox", typeof(MailBox));
             Inactive("Fantasy/Layer/topInfo/n_TopInfo", typeof(TopInfoNormal));
-            Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
+            GameObject gameBar = Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
+            // The pay-table button's two pictures (closed, open), a private serialized list.
+            ((List<Sprite>)typeof(TopInfoUIGame).GetField("changTableSprite", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(gameBar.GetComponent<TopInfoUIGame>())).AddRange(new[] { new Sprite(), new Sprite() });
             Add("Fantasy/Layer/topInfo", typeof(TopInfo));
             Inactive("Fantasy/Layer/vipMessage", typeof(VipMessage));
             Add("Fantasy/Layer/winEffectUI", typeof(WinEffectUI));
@@ -85,6 +91,64 @@ namespace Player
             Root("Tables", typeof(Tables));
             Root("AssetBundleManager", typeof(BaseLoader));
             Root("LoginMgr", typeof(LoginMgr));
+        }
+
+        // G5: a 3×3 grid of cells on 8 lines, the box bonus (5 boxes), the dragon; the inspector's links to the
+        // slot, line and bonus parts, and the lists the code indexes (10 symbols, 3 info pages, the sound lists).
+        static void G5()
+        {
+            var main = Add("MainGame", typeof(G5.G5MainGame), typeof(G5WebService)).GetComponent<G5.G5MainGame>();
+            G5.G5MainGameUI ui = main.mainGameUI;
+            for (int i = 0; i < 10; i++) { ui.symbolList.Add(new Sprite()); ui.symbolAnimList.Add(Add("MainGame/symbolAnimList/" + i)); }
+            ui.winAnimationList.Add(Add("MainGame/dragon", typeof(Animator), typeof(G5.G5DragonAnimCtrl)).GetComponent<Animator>());
+            foreach (string count in new[] { "10", "Auto" }) Add("MainGame/autoPanelObj/" + count, typeof(UnityEngine.UI.Button));
+            ui.payTable.SetActive(false);
+            var info = ui.payTable.AddComponent<G5InfoPage>();
+            for (int i = 0; i < 3; i++) info.languageObjList.Add(Add("MainGame/payTable/" + i));
+            // The slot part starts before its cells, which it numbers.
+            main.symbolSlotCtrl = Add("MainGame/Slot/Cells", typeof(G5.G5SymbolSlotCtrl)).GetComponent<G5.G5SymbolSlotCtrl>();
+            for (int i = 0; i < 9; i++)
+            {
+                Add("MainGame/Slot/Cells/" + i, typeof(G5.G5SymbolCell));
+                Add("MainGame/Slot/AnimSlot/" + i / 3 + "/" + i % 3);
+                Add("MainGame/Slot/listen_all/" + i);
+                Add("MainGame/Slot/overall/" + i);
+            }
+            for (int i = 0; i < 8; i++) { Add("MainGame/Slot/Line/" + i); Add("MainGame/Slot/LIGHT/" + i); }
+            main.lineCtrl = Add("MainGame/Slot/Line", typeof(G5.G5LineCtrl)).GetComponent<G5.G5LineCtrl>();
+            for (int i = 0; i < 5; i++) Add("MainGame/BoxGame/BSGAMEChoose/choseUI/BOXPosition/" + i, typeof(G5.G5BoxCtrl));
+            Inactive("MainGame/BoxGame/BSGAMEChoose/account", typeof(G5.G5BoxScorePanel));
+            main.subGameCtrl = Add("MainGame/BoxGame", typeof(G5.G5BoxGame)).GetComponent<G5.G5BoxGame>();
+            G5SlotGameClips clips = main.gameAudio._clips;
+            for (int i = 0; i < 4; i++) clips.Btn_Spins.Add(new ClipSet());
+            for (int i = 0; i < 3; i++) { clips.EventSymbolShow.Add(new ClipSet()); clips.WinLineSounds.Add(new ClipSet()); }
+        }
+
+        // G7: 6 reels of 4 rows (each reel two strips of 4 rows and 3 big-symbol slots), 50 lines, a pay table of 3
+        // pages, 13 symbols; the free game's parts on the bonus object, as the inspector links them.
+        static void G7()
+        {
+            for (int c = 0; c < 6; c++)
+            {
+                for (int i = 0; i < 7; i++) { Add("MainGame/columnCtrl/" + c + "/1/" + i); Add("MainGame/columnCtrl/" + c + "/0/" + i); }
+                Add("MainGame/AnimSlot/" + c);
+                Add("MainGame/LockSlot/" + c);
+            }
+            for (int i = 0; i < 50; i++) Add("MainGame/lineCtrl/" + i);
+            Add("MainGame/bonusGame", typeof(G7FreeGame));
+            GameObject main = Add("MainGame", typeof(G7MainGame), typeof(G7WebService));
+            // The wild arrows' layer lies beside the reels, not among them.
+            Add("MainGame/columnCtrl/wildEffect").transform.SetParent(main.transform, false);
+            G7MainGameUI ui = main.GetComponent<G7MainGame>().gameUI;
+            for (int i = 0; i < 13; i++) { ui.symbolList.Add(Add("MainGame/symbolList/" + i)); ui.symbolAnimList.Add(Add("MainGame/symbolAnimList/" + i)); }
+            foreach (string count in new[] { "10", "Auto" }) Add("MainGame/autoPanelObj/" + count, typeof(UnityEngine.UI.Button));
+            ui.payTable.SetActive(false);
+            for (int i = 0; i < 3; i++)
+            {
+                Add("MainGame/payTable/Page/" + i).SetActive(i == 0);
+                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
+            }
+            ui.payTable.AddComponent<G7InfoPage>();
         }
 
         public static GameObject Root(string name, params Type[] components)
