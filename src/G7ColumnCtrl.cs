@@ -90,6 +90,9 @@ public class G7ColumnCtrl : MonoBehaviour
         int jackpotCount = 0;
         int bonusCount = 0;
 
+        // startSpin starts the first reel 0.05 s after the spin, and starting resets its stop: a quick answer
+        // must not stop it before that.
+        yield return new WaitForSeconds(0.05f);
         for (int i = 0; i < columnList.Count; i++)
         {
             // The wait grows with the reel index (0, 0.1, 0.2, … s), so each reel stops later than
