@@ -529,8 +529,8 @@ public class G13MainGame : MonoBehaviour
     public bool isAutoSpin()
     {
         bool isAuto = false;
-        // Positive counts and the quick mode value are automatic; 0 and the other negative values,
-        // including -1, are not.
+        // Positive counts and the quick mode value (-1, endless) are automatic; 0 and the other
+        // negative values are not.
         if (autoCount > 0 || autoCount == (int)AutoType.Quick)
         {
             isAuto = true;

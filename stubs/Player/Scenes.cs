@@ -14,6 +14,7 @@ namespace Player
         // The rows of "gamescene", one a game, picked by Fantasy.instance.gameID.
         public static readonly Dictionary<int, Action> games = new Dictionary<int, Action>
         {
+            [13] = G13,
         };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
@@ -61,7 +62,9 @@ namespace Player
             Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
             Inactive("Fantasy/Layer/mailBox", typeof(MailBox));
             Inactive("Fantasy/Layer/topInfo/n_TopInfo", typeof(TopInfoNormal));
-            Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
+            // The in-game top bar's two looks of its pay-table button (closed, open) are the scene's data.
+            SerializedList<Sprite>(Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame)).GetComponent<TopInfoUIGame>(), "changTableSprite")
+                .AddRange(new[] { new Sprite(), new Sprite() });
             Add("Fantasy/Layer/topInfo", typeof(TopInfo));
             Inactive("Fantasy/Layer/vipMessage", typeof(VipMessage));
             Add("Fantasy/Layer/winEffectUI", typeof(WinEffectUI));
@@ -85,6 +88,55 @@ namespace Player
             Root("Tables", typeof(Tables));
             Root("AssetBundleManager", typeof(BaseLoader));
             Root("LoginMgr", typeof(LoginMgr));
+        }
+
+        // Game 13: "MainGame" holds the controller and its web service; the parts its fields name (columnCtrl,
+        // lineCtrl, bonusGame, gameAudio...) are its blank children. The scene's data: six reels of two strips of
+        // four symbol slots, beside "AnimSlot" (one a reel); the 50 lines, hidden; the auto panel's buttons, named
+        // by their spin counts; the pay table's three pages,
+        // closed; the prefabs of the 12 symbols (each labelled with its number in place of its art) and of their
+        // animations; the card pick, closed, with its 16 card places; the bonus's four result panels, hidden.
+        static void G13()
+        {
+            GameObject game = Add("MainGame", typeof(G13WebService), typeof(G13MainGame));
+            G13MainGame main = game.GetComponent<G13MainGame>();
+            for (int c = 0; c < 6; c++)
+            {
+                main.columnCtrl.transform.GetChild(c).GetChild(0).GetChild(3);
+                main.columnCtrl.transform.GetChild(c).GetChild(1).GetChild(3);
+                game.transform.Find("AnimSlot").GetChild(c);
+            }
+            for (int i = 0; i < 50; i++) main.lineCtrl.transform.GetChild(i).gameObject.SetActive(false);
+            foreach (string count in new[] { "10", "25", "50", "100", "Auto" }) main.gameUI.autoPanelObj.transform.Find(count).gameObject.AddComponent<UnityEngine.UI.Button>();
+            main.gameUI.payTable.SetActive(false);
+            main.gameUI.payTable.AddComponent<G13InfoPage>();
+            for (int i = 1; i < 3; i++)
+            {
+                main.gameUI.payTable.transform.Find("Page").GetChild(i).gameObject.SetActive(false);
+                main.gameUI.payTable.transform.Find("UI/Point").GetChild(i).Find("point").gameObject.SetActive(false);
+            }
+            Transform symbols = Inactive("MainGame/symbolList").transform, anims = Inactive("MainGame/symbolAnimList").transform;
+            for (int i = 0; i < 12; i++)
+            {
+                main.gameUI.symbolList.Add(symbols.GetChild(i).gameObject);
+                symbols.GetChild(i).gameObject.AddComponent<UnityEngine.UI.Text>().text = i.ToString();
+                main.gameUI.symbolAnimList.Add(anims.GetChild(i).gameObject);
+            }
+            GameObject pick = game.transform.Find("bonusGame/bonusGameUI").gameObject;
+            pick.SetActive(false);
+            for (int i = 0; i < 16; i++) SerializedList<GameObject>(pick.GetComponent<G13BonusChoseUI>(), "cardPosList").Add(pick.transform.Find("cardPosList").GetChild(i).gameObject);
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject panel = game.transform.Find("bonusGame/winEffectPanelList").GetChild(i).gameObject;
+                panel.SetActive(false);
+                SerializedList<GameObject>(main.bonusGame, "winEffectPanelList").Add(panel);
+            }
+        }
+
+        // A serialized list of a component that the code indexes, to be given the scene's placeholders.
+        static List<T> SerializedList<T>(object component, string field)
+        {
+            return (List<T>)component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(component);
         }
 
         public static GameObject Root(string name, params Type[] components)

@@ -1,0 +1,18 @@
+/// <summary>
+/// 每縮轉線訊息表
+/// </summary>
+public struct G13LineInfo
+{
+	/// <summary>
+	/// 得獎符號
+	/// </summary>
+	public int WinSymbol;
+	/// <summary>
+	/// 得獎次數
+	/// </summary>
+	public int WinCount;
+	/// <summary>
+	/// 得獎獎金
+	/// </summary>
+	public long WinMoney;
+}
