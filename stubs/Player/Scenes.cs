@@ -93,9 +93,9 @@ namespace Player
         // Game 13: "MainGame" holds the controller and its web service; the parts its fields name (columnCtrl,
         // lineCtrl, bonusGame, gameAudio...) are its blank children. The scene's data: six reels of two strips of
         // four symbol slots, beside "AnimSlot" (one a reel); the 50 lines, hidden; the auto panel's buttons, named
-        // by their spin counts; the pay table's three pages,
-        // closed; the prefabs of the 12 symbols (each labelled with its number in place of its art) and of their
-        // animations; the card pick, closed, with its 16 card places; the bonus's four result panels, hidden.
+        // by their spin counts; the pay table's three pages, closed; the prefabs of the 12 symbols (each labelled
+        // with its number in place of its art) and of their animations; the card pick, closed, with its 16 card
+        // places; the bonus's four result panels, hidden.
         static void G13()
         {
             GameObject game = Add("MainGame", typeof(G13WebService), typeof(G13MainGame));
