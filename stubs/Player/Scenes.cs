@@ -23,6 +23,7 @@ namespace Player
             [5] = G5,
             [7] = G7,
             [9] = G9,
+            [13] = G13,
         };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
@@ -381,6 +382,44 @@ namespace Player
                 Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
             }
             ui.payTable.AddComponent<G7InfoPage>();
+        }
+
+        // Game 13: "MainGame" holds the controller and its web service; the parts its fields name (columnCtrl,
+        // lineCtrl, bonusGame, gameAudio...) are its blank children. The scene's data: six reels of two strips of
+        // four symbol slots, beside "AnimSlot" (one a reel); the 50 lines, hidden; the auto panel's buttons, named
+        // by their spin counts; the pay table's three pages, closed; the prefabs of the 12 symbols (each labelled
+        // with its number in place of its art) and of their animations; the card pick, closed, with its 16 card
+        // places; the bonus's four result panels, hidden.
+        static void G13()
+        {
+            GameObject game = Add("MainGame", typeof(G13WebService), typeof(G13MainGame));
+            G13MainGame main = game.GetComponent<G13MainGame>();
+            for (int c = 0; c < 6; c++)
+            {
+                main.columnCtrl.transform.GetChild(c).GetChild(0).GetChild(3);
+                main.columnCtrl.transform.GetChild(c).GetChild(1).GetChild(3);
+                game.transform.Find("AnimSlot").GetChild(c);
+            }
+            for (int i = 0; i < 50; i++) main.lineCtrl.transform.GetChild(i).gameObject.SetActive(false);
+            foreach (string count in new[] { "10", "25", "50", "100", "Auto" }) main.gameUI.autoPanelObj.transform.Find(count).gameObject.AddComponent<UnityEngine.UI.Button>();
+            main.gameUI.payTable.SetActive(false);
+            main.gameUI.payTable.AddComponent<G13InfoPage>();
+            for (int i = 1; i < 3; i++)
+            {
+                main.gameUI.payTable.transform.Find("Page").GetChild(i).gameObject.SetActive(false);
+                main.gameUI.payTable.transform.Find("UI/Point").GetChild(i).Find("point").gameObject.SetActive(false);
+            }
+            Transform symbols = Inactive("MainGame/symbolList").transform, anims = Inactive("MainGame/symbolAnimList").transform;
+            for (int i = 0; i < 12; i++)
+            {
+                main.gameUI.symbolList.Add(symbols.GetChild(i).gameObject);
+                symbols.GetChild(i).gameObject.AddComponent<UnityEngine.UI.Text>().text = i.ToString();
+                main.gameUI.symbolAnimList.Add(anims.GetChild(i).gameObject);
+            }
+            GameObject pick = game.transform.Find("bonusGame/bonusGameUI").gameObject;
+            pick.SetActive(false);
+            Fill(pick.GetComponent<G13BonusChoseUI>(), "cardPosList", Enumerable.Range(0, 16).Select(i => pick.transform.Find("cardPosList").GetChild(i).gameObject).ToArray());
+            Fill(main.bonusGame, "winEffectPanelList", Enumerable.Range(0, 4).Select(i => Inactive("MainGame/bonusGame/winEffectPanelList/" + i)).ToArray());
         }
     }
 }
