@@ -112,6 +112,7 @@ namespace G8
             init();
             Audio.inst.playBGM(Audio.BGM_Type.MainGame);
             Layer.instance.topInfo.g_TopInfo.OpenUiInGame(openPayTable, stopAuto);
+            mainGameUI.BonusGameStart.GetComponent<AnimationEventCB>().setAnimationEndCB(onBonusStartAnimEnd);
         }
 
         void Update()
@@ -176,7 +177,7 @@ namespace G8
             isGamePlayine = true;
             if (!Fantasy.instance.isContest && winMoneyCount > 0)
             {
-                G8TweenTxt.valueTo(mainGameUI.WinMoneyText.gameObject, winMoneyCount, 0, 0.3f, true);
+                TweenTxt.valueTo(mainGameUI.WinMoneyText.gameObject, winMoneyCount, 0, 0.3f, true);
                 winMoneyCount = 0;
             }
 
@@ -858,7 +859,7 @@ namespace G8
             }
             if (_gameMode == GAME_MODE_JP)
             {
-                G8TweenTxt.valueTo(mainGameUI.WinMoneyText.gameObject, gameRunData.jackPotInfo.JackPotTotalWin, 0, 0.3f, true);
+                TweenTxt.valueTo(mainGameUI.WinMoneyText.gameObject, gameRunData.jackPotInfo.JackPotTotalWin, 0, 0.3f, true);
                 userInterfaceCtrl.addWinMoneyTxt(gameRunData.jackPotInfo.JackPotTotalWin);
                 updatePlayerNowCoins();
             }
@@ -1020,7 +1021,7 @@ namespace G8
 
         public void addWinMoney(long money)
         {
-            G8TweenTxt.valueTo(mainGameUI.WinMoneyText.gameObject, winMoneyCount, winMoneyCount + money, 0.2f, true);
+            TweenTxt.valueTo(mainGameUI.WinMoneyText.gameObject, winMoneyCount, winMoneyCount + money, 0.2f, true);
             winMoneyCount += money;
             userInterfaceCtrl.addWinMoneyTxt(money);
             _waitingMoneyChange--;

@@ -13,6 +13,7 @@ namespace GameServer
         public long GameNo;   // the game last launched (GetOtherGameInfo 707)
         public string PlayerName = "", FB = "", Country = "TW";
         public readonly List<long> unlockedGames = new List<long>();
+        public readonly List<long> G8LastBonus = new List<long>(new long[7]);   // G8's last free-game wins, the newest last
 
         public Dictionary<string, object> PlayerData()
         {

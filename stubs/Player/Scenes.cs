@@ -14,6 +14,7 @@ namespace Player
         // The rows of "gamescene", one a game, picked by Fantasy.instance.gameID.
         public static readonly Dictionary<int, Action> games = new Dictionary<int, Action>
         {
+            [8] = G8,
         };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
@@ -61,7 +62,10 @@ namespace Player
             Inactive("Fantasy/Layer/coinShop", typeof(FantasyCashUI));
             Inactive("Fantasy/Layer/mailBox", typeof(MailBox));
             Inactive("Fantasy/Layer/topInfo/n_TopInfo", typeof(TopInfoNormal));
-            Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame));
+            // The game bar's pay-table button pictures, closed and open, are the scene's data too.
+            var gameBar = Inactive("Fantasy/Layer/topInfo/g_TopInfo", typeof(TopInfoUIGame)).GetComponent<TopInfoUIGame>();
+            ((List<Sprite>)typeof(TopInfoUIGame).GetField("changTableSprite", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .GetValue(gameBar)).AddRange(new[] { new Sprite(), new Sprite() });
             Add("Fantasy/Layer/topInfo", typeof(TopInfo));
             Inactive("Fantasy/Layer/vipMessage", typeof(VipMessage));
             Add("Fantasy/Layer/winEffectUI", typeof(WinEffectUI));
@@ -112,6 +116,23 @@ namespace Player
             go.SetActive(false);
             foreach (Type t in components) go.AddComponent(t);
             return go;
+        }
+
+        // G8: the UI holder, whose symbol prefabs (types 0 to 5, and 6 the electric shock), 10 lines and 6 bonus history
+        // texts the code indexes, its auto-count buttons (named by count) and its closed pay table; then the controller and
+        // its web service.
+        static void G8()
+        {
+            var ui = Add("MainGame/mainGameUI", typeof(global::G8.G8MainGameUI)).GetComponent<global::G8.G8MainGameUI>();
+            ui.SymbolPrefabList = new GameObject[7];
+            for (int i = 0; i < 7; i++) ui.SymbolPrefabList[i] = Inactive("MainGame/mainGameUI/Symbol" + i);
+            ui.LineList = new GameObject[10];
+            for (int i = 0; i < 10; i++) ui.LineList[i] = Add("MainGame/mainGameUI/Line" + i);
+            ui.HistoryTextList = new UnityEngine.UI.Text[6];
+            for (int i = 0; i < 6; i++) ui.HistoryTextList[i] = Add("MainGame/mainGameUI/History" + i, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+            foreach (string count in new[] { "10", "20", "50", "100", "Auto" }) Add("MainGame/mainGameUI/autoPanelObj/" + count, typeof(UnityEngine.UI.Button));
+            ui.payTable.SetActive(false);
+            Add("MainGame", typeof(global::G8.G8WebService), typeof(global::G8.G8MainGame));
         }
     }
 }
