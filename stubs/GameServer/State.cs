@@ -39,6 +39,7 @@ namespace GameServer
         public readonly List<Mission> missions = Commands.NewMissions();
         public readonly long[] achievementGrades = new long[2];
         public readonly List<long> G9LastBonus = new List<long>();   // G9's last bonus wins, the latest last
+        public readonly List<long> G8LastBonus = new List<long>(new long[7]);   // G8's last free-game wins, the newest last
 
         public Dictionary<string, object> PlayerData()
         {

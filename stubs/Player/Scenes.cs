@@ -22,6 +22,7 @@ namespace Player
             [4] = G4,
             [5] = G5,
             [7] = G7,
+            [8] = G8,
             [9] = G9,
             [13] = G13,
         };
@@ -420,6 +421,23 @@ namespace Player
             pick.SetActive(false);
             Fill(pick.GetComponent<G13BonusChoseUI>(), "cardPosList", Enumerable.Range(0, 16).Select(i => pick.transform.Find("cardPosList").GetChild(i).gameObject).ToArray());
             Fill(main.bonusGame, "winEffectPanelList", Enumerable.Range(0, 4).Select(i => Inactive("MainGame/bonusGame/winEffectPanelList/" + i)).ToArray());
+        }
+
+        // G8: the UI holder, whose symbol prefabs (types 0 to 5, and 6 the electric shock), 10 lines and 6 bonus history
+        // texts the code indexes, its auto-count buttons (named by count) and its closed pay table; then the controller and
+        // its web service.
+        static void G8()
+        {
+            var ui = Add("MainGame/mainGameUI", typeof(global::G8.G8MainGameUI)).GetComponent<global::G8.G8MainGameUI>();
+            ui.SymbolPrefabList = new GameObject[7];
+            for (int i = 0; i < 7; i++) ui.SymbolPrefabList[i] = Inactive("MainGame/mainGameUI/Symbol" + i);
+            ui.LineList = new GameObject[10];
+            for (int i = 0; i < 10; i++) ui.LineList[i] = Add("MainGame/mainGameUI/Line" + i);
+            ui.HistoryTextList = new UnityEngine.UI.Text[6];
+            for (int i = 0; i < 6; i++) ui.HistoryTextList[i] = Add("MainGame/mainGameUI/History" + i, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+            foreach (string count in new[] { "10", "20", "50", "100", "Auto" }) Add("MainGame/mainGameUI/autoPanelObj/" + count, typeof(UnityEngine.UI.Button));
+            ui.payTable.SetActive(false);
+            Add("MainGame", typeof(global::G8.G8WebService), typeof(global::G8.G8MainGame));
         }
     }
 }
