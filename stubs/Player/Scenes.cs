@@ -17,6 +17,7 @@ namespace Player
         {
             [4] = G4,
             [9] = G9,
+            [11] = G11,
         };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
@@ -249,6 +250,57 @@ namespace Player
                 symbol.AddComponent<UnityEngine.UI.Text>().text = name;
                 game.gameUI.symbolList.Add(symbol);
                 game.gameUI.symbolAnimList.Add(prefabs.Find("Anim" + name).gameObject);
+            }
+            prefabs.gameObject.SetActive(false);
+        }
+
+        // Game 11: "MainGame" holds the controller, its web service and sounds; five reels of three slots, their
+        // animation slots and the 25 lines stand beside the column and line controllers. The scene's data: the lucky
+        // wheel's parts in the order its script reads them (the ring pictures, the win box, the button, the countdown,
+        // the 16 inner and 12 outer lights), its effects of a win, each symbol's prefab with its name as a label (and
+        // a blank animation, and an effect of a board of one plain symbol), the pay table's pages, each showing its number.
+        static void G11()
+        {
+            for (int c = 0; c < 5; c++)
+                for (int r = 0; r < 3; r++)
+                {
+                    Add("MainGame/columnCtrl/" + c + "/" + r);
+                    Add("MainGame/AnimSlot/" + c + "/" + r);
+                }
+            for (int i = 0; i < 25; i++) Add("MainGame/lineCtrl/" + i);
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject page = Add("MainGame/payTable/Page/" + i, typeof(UnityEngine.UI.Text));
+                page.GetComponent<UnityEngine.UI.Text>().text = "page " + (i + 1);
+                page.SetActive(i == 0);
+                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
+            }
+            Inactive("MainGame/payTable", typeof(G11InfoPage));
+            foreach (string name in new[] { "10", "50", "100", "Auto" }) Add("MainGame/autoPanelObj/" + name, typeof(UnityEngine.UI.Button));
+            Inactive("MainGame/stopBtn");
+            Inactive("MainGame/luckyWheel");
+            foreach (string part in new[] { "BG", "BigWheel", "SmallWheel/0", "SmallWheel/1" }) Add("MainGame/luckyWheel/" + part);
+            Add("MainGame/luckyWheel/WinBox", typeof(G11LuckyWinText));
+            Add("MainGame/luckyWheel/WinBox/WheelScore", typeof(UnityEngine.UI.Text));
+            Add("MainGame/luckyWheel/LW_BTN_Ani", typeof(UnityEngine.UI.Button));
+            Inactive("MainGame/luckyWheel/G11CountDown");
+            Add("MainGame/luckyWheel/G11CountDown/BG");
+            Add("MainGame/luckyWheel/G11CountDown/Text", typeof(UnityEngine.UI.Text));
+            for (int i = 0; i < 16; i++) Add("MainGame/luckyWheel/SmallWheel-light/" + i);
+            for (int i = 0; i < 12; i++) Add("MainGame/luckyWheel/BigWheel-light/" + i);
+            Add("MainGame/luckyWheel", typeof(G11Luckywheel));
+            Fill(Add("MainGame/winEffect", typeof(WinEffectG11)).GetComponent<WinEffectG11>(), "effectWinList",
+                System.Enum.GetNames(typeof(g11TypeWinEffect)).Select(n => Inactive("MainGame/winEffect/" + n)).ToArray());
+            G11MainGame game = Add("MainGame", typeof(Game11AudioPool), typeof(G11WebService), typeof(G11MainGame)).GetComponent<G11MainGame>();
+            Transform prefabs = Root("G11Prefabs").transform;
+            for (int i = 0; i < 11; i++)
+            {
+                string name = i < 8 ? i.ToString() : ((G11SymbolType)i).ToString();
+                GameObject symbol = prefabs.Find(name).gameObject;
+                symbol.AddComponent<UnityEngine.UI.Text>().text = name;
+                game.gameUI.symbolList.Add(symbol);
+                game.gameUI.symbolAnimList.Add(prefabs.Find("Anim" + name).gameObject);
+                if (i < 8) game.gameUI.FifteenSymbolList.Add(prefabs.Find("Fifteen" + name).gameObject);
             }
             prefabs.gameObject.SetActive(false);
         }

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class G11MainGameData
+{
+    /// <summary>
+    /// 25 paylines, each a row index for each of the 5 reels; the order matches the line index of
+    /// the server's per-line win lists and the children of the line controller.
+    /// </summary>
+    public int[][] LineIndexList = new int[][] {
+        new int[] {1,1,1,1,1},
+        new int[] {0,0,0,0,0},
+        new int[] {2,2,2,2,2},
+        new int[] {0,1,2,1,0},
+        new int[] {2,1,0,1,2},
+        new int[] {0,0,1,2,2},
+        new int[] {2,2,1,0,0},
+        new int[] {1,0,0,0,1},
+        new int[] {1,2,2,2,1},
+        new int[] {0,1,1,1,0},
+        new int[] {2,1,1,1,2},
+        new int[] {1,0,1,2,1},
+        new int[] {1,2,1,0,1},
+        new int[] {0,1,0,1,0},
+        new int[] {2,1,2,1,2},
+        new int[] {1,1,0,1,1},
+        new int[] {1,1,2,1,1},
+        new int[] {0,0,2,0,0},
+        new int[] {2,2,0,2,2},
+        new int[] {0,2,0,2,0},
+        new int[] {2,0,2,0,2},
+        new int[] {1,0,2,0,1},
+        new int[] {1,2,0,2,1},
+        new int[] {0,2,2,2,0},
+        new int[] {2,0,0,0,2}
+    };
+
+    /// <summary>
+    /// The last spin's reply; MainGameSymbolList is read from it.
+    /// </summary>
+    public Dictionary<string, object> spinResult = new Dictionary<string, object>();
+
+    /// <summary>
+    /// The winning lines of the main game, by line index.
+    /// </summary>
+    public Dictionary<int, G11LineInfo> spinLineInfo = new Dictionary<int, G11LineInfo>();
+
+    public G11FreeGameInfo freeGameInfo;
+
+    public long mainGameWinCoin;
+}
