@@ -818,3 +818,78 @@ public class G14MainGame : MonoBehaviour
 }
 
 #endregion
+
+#region Class G14MainGameData
+/// <summary>
+/// The parsed reply of the last spin: a grid is a list of columns of symbols, and a spin holds one
+/// grid, or more when extra-wild respins follow, each with its winning lines.
+/// </summary>
+[Serializable]
+public class G14MainGameData
+{
+    /// <summary>
+    /// 40 paylines, each a row index for each of the 5 reels; the order matches the line index of
+    /// the server's per-line win lists and the children of the line controller.
+    /// </summary>
+    public int[][] LineIndexList = new int[][] {
+        new int[] {1,1,1,1,1},
+        new int[] {0,0,0,0,0},
+        new int[] {2,2,2,2,2},
+        new int[] {0,1,2,1,0},
+        new int[] {2,1,0,1,2},
+        new int[] {0,0,1,2,2},
+        new int[] {2,2,1,0,0},
+        new int[] {1,0,0,0,1},
+        new int[] {1,2,2,2,1},
+        new int[] {0,1,1,1,0},
+        new int[] {2,1,1,1,2},
+        new int[] {1,0,1,2,1},
+        new int[] {1,2,1,0,1},
+        new int[] {0,1,0,1,0},
+        new int[] {2,1,2,1,2},
+        new int[] {1,1,0,1,1},
+        new int[] {1,1,2,1,1},
+        new int[] {0,0,2,0,0},
+        new int[] {2,2,0,2,2},
+        new int[] {0,2,0,2,0},
+        new int[] {2,0,2,0,2},
+        new int[] {1,0,2,0,1},
+        new int[] {1,2,0,2,1},
+        new int[] {0,2,2,2,0},
+        new int[] {2,0,0,0,2},
+        new int[] {0,0,1,0,0},
+        new int[] {2,2,1,2,2},
+        new int[] {1,0,1,0,1},
+        new int[] {1,2,1,2,1},
+        new int[] {0,0,0,1,1},
+        new int[] {2,2,2,1,1},
+        new int[] {1,1,1,0,0},
+        new int[] {1,1,1,2,2},
+        new int[] {0,1,1,1,1},
+        new int[] {2,1,1,1,1},
+        new int[] {1,1,1,1,0},
+        new int[] {1,1,1,1,2},
+        new int[] {0,2,0,0,0},
+        new int[] {2,0,2,2,2},
+        new int[] {0,0,0,1,0}
+    };
+
+    public Dictionary<string, object> spinResult;
+
+    public List<Dictionary<int, G14LineInfo>> spinLineInfo;
+
+    public List<List<List<int>>> symbolList;
+
+    public G14BonusGame1Info bonusGame1Info;
+
+    public G14BonusGame2Info bonusGame2Info;
+
+    public G14BonusGame3Info bonusGame3Info;
+
+    public G14JackPotInfo jackPotInfo;
+
+    public long mainGameWinCoin;
+
+    public long totalWin;
+}
+#endregion

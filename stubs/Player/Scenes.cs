@@ -17,6 +17,7 @@ namespace Player
         {
             [4] = G4,
             [9] = G9,
+            [14] = G14,
         };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
@@ -249,6 +250,88 @@ namespace Player
                 symbol.AddComponent<UnityEngine.UI.Text>().text = name;
                 game.gameUI.symbolList.Add(symbol);
                 game.gameUI.symbolAnimList.Add(prefabs.Find("Anim" + name).gameObject);
+            }
+            prefabs.gameObject.SetActive(false);
+        }
+
+        // Game 14: "MainGame" holds the controller, whose serialized fields make its controllers, UI, sounds and web
+        // service. The scene's data: five columns of two strips of three slots, their animation slots and the 40 lines;
+        // the big wilds of reels 2 to 4 (each showing "WILD"); the auto panel's count buttons; the pay table's pages,
+        // each showing its number; the feature pick's three boxes, the box pick's eight, with the labels of what they
+        // hold; the symbol prefabs, each showing its name.
+        static void G14()
+        {
+            for (int c = 0; c < 5; c++)
+                for (int r = 0; r < 3; r++)
+                {
+                    Add("MainGame/columnCtrl/" + c + "/0/" + r);
+                    Add("MainGame/columnCtrl/" + c + "/1/" + r);
+                    Add("MainGame/AnimSlot/" + c + "/" + r);
+                }
+            for (int i = 0; i < 40; i++) Inactive("MainGame/lineCtrl/" + i);
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject page = Add("MainGame/payTable/Page/" + i, typeof(UnityEngine.UI.Text));
+                page.GetComponent<UnityEngine.UI.Text>().text = "page " + (i + 1);
+                page.SetActive(i == 0);
+                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
+            }
+            Inactive("MainGame/payTable", typeof(G14InfoPage));
+            foreach (string name in new[] { "10", "50", "100", "Auto" }) Add("MainGame/autoPanel/" + name, typeof(UnityEngine.UI.Button));
+            Inactive("MainGame/stopBtn");
+            Inactive("MainGame/freeSpinCount");
+            Inactive("MainGame/freeSpinBG");
+            string[] features = { "win", "free game", "box pick" };
+            for (int i = 0; i < 3; i++)
+            {
+                Add("MainGame/bonusGameCtrl/FeatureGame/featureGame/box" + i, typeof(UnityEngine.UI.Button));
+                for (int k = 0; k < 3; k++)
+                {
+                    Add("MainGame/bonusGameCtrl/FeatureGame/featureGame/boxText" + i + "/box_text/" + k, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = features[k];
+                    Add("MainGame/bonusGameCtrl/FeatureGame/featureGame/boxText" + i + "/box_text_gray/" + k, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = features[k];
+                }
+            }
+            string[] rewards = { "+2", "+3", "+5", "+10", "x+1", "x+2", "x+3" };
+            for (int i = 0; i < 8; i++)
+            {
+                Add("MainGame/bonusGameCtrl/ChooseGame/BonusChose/box" + i, typeof(UnityEngine.UI.Button), typeof(UnityEngine.UI.Image));
+                for (int k = 0; k < rewards.Length; k++)
+                {
+                    Add("MainGame/bonusGameCtrl/ChooseGame/BonusChose/boxText" + i + "/text/" + k, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = rewards[k];
+                    Add("MainGame/bonusGameCtrl/ChooseGame/BonusChose/boxText" + i + "/text_gray/" + k, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = rewards[k];
+                }
+                Add("MainGame/bonusGameCtrl/ChooseGame/BonusChose/boxText" + i + "/end", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = "end";
+            }
+            foreach (string score in new[] { "m_baseScoreTxt", "m_multiplerTxt", "m_totalScoreTxt" }) Add("MainGame/bonusGameCtrl/ChooseGame/BonusChose/" + score + "/effect");
+            foreach (string door in new[] { "FeatureGame/featureOpening", "FeatureGame/featureGame", "CloseMask/TRANSITION closeing", "OpenMask/featureOpening",
+                "FreeGame/FreegameOpening", "ChooseGame/bonusOpening", "ChooseGame/BonusChose", "ChooseGame/BonusChose/featuregame_calculate" })
+                Inactive("MainGame/bonusGameCtrl/" + door);
+            G14MainGame game = Add("MainGame", typeof(G14MainGame)).GetComponent<G14MainGame>();
+            game.gameUI.freeSpinCountTxt.transform.SetParent(game.gameUI.freeSpinCount.transform);
+            Add("MainGame/bonusGameCtrl/FeatureGame", typeof(G14FeatureGame));
+            GameObject pick = Add("MainGame/bonusGameCtrl/FeatureGame/featureGame", typeof(G14FeatureChooseUI));
+            Fill(pick.GetComponent<G14FeatureChooseUI>(), "m_chooseList", Enumerable.Range(0, 3).Select(i => pick.transform.Find("box" + i).gameObject).ToArray());
+            Fill(pick.GetComponent<G14FeatureChooseUI>(), "m_chooseTextList", Enumerable.Range(0, 3).Select(i => pick.transform.Find("boxText" + i).gameObject).ToArray());
+            Add("MainGame/bonusGameCtrl/FreeGame", typeof(G14FreeGame));
+            Add("MainGame/bonusGameCtrl/ChooseGame", typeof(G14ChooseGame));
+            Add("MainGame/bonusGameCtrl/ChooseGame/BonusChose/featuregame_calculate", typeof(G14ChooseScorePanel));
+            GameObject boxes = Add("MainGame/bonusGameCtrl/ChooseGame/BonusChose", typeof(G14ChooseUI));
+            Fill(boxes.GetComponent<G14ChooseUI>(), "m_chooseList", Enumerable.Range(0, 8).Select(i => boxes.transform.Find("box" + i).gameObject).ToArray());
+            Fill(boxes.GetComponent<G14ChooseUI>(), "m_chooseTextList", Enumerable.Range(0, 8).Select(i => boxes.transform.Find("boxText" + i).gameObject).ToArray());
+            for (int i = 1; i <= 3; i++)
+            {
+                Fill(game.wildCtrl, "m_bigWildList", Inactive("MainGame/wildCtrl/bigWild" + i, typeof(UnityEngine.UI.Text)));
+                game.wildCtrl.transform.Find("bigWild" + i).GetComponent<UnityEngine.UI.Text>().text = "WILD";
+                Fill(game.wildCtrl, "m_bigWildAnimList", Inactive("MainGame/wildCtrl/bigWildAnim" + i));
+            }
+            Transform prefabs = Root("G14Prefabs").transform;
+            string[] names = typeof(G14SymbolType).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static).Select(f => f.Name).ToArray();
+            for (int i = 0; i < 11; i++)
+            {
+                GameObject symbol = prefabs.Find(names[i]).gameObject;
+                symbol.AddComponent<UnityEngine.UI.Text>().text = names[i];
+                game.gameUI.symbolList.Add(symbol);
+                game.gameUI.symbolAnimList.Add(prefabs.Find("Anim" + names[i]).gameObject);
             }
             prefabs.gameObject.SetActive(false);
         }
