@@ -256,9 +256,10 @@ namespace Player
 
         // Game 14: "MainGame" holds the controller, whose serialized fields make its controllers, UI, sounds and web
         // service. The scene's data: five columns of two strips of three slots, their animation slots and the 40 lines;
-        // the big wilds of reels 2 to 4 (each showing "WILD"); the auto panel's count buttons; the pay table's pages,
-        // each showing its number; the feature pick's three boxes, the box pick's eight, with the labels of what they
-        // hold; the symbol prefabs, each showing its name.
+        // the big wilds of reels 2 to 4 (each showing "WILD"); the auto panel's count buttons, each showing its count (the
+        // panel open, as its buttons are looked up when the game starts); the pay table's pages, each showing its number;
+        // the feature pick's three boxes and the box pick's eight, with the labels of what they hold; the symbol
+        // prefabs, each showing its name.
         static void G14()
         {
             for (int c = 0; c < 5; c++)
@@ -277,7 +278,8 @@ namespace Player
                 Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
             }
             Inactive("MainGame/payTable", typeof(G14InfoPage));
-            foreach (string name in new[] { "10", "50", "100", "Auto" }) Add("MainGame/autoPanel/" + name, typeof(UnityEngine.UI.Button));
+            foreach (string name in new[] { "10", "50", "100", "Auto" })
+                Add("MainGame/autoPanel/" + name, typeof(UnityEngine.UI.Button), typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = name;
             Inactive("MainGame/stopBtn");
             Inactive("MainGame/freeSpinCount");
             Inactive("MainGame/freeSpinBG");
