@@ -16,7 +16,9 @@ namespace GameServer
         protected virtual int[][] Lines { get { return new G1MainGameData().LineIndexList; } }
 
         const long Wild = 8, Jackpot = 9, Bonus = 10;
-        static readonly int[] freeGames = { 6, 9, 12 }, symbols = { 10, 11, 11, 11, 10 };
+        static readonly int[] freeGames = { 6, 9, 12 };
+        // Each reel's symbols: all but the bonus on the first and the last.
+        static readonly long[][] symbols = new[] { 10, 11, 11, 11, 10 }.Select(n => Enumerable.Range(0, n).Select(x => (long)x).ToArray()).ToArray();
 
         public override Dictionary<string, object> Spin(Spin spin)
         {
