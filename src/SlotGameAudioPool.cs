@@ -107,6 +107,11 @@ public class SlotGameAudioPool : MonoBehaviour
 		DoSound(_clips.Pick, "Pick");
 	}
 
+	public void PickSound_2()
+	{
+		DoSound(_clips.Pick_2, "Pick_2");
+	}
+
 	public void CountDownSound()
 	{
 		DoSound(_clips.CountDown, "CountDown");

@@ -13,5 +13,6 @@ public class SlotGameClips
 	public ClipSet Line;            //贏線
 	public ClipSet BonusWin;        //進入Bonus
 	public ClipSet Pick;            //選擇
+	public ClipSet Pick_2;          //選擇 (the multiplier's)
 	public ClipSet CountDown;       //倒數計時
 }

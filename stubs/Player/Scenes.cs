@@ -21,6 +21,7 @@ namespace Player
             [3] = G3,
             [4] = G4,
             [5] = G5,
+            [6] = G6,
             [7] = G7,
             [8] = G8,
             [9] = G9,
@@ -490,6 +491,29 @@ namespace Player
                 if (i < 8) game.gameUI.FifteenSymbolList.Add(prefabs.Find("Fifteen" + name).gameObject);
             }
             prefabs.gameObject.SetActive(false);
+        }
+
+        // Game 6: the slot screen of games 1 to 3 (SlotScreen), then "MainGame" with the controller and its web service.
+        // The scene's data: the prefabs of the 11 symbols (each labelled with its number in place of its art) and of
+        // their animations; the flower pick, closed, with its 12 flower places and its score prefab, hidden, whose
+        // results (labelled with their names) are hidden too; the bonus's four result panels, hidden.
+        static void G6()
+        {
+            SlotScreen(typeof(G6InfoPage));
+            G6MainGame main = Add("MainGame", typeof(G6MainGame), typeof(G6WebService)).GetComponent<G6MainGame>();
+            Transform symbols = Inactive("MainGame/symbolList").transform, anims = Inactive("MainGame/symbolAnimList").transform;
+            for (int i = 0; i < 11; i++)
+            {
+                main.gameUI.symbolList.Add(symbols.GetChild(i).gameObject);
+                symbols.GetChild(i).gameObject.AddComponent<Text>().text = i.ToString();
+                main.gameUI.symbolAnimList.Add(anims.GetChild(i).gameObject);
+            }
+            GameObject pick = Inactive("MainGame/bonusGame/bonusGameUI");
+            Fill(pick.GetComponent<G6BonusChoseUI>(), "flowerPosList", Enumerable.Range(0, 12).Select(i => Add("MainGame/bonusGame/bonusGameUI/flowerPosList/" + i)).ToArray());
+            Inactive("MainGame/bonusGame/bonusGameUI/scorePrefab");
+            foreach (string result in new[] { "Plus02", "Plus03", "Plus05", "Plus10", "Mcl" })
+                Inactive("MainGame/bonusGame/bonusGameUI/scorePrefab/" + result, typeof(Text)).GetComponent<Text>().text = result;
+            Fill(main.bonusGame, "winEffectPanelList", Enumerable.Range(0, 4).Select(i => Inactive("MainGame/bonusGame/winEffectPanelList/" + i)).ToArray());
         }
     }
 }
