@@ -494,12 +494,14 @@ namespace Player
         }
 
         // Game 6: the slot screen of games 1 to 3 (SlotScreen), then "MainGame" with the controller and its web service.
-        // The scene's data: the prefabs of the 11 symbols (each labelled with its number in place of its art) and of
-        // their animations; the flower pick, closed, with its 12 flower places and its score prefab, hidden, whose
-        // results (labelled with their names) are hidden too; the bonus's four result panels, hidden.
+        // The scene's data: the pay table's pages, each showing its number; the prefabs of the 11 symbols (each labelled
+        // with its number in place of its art) and of their animations; the flower pick, closed, with its 12 flower
+        // places and its score prefab, hidden, whose results (labelled with their names) are hidden too; the bonus's
+        // four result panels, hidden.
         static void G6()
         {
             SlotScreen(typeof(G6InfoPage));
+            for (int i = 0; i < 3; i++) Add("MainGame/payTable/Page/" + i, typeof(Text)).GetComponent<Text>().text = "page " + (i + 1);
             G6MainGame main = Add("MainGame", typeof(G6MainGame), typeof(G6WebService)).GetComponent<G6MainGame>();
             Transform symbols = Inactive("MainGame/symbolList").transform, anims = Inactive("MainGame/symbolAnimList").transform;
             for (int i = 0; i < 11; i++)
