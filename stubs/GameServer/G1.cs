@@ -18,7 +18,7 @@ namespace GameServer
         const long Wild = 8, Jackpot = 9, Bonus = 10;
         static readonly int[] freeGames = { 6, 9, 12 };
         // Each reel's symbols: all but the bonus on the first and the last.
-        static readonly long[][] symbols = new[] { 10, 11, 11, 11, 10 }.Select(n => Enumerable.Range(0, n).Select(x => (long)x).ToArray()).ToArray();
+        static readonly long[][] symbols = GameServer.Spin.Reels(10, 11, 11, 11, 10);
 
         public override Dictionary<string, object> Spin(Spin spin)
         {
