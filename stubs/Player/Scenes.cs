@@ -24,6 +24,7 @@ namespace Player
             [7] = G7,
             [8] = G8,
             [9] = G9,
+            [10] = G10,
             [11] = G11,
             [13] = G13,
         };
@@ -488,6 +489,57 @@ namespace Player
                 game.gameUI.symbolList.Add(symbol);
                 game.gameUI.symbolAnimList.Add(prefabs.Find("Anim" + name).gameObject);
                 if (i < 8) game.gameUI.FifteenSymbolList.Add(prefabs.Find("Fifteen" + name).gameObject);
+            }
+            prefabs.gameObject.SetActive(false);
+        }
+
+        // Game 10: "MainGame" holds the controller and its web service; five reels of two strips of three slots, their
+        // animation slots and the 25 lines stand beside the column and line controllers. The scene's data: the auto
+        // panel's buttons, named by count; the pay table's pages, each showing its number (G13InfoPage turns them, as G10
+        // has no page script), closed; the free game's look and its start and end animations, hidden; the prefabs of the
+        // 11 symbols (each labelled with its name), of their animations and the two hints, and of the 4 big symbols of the
+        // first reel (labelled "big N") and their animations; the big symbols' 4 sounds.
+        static void G10()
+        {
+            for (int c = 0; c < 5; c++)
+                for (int r = 0; r < 3; r++)
+                {
+                    Add("MainGame/columnCtrl/" + c + "/0/" + r);
+                    Add("MainGame/columnCtrl/" + c + "/1/" + r);
+                    Add("MainGame/AnimSlot/" + c + "/" + r);
+                }
+            for (int i = 0; i < 25; i++) Add("MainGame/lineCtrl/" + i);
+            foreach (string count in new[] { "10", "50", "100", "Auto" }) Add("MainGame/autoPanelObj/" + count, typeof(Button));
+            for (int i = 0; i < 3; i++)
+            {
+                Add("MainGame/payTable/Page/" + i, typeof(Text)).GetComponent<Text>().text = "page " + (i + 1);
+                Add("MainGame/payTable/Page/" + i).SetActive(i == 0);
+                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
+            }
+            Inactive("MainGame/payTable", typeof(G13InfoPage));
+            foreach (string part in new[] { "stopBtn", "freeSpinCount", "freeSpinBG", "freeGameLogo", "BonusGameAnimation/0", "BonusGameAnimation/1" })
+                Inactive("MainGame/" + part);
+            G10MainGame game = Add("MainGame", typeof(G10WebService), typeof(G10MainGame)).GetComponent<G10MainGame>();
+            game.gameUI.freeSpinCountTxt.transform.SetParent(game.gameUI.freeSpinCount.transform);
+            Transform prefabs = Root("G10Prefabs").transform;
+            for (int i = 0; i < 13; i++)
+            {
+                string name = i < 8 ? i.ToString() : new[] { "WILD", "JP", "BONUS", "BONUS_Listen", "JP_Listen" }[i - 8];
+                if (i < 11)
+                {
+                    GameObject symbol = prefabs.Find(name).gameObject;
+                    symbol.AddComponent<Text>().text = name;
+                    game.gameUI.symbolList.Add(symbol);
+                }
+                game.gameUI.symbolAnimList.Add(prefabs.Find("Anim" + name).gameObject);
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject big = prefabs.Find("Big" + i).gameObject;
+                big.AddComponent<Text>().text = "big " + i;
+                game.gameUI.bigSymbolList.Add(big);
+                game.gameUI.bigSymbolAnimList.Add(prefabs.Find("AnimBig" + i).gameObject);
+                game.G10GameAudio._clips.BigSymbol.Add(new ClipSet());
             }
             prefabs.gameObject.SetActive(false);
         }
