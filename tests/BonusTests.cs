@@ -28,6 +28,78 @@ public class BonusTests
         Assert.True(Fantasy.instance.playerData.FreeWheelTime > GameServer.State.Now);
     }
 
+    // Logged in, the daily bonus and the first sign-in award taken: the free wheel is open.
+    static PlayerRun AtTheWheel()
+    {
+        return Lobby().Do("click FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect", "wait 3", "click FantasyLobby/signInAward/btn_gift", "wait 4",
+            "click FantasyLobby/signInAward/btn_exit", "wait 3");
+    }
+
+    // The free spin turned: the wheel is the paid one.
+    static PlayerRun FreeSpun()
+    {
+        return AtTheWheel().Do("click " + Wheel + "/giftlist/Button_freespin", "wait 4",
+            "send " + Wheel + "/giftlist/gift_move animationEnd", "click " + Wheel + "/giftlist/Button_AutoPick", "wait 20");
+    }
+
+    [Fact]
+    public void APaidSpinTakesItsGoldAndPaysTooLittleGoldOpensTheGoldShop()
+    {
+        using var run = FreeSpun().Do("click " + Wheel + "/giftlist/Button_Spinagain", "wait 3");
+        Assert.True(Layer.instance.coinShop.transform.Find("goldPage").gameObject.activeSelf);
+        Assert.Equal(10, Player(run).Gold);
+        long coins = Player(run).Coin;
+        Player(run).Gold = 100;
+        run.Do("click Fantasy/Layer/coinShop/Btn_Close", "wait 2");
+        run.Do("click " + Wheel + "/giftlist/Button_Spinagain", "wait 4", "send " + Wheel + "/giftlist/gift_move animationEnd",
+            "click " + Wheel + "/giftlist/Button_AutoPick", "wait 20");
+        Assert.Equal(70, Player(run).Gold);
+        Assert.True(Player(run).Coin > coins);
+        Assert.Equal(Player(run).Coin - coins, long.Parse(Text(Wheel + "/Checkout/TotalMoneyTxt").Replace(",", "")));
+    }
+
+    [Fact]
+    public void AFreeSpinBeforeItsTimeIsRefusedWithTheTimeItComes()
+    {
+        using var run = FreeSpun().Do("click " + Wheel + "/Button_X", "wait 2");
+        long coins = Player(run).Coin, next = Player(run).FreeWheelTime;
+        Fantasy.instance.playerData.FreeWheelTime = 0;
+        run.Do("click FantasyLobby/Gamelobby/LuckyWheelBtn", "wait 3", "click " + Wheel + "/giftlist/Button_freespin", "wait 3");
+        Assert.True(Layer.instance.messageBox.gameObject.activeSelf);
+        Assert.Equal(coins, Player(run).Coin);
+        Assert.Equal(next, Fantasy.instance.playerData.FreeWheelTime);
+    }
+
+    [Fact]
+    public void TheTenSpinPackageBoughtIsReplayedOnTheWheelThenTheGoldShopOpens()
+    {
+        const string Packages = "Fantasy/Layer/coinShop/giftPackagePage/FreeGiftPackage/BannerScrollView/Viewport/Content";
+        using var run = Lobby().Do("click Fantasy/Layer/topInfo/n_TopInfo/coins/Button", "wait 2", "click Fantasy/Layer/coinShop/GroupBtn/Viewport/Content/GiftPackage", "wait 2");
+        long coins = Player(run).Coin;
+        try
+        {
+            UnityEngine.Purchasing.StandardPurchasingModule.testPurchasesSucceed = true;
+            global::Player.GamePlayer.Lookup(Packages).transform.GetChild(1).Find("Btn_Buy").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            run.Do("wait 4");
+        }
+        finally { UnityEngine.Purchasing.StandardPurchasingModule.testPurchasesSucceed = false; }
+        Assert.True(FantasyLobby.instance.luckyWheel.times_10CS.isTen10);
+        run.Do("send " + Wheel + "/giftlist/gift_move animationEnd", "click " + Wheel + "/giftlist/Button_AutoPick", "wait 135");
+        Assert.Equal((Player(run).Coin - coins).ToString("#,##0"), FantasyLobby.instance.luckyWheel.transform.Find("TenReward/bg/Reward_MoneyText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.False(FantasyLobby.instance.luckyWheel.times_10CS.isTen10);
+        Assert.True(Layer.instance.coinShop.transform.Find("goldPage").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheFreeWheelsInfoShowsTheWheelsOfEachVipLevel()
+    {
+        using var run = AtTheWheel().Do("click " + Wheel + "/Button_?", "wait 1");
+        Assert.Equal("The higher your level, the bigger the wheel.", Text(Wheel + "/morewheel/Desc"));
+        Assert.Equal(6, global::Player.GamePlayer.Lookup(Wheel + "/morewheel/redScrollView/Viewport/Content").transform.childCount);
+        run.Do("click " + Wheel + "/morewheel/Button_X", "wait 1");
+        Assert.False(FantasyLobby.instance.transform.Find("luckyWheel/luckywheel/wheel/morewheel").gameObject.activeSelf);
+    }
+
     [Fact]
     public void TheDaysFirstTakesTheRankingPrizeWithTheVipExtraOnceFromTheHistory()
     {

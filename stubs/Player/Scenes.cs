@@ -33,6 +33,7 @@ namespace Player
                 Fill(wheel, "ArrowSpriteList_G", new Sprite(), new Sprite(), new Sprite());
                 foreach (var (color, pads) in new[] { ("green", 16), ("blue", 10), ("red", 6) })
                     for (int i = 0; i < pads; i++) Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + color + "/Image (1)/lightPads/" + i, typeof(UnityEngine.UI.Image));
+                Inactive("FantasyLobby/luckyWheel/luckywheel/wheel/morewheel", typeof(MoreWheel));
                 Inactive("FantasyLobby/billBoard", typeof(BillBoard));
                 Inactive("FantasyLobby/mission", typeof(NewMission));
                 // The sign-in award's seven days and its coin picture are the scene's data.
