@@ -100,6 +100,68 @@ public class BonusTests
         Assert.False(FantasyLobby.instance.transform.Find("luckyWheel/luckywheel/wheel/morewheel").gameObject.activeSelf);
     }
 
+    const string Missions = "FantasyLobby/mission/missionItemContent/missionItem(Clone)";
+
+    static PlayerRun AtTheMissions() { return AtTheWheel().Do("click " + Wheel + "/Button_X", "wait 2", "click FantasyLobby/LeftMenu/MissionBtn", "wait 3"); }
+    static void MissionTab(NewMission.MissionTypeEnum tab)
+    {
+        FantasyLobby.instance.mission.transform.Find("missionTypeBtnContent").GetChild((int)tab).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+    }
+
+    [Fact]
+    public void ARookieMissionIsDoneByGoingToItsFeatureThenItsRewardIsTaken()
+    {
+        using var run = AtTheMissions().Do("click " + Missions + "/GoToBtn", "wait 3");
+        Assert.False(FantasyLobby.instance.mission.gameObject.activeSelf);
+        Assert.True(FantasyLobby.instance.luckyWheel.isOpenLuckyWheelUI(LuckyWheelType.FreeSpin));
+        long coins = Player(run).Coin;
+        run.Do("click " + Wheel + "/Button_X", "wait 2", "click FantasyLobby/LeftMenu/MissionBtn", "wait 3", "click " + Missions + "/ClaimRewardBtn", "wait 2");
+        Assert.Equal("2000", Text("FantasyLobby/mission/completeEffectUI/BG/Text"));
+        Assert.Equal(coins + 2000, Player(run).Coin);
+        Assert.Equal(coins + 2000, Fantasy.instance.playerData.Coin);
+    }
+
+    [Fact]
+    public void AMissionRewardIsPaidOnceAndOnlyWhenTheMissionIsComplete()
+    {
+        using var run = AtTheMissions().Do("click " + Missions + "/GoToBtn", "wait 3");
+        long coins = Player(run).Coin;
+        foreach (string mission in new[] { "1", "1", "2", "11" })
+        {
+            FantasyService.intstance.sendCommand(FantasyEnum.eC2S.CompleteMissionTakenReward, new Dictionary<string, string> { ["MissionID"] = mission });
+            run.Do("wait 4");
+        }
+        Assert.Equal(coins + 2000, Player(run).Coin);
+    }
+
+    [Fact]
+    public void TheChallengeMissionsAreRefreshedForTheirCost()
+    {
+        using var run = AtTheMissions();
+        MissionTab(NewMission.MissionTypeEnum.Challenge);
+        long coins = Player(run).Coin;
+        run.Do("click FantasyLobby/mission/bottomTrans/3daysALLBtn", "wait 2");
+        Assert.Equal(coins - 5000, Player(run).Coin);
+        Assert.Equal((coins - 5000).ToString("#,##0"), Text("FantasyLobby/mission/coinText"));
+        Assert.Equal(new[] { "0/200", "0/400" }, FantasyLobby.instance.mission.transform.Find("missionItemContent").GetComponentsInChildren<UnityEngine.UI.Text>()
+            .Where(t => t.name == "Text" && t.transform.parent.name == "bar").Select(t => t.text).TakeLast(2));
+    }
+
+    [Fact]
+    public void TheThreeDayMissionsDonePayTheVipLevelsExtraBonusOnce()
+    {
+        using var run = AtTheMissions().Do("click FantasyLobby/mission/TopButton/Button_x", "wait 1");
+        Player(run).Spins = 30;
+        run.Do("click FantasyLobby/LeftMenu/MissionBtn", "wait 3");
+        MissionTab(NewMission.MissionTypeEnum.ThreeDays);
+        long coins = Player(run).Coin;
+        run.Do("click FantasyLobby/mission/bottomTrans/ExtraBonusBtn", "wait 2");
+        Assert.Equal(coins + 10000, Player(run).Coin);
+        Assert.False(global::Player.GamePlayer.Lookup("FantasyLobby/mission/bottomTrans/ExtraBonusBtn").GetComponent<UnityEngine.UI.Button>().interactable);
+        run.Do("wait 3");
+        Assert.Equal("Claimed", Text("FantasyLobby/mission/bottomTrans/ExtraBonusBtn/DescTxt"));
+    }
+
     [Fact]
     public void TheDaysFirstTakesTheRankingPrizeWithTheVipExtraOnceFromTheHistory()
     {

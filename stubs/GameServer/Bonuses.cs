@@ -193,7 +193,9 @@ namespace GameServer
             return Math.Min(m.type == 1 ? a.dayScore[2] : a.Spins, m.need);
         }
 
-        bool Complete(Account a, Mission m) { return m.id == 32 ? a.missions.Where(x => x.type == 3 && x.id != 32).All(x => x.taken) : Progress(a, m) >= m.need; }
+        // The three-day missions pay nothing themselves (the window shows them taken once done): the extra bonus
+        // is complete when they all are.
+        bool Complete(Account a, Mission m) { return m.id == 32 ? a.missions.Where(x => x.type == 3 && x.id != 32).All(x => Complete(a, x)) : Progress(a, m) >= m.need; }
 
         // The missions of a category (all without one), with the refresh cost and the rows open of each category.
         Dictionary<string, object> Missions(Account a, long? type)
@@ -279,7 +281,7 @@ namespace GameServer
         // The lobby's badge: achievements reached and missions completed, not yet taken.
         long MissionCount(Account a)
         {
-            return Enumerable.Range(0, AchievementBase.Length).Count(i => AchievementDone(a, i)) + a.missions.Count(m => !m.taken && Complete(a, m));
+            return Enumerable.Range(0, AchievementBase.Length).Count(i => AchievementDone(a, i)) + a.missions.Count(m => !m.taken && (m.type != 3 || m.id == 32) && Complete(a, m));
         }
 
         // ---- Rankings ----
