@@ -163,6 +163,23 @@ public class BonusTests
     }
 
     [Fact]
+    public void AnAchievementReachedIsClaimedForItsRewardAndGoesOnToItsNextGrade()
+    {
+        const string Item = "FantasyLobby/mission/achievementsUI/scrollContentTrans/achievementsItem(Clone)";
+        using var run = AtTheMissions().Do("click FantasyLobby/mission/TopButton/Button_x", "wait 1");
+        Player(run).Spins = 10;
+        run.Do("click FantasyLobby/LeftMenu/MissionBtn", "wait 3", "click FantasyLobby/mission/TopButton/AchievementsBtn", "wait 3");
+        Assert.Equal("10/10", Text(Item + "/bar/Text"));
+        long coins = Player(run).Coin;
+        int counts = Sent(run, 136);
+        run.Do("click " + Item + "/complete/button", "wait 2");
+        Assert.Equal("Spins played", Text("Fantasy/Layer/rewardUI/NormalReward/bg/Reward_MissonText"));
+        Assert.Equal(coins + 1000, Player(run).Coin);
+        Assert.Equal("10/100", Text(Item + "/bar/Text"));
+        Assert.Equal(counts + 1, Sent(run, 136));
+    }
+
+    [Fact]
     public void TheDaysFirstTakesTheRankingPrizeWithTheVipExtraOnceFromTheHistory()
     {
         using var run = Lobby().Do("click FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect", "wait 3", "click FantasyLobby/signInAward/btn_exit", "wait 3",

@@ -35,8 +35,9 @@ namespace Player
                     for (int i = 0; i < pads; i++) Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + color + "/Image (1)/lightPads/" + i, typeof(UnityEngine.UI.Image));
                 Inactive("FantasyLobby/luckyWheel/luckywheel/wheel/morewheel", typeof(MoreWheel));
                 Inactive("FantasyLobby/billBoard", typeof(BillBoard));
-                // The mission tabs' titles (rookie, daily, challenge, three days) are the scene's data.
+                // The mission tabs' titles (rookie, daily, challenge, three days) and the achievements' row colours are the scene's data.
                 Fill(Inactive("FantasyLobby/mission", typeof(NewMission)).GetComponent<NewMission>(), "MissionTypeStrList", "1005001", "1005002", "1005003", "1005004");
+                Fill(Add("FantasyLobby/mission/achievementsUI").GetComponent<Achievements>(), "itemBGColor", Color.white, Color.gray);
                 // The sign-in award's seven days and its coin picture are the scene's data.
                 SignInAward signIn = Inactive("FantasyLobby/signInAward", typeof(SignInAward)).GetComponent<SignInAward>();
                 Fill(signIn, "giftList", Enumerable.Range(1, 7).Select(i => Add("FantasyLobby/signInAward/day" + i)).ToArray());
