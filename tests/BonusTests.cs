@@ -205,6 +205,37 @@ public class BonusTests
     }
 
     [Fact]
+    public void ABoardShowsTheDaysFirstAndThePlayersOwnRow()
+    {
+        using var run = AtTheWheel().Do("click " + Wheel + "/Button_X", "wait 2");
+        Player(run).dayScore[0] = 5000;
+        run.Do("click FantasyLobby/LeftMenu/RankingBtn", "wait 3", "click FantasyLobby/billBoard/rankingTypesPanel/boardPrefab(Clone)", "wait 2");
+        var row = FantasyLobby.instance.billBoard.transform.Find("rankingPlayerPanel/rankingPlayerObject(Clone)");
+        Assert.Equal(new[] { "1", Player(run).PlayerName.Substring(0, 10) + "...", "5,000", "100,000" }, row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
+        Assert.Equal("1", Text("FantasyLobby/billBoard/YourRank/rankTxt"));
+        Assert.Equal("5,000", Text("FantasyLobby/billBoard/YourScore/ScoreTxt"));
+    }
+
+    [Fact]
+    public void TheHistoryListsTheDaysPrizesAndTakesThemAll()
+    {
+        using var run = AtTheWheel().Do("click " + Wheel + "/Button_X", "wait 2");
+        Player(run).dayScore[0] = 50000;
+        Player(run).dayScore[1] = 20000;
+        Player(run).dayScore[2] = 30;
+        run.player.server.commands.state.rankDay--;
+        run.Do("click FantasyLobby/LeftMenu/RankingBtn", "wait 3", "click FantasyLobby/billBoard/DetailBtnImage", "wait 2");
+        var history = UnityEngine.Object.FindObjectOfType<BillBoardHistoryUI>().transform;
+        Assert.Equal(new[] { "Total Win", "Biggest Win", "Most Spins" }, history.GetComponentsInChildren<UnityEngine.UI.Text>().Where(t => t.name == "RankCategoryID").Select(t => t.text));
+        long coins = Player(run).Coin;
+        history.Find("Accept All").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        run.Do("wait 3");
+        Assert.Equal(coins + 300000, Player(run).Coin);
+        Assert.Equal(coins + 300000, Fantasy.instance.playerData.Coin);
+        Assert.DoesNotContain(history.GetComponentsInChildren<UnityEngine.UI.Button>(), b => b.name == "Gift_Button");
+    }
+
+    [Fact]
     public void ALevelUpPushedAfterASpinOpensTheLevelUpWindow()
     {
         using var run = Lobby();

@@ -37,7 +37,7 @@ namespace GameServer
                 case 106:
                     Reply(106, D("RankingActivateList", Enumerable.Range(0, 4).ToDictionary(t => t.ToString(),
                         t => (object)boards.No.ToDictionary(n => n.ToString(), n => (object)(long)boards.BoradType[boards.No.IndexOf(n)])),
-                        "RankingTimeList", new List<object> { PeriodLeft(1), PeriodLeft(7), PeriodLeft(30) }));
+                        "RankingTimeList", new List<object> { PeriodEnd(1), PeriodEnd(7), PeriodEnd(30) }));
                     break;
                 case 115: BillBoardInfo(r, a); break;
                 case 116: TakeRankRewards(r, a, a.rankRewards.Where(x => !x.taken && x.board.ToString() == r.Get("RankID")).Take(1)); break;
@@ -286,8 +286,8 @@ namespace GameServer
 
         // ---- Rankings ----
 
-        // Seconds to the end of the day, week or month (of days) now running.
-        static long PeriodLeft(long days) { return days * 86400 - State.Now % (days * 86400); }
+        // The end of the day, week or month (of days) now running, as the countdowns take it.
+        static long PeriodEnd(long days) { return State.Now / (days * 86400) * (days * 86400) + days * 86400; }
 
         // A new day closes the last: the first three of each board win its prize, kept for them to take, the first
         // of the total-win board is announced; the day's scores start again.

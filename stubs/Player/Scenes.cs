@@ -34,7 +34,11 @@ namespace Player
                 foreach (var (color, pads) in new[] { ("green", 16), ("blue", 10), ("red", 6) })
                     for (int i = 0; i < pads; i++) Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + color + "/Image (1)/lightPads/" + i, typeof(UnityEngine.UI.Image));
                 Inactive("FantasyLobby/luckyWheel/luckywheel/wheel/morewheel", typeof(MoreWheel));
-                Inactive("FantasyLobby/billBoard", typeof(BillBoard));
+                // The rankings' tabs (day, week, month and a fourth), the rows' two colours and the first three's crowns are the scene's data.
+                BillBoard board = Inactive("FantasyLobby/billBoard", typeof(BillBoard)).GetComponent<BillBoard>();
+                Fill(board, "topBtnList", Enumerable.Range(0, 4).Select(i => Add("FantasyLobby/billBoard/topBtnList/" + i, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>()).ToArray());
+                Fill(board, "rankingPlayerBGColor", Color.white, Color.gray);
+                Fill(board, "rankingPlayerChrownIcon", new Sprite(), new Sprite(), new Sprite());
                 // The mission tabs' titles (rookie, daily, challenge, three days) and the achievements' row colours are the scene's data.
                 Fill(Inactive("FantasyLobby/mission", typeof(NewMission)).GetComponent<NewMission>(), "MissionTypeStrList", "1005001", "1005002", "1005003", "1005004");
                 Fill(Add("FantasyLobby/mission/achievementsUI").GetComponent<Achievements>(), "itemBGColor", Color.white, Color.gray);
