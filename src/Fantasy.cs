@@ -731,7 +731,7 @@ public class Fantasy : MonoBehaviour
         BulletinInfo info = list[idx];
         string names = string.Join(", ", info.TARGETINFO.ConvertAll(p => p.PlayerName));
         string msg = Tables.instance.stringTable.getString(info.TitleStringTable.ToString()) + "\n" + names + "\n"
-            + Tables.instance.stringTable.getString(info.GAMEID.ToString()) + "  " + info.COIN.ToString("#,##0");
+            + (info.GAMEID > 0 ? Tables.instance.stringTable.getString(info.GAMEID.ToString()) + "  " : "") + info.COIN.ToString("#,##0");
         Layer.instance.messageBox.setMessageBox(msg, false, () => shop_showBulletin(list, idx + 1), true);
     }
     #endregion

@@ -94,7 +94,7 @@ public class Marquee : MonoBehaviour
 	{
 		this.msgInfoList = new List<MarqueeData>();
 		PlayingText = new List<string>();
-		PlayingIndex = 0;
+		PlayingIndex = -1;
 		List<System.Object> OfficialList = (List<System.Object>)_data["OfficialMList"];
 		for (int i = 0; i < OfficialList.Count; i++)
 		{

@@ -236,11 +236,77 @@ public class BonusTests
     }
 
     [Fact]
-    public void ALevelUpPushedAfterASpinOpensTheLevelUpWindow()
+    public void TheLobbyShowsItsAdsInTurnAndAnAdsKeywordOpensItsWindow()
     {
         using var run = Lobby();
-        var push = new Dictionary<string, object> { ["LV"] = 2L, ["VIPPoint"] = 1L, ["Coin"] = 2000L };
-        FantasyService.intstance.gameTransCommand(push, (long)FantasyEnum.eS2C.SendPlayerLevelUp);
+        Assert.Equal("See what each VIP level gives.", Text("LobbyUI/advertisingUI/AnnounceText"));
+        run.Do("click LobbyUI/advertisingUI/Button_advertising", "wait 2");
+        Assert.False(LobbyUI.instance.advertisingUI.gameObject.activeSelf);
+        Assert.True(Layer.instance.vipUI.gameObject.activeSelf);
+        FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetAdvertisementData, null, false);
+        run.Do("wait 2");
+        Assert.Equal("Coins on sale in the shop!", Text("LobbyUI/advertisingUI/AnnounceText"));
+        run.Do("click LobbyUI/advertisingUI/Button_advertising", "wait 2");
+        Assert.True(Layer.instance.coinShop.transform.Find("activityPage").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheMarqueeScrollsTheOfficialMessageAndTheBigWinsOfTheLastHour()
+    {
+        using var run = new PlayerRun();
+        run.player.server.commands.state.bigWins.Add(new List<object> { GameServer.State.Now.ToString(), "Ann", 500000L, 50L, 4L, 5L });
+        run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 5");
+        Assert.Equal("Welcome! Spin the lucky wheel for free every four hours.", Text("Fantasy/Layer/marquee/MarqueeText(Clone)"));
+        run.Do("wait 15");
+        Assert.Equal("Congratulations! Ann have won 50 X bigwin with 500000 in  Game 4", Text("Fantasy/Layer/marquee/MarqueeText(Clone)"));
+        Assert.Equal(0, Sent(run, 700));
+        run.Do("wait 300");
+        Assert.Equal(1, Sent(run, 700));
+    }
+
+    [Fact]
+    public void TheDaysFirstOfTheTotalWinIsAnnouncedOnceAtTheNextDaysLobby()
+    {
+        using var run = new PlayerRun().Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 5");
+        Player(run).dayScore[0] = 50000;
+        run.player.server.commands.state.rankDay--;
+        FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetAdvertisementData, null, false);
+        run.Do("wait 2");
+        Assert.Equal("Total Win\n" + Player(run).PlayerName + "\n50,000", Layer.instance.messageBox.transform.GetComponentsInChildren<UnityEngine.UI.Text>().First(t => t.text.Length > 0).text);
+        run.Do("click Fantasy/Layer/messageBox/okBtn");
+        FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetAdvertisementData, null, false);
+        run.Do("wait 2");
+        Assert.False(Layer.instance.messageBox.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AVipLevelBoughtOpensItsMessageAndTheVipWindowShowsTheLevels()
+    {
+        using var run = Lobby();
+        Player(run).VIP_EXP = 99;
+        try
+        {
+            UnityEngine.Purchasing.StandardPurchasingModule.testPurchasesSucceed = true;
+            run.Do("click Fantasy/Layer/topInfo/n_TopInfo/shopBtns/normal", "wait 2", "click Fantasy/Layer/coinShop/goldPage/ScrollView/Viewport/Content/goldItemPref(Clone)", "wait 2");
+        }
+        finally { UnityEngine.Purchasing.StandardPurchasingModule.testPurchasesSucceed = false; }
+        Assert.True(Layer.instance.vipMessage.gameObject.activeSelf);
+        Assert.Equal("Bronze", Text("Fantasy/Layer/vipMessage/VIP/Title"));
+        Assert.Equal("+10%", Text("Fantasy/Layer/vipMessage/Info/ExtraCoins/Text"));
+        run.Do("click Fantasy/Layer/vipMessage/OKBtn", "click Fantasy/Layer/topInfo/n_TopInfo/Button_VIP", "wait 1");
+        Assert.Equal("Bronze", Text("Fantasy/Layer/vipUI/VIP/Title"));
+        Assert.Equal("102/400", Text("Fantasy/Layer/vipUI/VIP/bar/Text"));
+    }
+
+    [Fact]
+    public void ALevelUpAfterASpinOpensTheLevelUpWindow()
+    {
+        using var run = new PlayerRun();
+        run.player.server.commands.namedSpins.Enqueue("0,1,2|3,4,3|0,1,2|3,4,3|0,1,2");
+        run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
+            "click SlotLobby/Scroll_View/Viewport/Content/3", "wait 5");
+        Player(run).EXP = 950;
+        run.Do("click MainGame/spinBtn", "wait 5");
         Assert.True(Layer.instance.levelUp.gameObject.activeSelf);
         Assert.Equal(2, Fantasy.instance.playerData.LV);
         run.Do("wait 6");

@@ -24,8 +24,10 @@ namespace GameServer
             {
                 case 201: DailyBonus(a); break;
                 case 202:
-                    Reply(202, D("AdvertisementList", new List<object> { Ad() }));
+                    Reply(202, D("AdvertisementList", new List<object> { Ad(1, "CoinStore", "Coins on sale in the shop!"), Ad(2, "VIP", "See what each VIP level gives.") }));
                     if (state.top1.Count > 0 && a.Top1Day != state.rankDay) Top1Bulletin(a);
+                    // The marquee is pushed at the first lobby entry of a login; it asks for more itself.
+                    if (a.MarqueeLogon != a.LastLogonTime) { a.MarqueeLogon = a.LastLogonTime; Marquee(); }
                     break;
                 case 203: FreeSpin(a); break;
                 case 208: Reply(208, D("Coin", a.Coin)); break;
@@ -76,7 +78,7 @@ namespace GameServer
             a.Spins++;
             state.jackpots[game] = Jackpot(game) + spin.totalBet / 100;
             if (spin.win >= 20 * spin.totalBet && spin.totalBet > 0)
-                state.bigWins.Add(new List<object> { State.Now.ToString(), a.PlayerName, spin.win, spin.win / spin.totalBet, game, 1L });
+                state.bigWins.Add(new List<object> { State.Now.ToString(), a.PlayerName, spin.win, spin.win / spin.totalBet, game, 5L });
         }
 
         long Jackpot(long game) { return state.jackpots.TryGetValue(game, out long j) ? j : 1000000 * Math.Max(game, 1); }
@@ -353,12 +355,13 @@ namespace GameServer
                 "Result", state.bigWins.Cast<object>().ToList()));
         }
 
-        // The lobby's ad: at the lobby entry, its picture opens the coin shop.
-        static Dictionary<string, object> Ad()
+        // The lobby's ads, one shown at each lobby entry in turn, for a week: a text whose button opens the window its
+        // keyword names.
+        static Dictionary<string, object> Ad(long no, string keyword, string text)
         {
-            string data = MiniJSON.Json.Serialize(D("Trigger", 1L, "ShowOneTime", 0L, "PictureURL", "", "URL", "CoinStore", "AutoCloseTime", "",
-                "ShowCloseIcon", "1", "ShowCountDownText", "", "zhTWText", "", "ENText", "", "zhCNText", "", "NoFBShow", 0L));
-            return D("Data", data, "NO", 1L, "StartTime", 0L, "EndTime", 0L, "PID", "0", "IAPID", "");
+            string data = MiniJSON.Json.Serialize(D("Trigger", 1L, "ShowOneTime", 0L, "PictureURL", "", "URL", keyword, "AutoCloseTime", "",
+                "ShowCloseIcon", "1", "ShowCountDownText", "", "zhTWText", text, "ENText", text, "zhCNText", text, "NoFBShow", 0L));
+            return D("Data", data, "NO", no, "StartTime", 0L, "EndTime", State.Now + 7 * 86400, "PID", "0", "IAPID", "");
         }
     }
 }

@@ -111,7 +111,10 @@ namespace Player
             Add("Fantasy/Layer/rewardUI", typeof(RewardUI));
             Inactive("Fantasy/Layer/webViewShop", typeof(MOLWebView));
             Inactive("Fantasy/Layer/createAccountUI", typeof(CreateAccount));
-            Add("Fantasy/Layer/marquee", typeof(Marquee));
+            // The marquee's scroll time and the time it asks for new messages after (five minutes) are the scene's data.
+            Marquee marquee = Add("Fantasy/Layer/marquee", typeof(Marquee)).GetComponent<Marquee>();
+            typeof(Marquee).GetField("MarqueeTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(marquee, 15f);
+            typeof(Marquee).GetField("RepeatTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(marquee, 300f);
             Add("Fantasy/Layer", typeof(Layer));
             Add("Fantasy/FantasyService", typeof(FantasyService));
             Add("Fantasy/CoolDownTimer", typeof(CoolDownTimer));
