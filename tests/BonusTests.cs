@@ -312,4 +312,24 @@ public class BonusTests
         run.Do("wait 6");
         Assert.False(Layer.instance.levelUp.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void InAGameTheTopBarAsksForTheJackpotEveryFiveSecondsUntilTheGameIsLeft()
+    {
+        using var run = new PlayerRun();
+        run.player.server.commands.namedSpins.Enqueue("0,1,2|3,4,3|0,1,2|3,4,3|0,1,2");
+        run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
+            "click SlotLobby/Scroll_View/Viewport/Content/3", "wait 1");
+        int polls = Sent(run, 10000);
+        run.Do("wait 20");
+        Assert.InRange(Sent(run, 10000) - polls, 4, 5);
+        Assert.InRange(long.Parse(Text("Fantasy/Layer/topInfo/g_TopInfo/jacpot/Text").Replace(",", "")), 3999000, 4000000);
+        run.Do("click MainGame/spinBtn", "wait 20");
+        // A spin's bet adds a hundredth of it to the jackpot; the label counts up to each poll's answer.
+        Assert.InRange(long.Parse(Text("Fantasy/Layer/topInfo/g_TopInfo/jacpot/Text").Replace(",", "")), 4000050, 4000100);
+        run.Do("click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
+        polls = Sent(run, 10000);
+        run.Do("wait 20");
+        Assert.Equal(polls, Sent(run, 10000));
+    }
 }
