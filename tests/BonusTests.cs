@@ -63,6 +63,7 @@ public class BonusTests
     {
         using var run = FreeSpun().Do("click " + Wheel + "/Button_X", "wait 2");
         long coins = Player(run).Coin, next = Player(run).FreeWheelTime;
+        Assert.Equal(coins, Fantasy.instance.playerData.Coin);
         Fantasy.instance.playerData.FreeWheelTime = 0;
         run.Do("click FantasyLobby/Gamelobby/LuckyWheelBtn", "wait 3", "click " + Wheel + "/giftlist/Button_freespin", "wait 3");
         Assert.True(Layer.instance.messageBox.gameObject.activeSelf);
