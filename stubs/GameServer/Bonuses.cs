@@ -24,8 +24,10 @@ namespace GameServer
             {
                 case 201: DailyBonus(a); break;
                 case 202:
-                    Reply(202, D("AdvertisementList", new List<object> { Ad() }));
+                    Reply(202, D("AdvertisementList", new List<object> { Ad(1, "CoinStore", "Coins on sale in the shop!"), Ad(2, "VIP", "See what each VIP level gives.") }));
                     if (state.top1.Count > 0 && a.Top1Day != state.rankDay) Top1Bulletin(a);
+                    // The marquee is pushed at the first lobby entry of a login; it asks for more itself.
+                    if (a.MarqueeLogon != a.LastLogonTime) { a.MarqueeLogon = a.LastLogonTime; Marquee(); }
                     break;
                 case 203: FreeSpin(a); break;
                 case 208: Reply(208, D("Coin", a.Coin)); break;
@@ -37,7 +39,7 @@ namespace GameServer
                 case 106:
                     Reply(106, D("RankingActivateList", Enumerable.Range(0, 4).ToDictionary(t => t.ToString(),
                         t => (object)boards.No.ToDictionary(n => n.ToString(), n => (object)(long)boards.BoradType[boards.No.IndexOf(n)])),
-                        "RankingTimeList", new List<object> { PeriodLeft(1), PeriodLeft(7), PeriodLeft(30) }));
+                        "RankingTimeList", new List<object> { PeriodEnd(1), PeriodEnd(7), PeriodEnd(30) }));
                     break;
                 case 115: BillBoardInfo(r, a); break;
                 case 116: TakeRankRewards(r, a, a.rankRewards.Where(x => !x.taken && x.board.ToString() == r.Get("RankID")).Take(1)); break;
@@ -76,7 +78,7 @@ namespace GameServer
             a.Spins++;
             state.jackpots[game] = Jackpot(game) + spin.totalBet / 100;
             if (spin.win >= 20 * spin.totalBet && spin.totalBet > 0)
-                state.bigWins.Add(new List<object> { State.Now.ToString(), a.PlayerName, spin.win, spin.win / spin.totalBet, game, 1L });
+                state.bigWins.Add(new List<object> { State.Now.ToString(), a.PlayerName, spin.win, spin.win / spin.totalBet, game, 5L });
         }
 
         long Jackpot(long game) { return state.jackpots.TryGetValue(game, out long j) ? j : 1000000 * Math.Max(game, 1); }
@@ -193,7 +195,9 @@ namespace GameServer
             return Math.Min(m.type == 1 ? a.dayScore[2] : a.Spins, m.need);
         }
 
-        bool Complete(Account a, Mission m) { return m.id == 32 ? a.missions.Where(x => x.type == 3 && x.id != 32).All(x => x.taken) : Progress(a, m) >= m.need; }
+        // The three-day missions pay nothing themselves (the window shows them taken once done): the extra bonus
+        // is complete when they all are.
+        bool Complete(Account a, Mission m) { return m.id == 32 ? a.missions.Where(x => x.type == 3 && x.id != 32).All(x => Complete(a, x)) : Progress(a, m) >= m.need; }
 
         // The missions of a category (all without one), with the refresh cost and the rows open of each category.
         Dictionary<string, object> Missions(Account a, long? type)
@@ -279,13 +283,13 @@ namespace GameServer
         // The lobby's badge: achievements reached and missions completed, not yet taken.
         long MissionCount(Account a)
         {
-            return Enumerable.Range(0, AchievementBase.Length).Count(i => AchievementDone(a, i)) + a.missions.Count(m => !m.taken && Complete(a, m));
+            return Enumerable.Range(0, AchievementBase.Length).Count(i => AchievementDone(a, i)) + a.missions.Count(m => !m.taken && (m.type != 3 || m.id == 32) && Complete(a, m));
         }
 
         // ---- Rankings ----
 
-        // Seconds to the end of the day, week or month (of days) now running.
-        static long PeriodLeft(long days) { return days * 86400 - State.Now % (days * 86400); }
+        // The end of the day, week or month (of days) now running, as the countdowns take it.
+        static long PeriodEnd(long days) { return State.Now / (days * 86400) * (days * 86400) + days * 86400; }
 
         // A new day closes the last: the first three of each board win its prize, kept for them to take, the first
         // of the total-win board is announced; the day's scores start again.
@@ -351,12 +355,13 @@ namespace GameServer
                 "Result", state.bigWins.Cast<object>().ToList()));
         }
 
-        // The lobby's ad: at the lobby entry, its picture opens the coin shop.
-        static Dictionary<string, object> Ad()
+        // The lobby's ads, one shown at each lobby entry in turn, for a week: a text whose button opens the window its
+        // keyword names.
+        static Dictionary<string, object> Ad(long no, string keyword, string text)
         {
-            string data = MiniJSON.Json.Serialize(D("Trigger", 1L, "ShowOneTime", 0L, "PictureURL", "", "URL", "CoinStore", "AutoCloseTime", "",
-                "ShowCloseIcon", "1", "ShowCountDownText", "", "zhTWText", "", "ENText", "", "zhCNText", "", "NoFBShow", 0L));
-            return D("Data", data, "NO", 1L, "StartTime", 0L, "EndTime", 0L, "PID", "0", "IAPID", "");
+            string data = MiniJSON.Json.Serialize(D("Trigger", 1L, "ShowOneTime", 0L, "PictureURL", "", "URL", keyword, "AutoCloseTime", "",
+                "ShowCloseIcon", "1", "ShowCountDownText", "", "zhTWText", text, "ENText", text, "zhCNText", text, "NoFBShow", 0L));
+            return D("Data", data, "NO", no, "StartTime", 0L, "EndTime", State.Now + 7 * 86400, "PID", "0", "IAPID", "");
         }
     }
 }

@@ -45,8 +45,15 @@ namespace Player
                 Fill(wheel, "ArrowSpriteList_G", new Sprite(), new Sprite(), new Sprite());
                 foreach (var (color, pads) in new[] { ("green", 16), ("blue", 10), ("red", 6) })
                     for (int i = 0; i < pads; i++) Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + color + "/Image (1)/lightPads/" + i, typeof(UnityEngine.UI.Image));
-                Inactive("FantasyLobby/billBoard", typeof(BillBoard));
-                Inactive("FantasyLobby/mission", typeof(NewMission));
+                Inactive("FantasyLobby/luckyWheel/luckywheel/wheel/morewheel", typeof(MoreWheel));
+                // The rankings' tabs (day, week, month and a fourth), the rows' two colours and the first three's crowns are the scene's data.
+                BillBoard board = Inactive("FantasyLobby/billBoard", typeof(BillBoard)).GetComponent<BillBoard>();
+                Fill(board, "topBtnList", Enumerable.Range(0, 4).Select(i => Add("FantasyLobby/billBoard/topBtnList/" + i, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>()).ToArray());
+                Fill(board, "rankingPlayerBGColor", Color.white, Color.gray);
+                Fill(board, "rankingPlayerChrownIcon", new Sprite(), new Sprite(), new Sprite());
+                // The mission tabs' titles (rookie, daily, challenge, three days) and the achievements' row colours are the scene's data.
+                Fill(Inactive("FantasyLobby/mission", typeof(NewMission)).GetComponent<NewMission>(), "MissionTypeStrList", "1005001", "1005002", "1005003", "1005004");
+                Fill(Add("FantasyLobby/mission/achievementsUI").GetComponent<Achievements>(), "itemBGColor", Color.white, Color.gray);
                 // The sign-in award's seven days and its coin picture are the scene's data.
                 SignInAward signIn = Inactive("FantasyLobby/signInAward", typeof(SignInAward)).GetComponent<SignInAward>();
                 Fill(signIn, "giftList", Enumerable.Range(1, 7).Select(i => Add("FantasyLobby/signInAward/day" + i)).ToArray());
@@ -116,7 +123,10 @@ namespace Player
             Add("Fantasy/Layer/rewardUI", typeof(RewardUI));
             Inactive("Fantasy/Layer/webViewShop", typeof(MOLWebView));
             Inactive("Fantasy/Layer/createAccountUI", typeof(CreateAccount));
-            Add("Fantasy/Layer/marquee", typeof(Marquee));
+            // The marquee's scroll time and the time it asks for new messages after (five minutes) are the scene's data.
+            Marquee marquee = Add("Fantasy/Layer/marquee", typeof(Marquee)).GetComponent<Marquee>();
+            typeof(Marquee).GetField("MarqueeTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(marquee, 15f);
+            typeof(Marquee).GetField("RepeatTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(marquee, 300f);
             Add("Fantasy/Layer", typeof(Layer));
             Add("Fantasy/FantasyService", typeof(FantasyService));
             Add("Fantasy/CoolDownTimer", typeof(CoolDownTimer));
