@@ -40,6 +40,9 @@ namespace GameServer
         public readonly long[] achievementGrades = new long[2];
         public readonly List<long> G9LastBonus = new List<long>();   // G9's last bonus wins, the latest last
         public readonly List<long> G8LastBonus = new List<long>(new long[7]);   // G8's last free-game wins, the newest last
+        // The contests: the gemstones won, the contest invites of friends not yet delivered.
+        public long Gemstone;
+        public readonly List<ContestInvite> contestInvites = new List<ContestInvite>();
 
         public Dictionary<string, object> PlayerData()
         {
@@ -48,7 +51,7 @@ namespace GameServer
                 ["GID"] = GID, ["PlayerName"] = PlayerName, ["FB"] = FB, ["Coin"] = Coin, ["Gold"] = Gold,
                 ["LV"] = LV, ["EXP"] = EXP, ["VIP"] = VIP, ["VIP_EXP"] = VIP_EXP, ["ProfilePic"] = ProfilePic,
                 ["Country"] = Country, ["FreeWheelTime"] = FreeWheelTime, ["ContinuousDailyLoginCountForLuckyWheel"] = LoginCount + 1,
-                ["Gemstone"] = 0L, ["ContestCoin"] = 0L, ["isCreatedWebSiteAccount"] = isCreatedWebSiteAccount,
+                ["Gemstone"] = Gemstone, ["ContestCoin"] = 0L, ["isCreatedWebSiteAccount"] = isCreatedWebSiteAccount,
                 ["FirstSignUpDate"] = FirstSignUpDate, ["CurrentSignUpDate"] = CurrentSignUpDate, ["SignUpRewardIdx"] = SignUpRewardIdx,
             };
         }
@@ -66,6 +69,27 @@ namespace GameServer
     // A mission: its category (0 rookie, 1 daily, 2 challenge, 3 three days), the spins it needs, its coins, the
     // lobby system it goes to; done (a rookie one), taken, and the coins it paid.
     public class Mission { public long id, type, need, coin, goTo, prize; public bool done, taken; }
+
+    // A contest of the list, one a game that has a contest spin: the fee, the contest coins a player starts with, the
+    // one-time bet of a spin, how long an event lasts, the gemstones of the first (GemNum) and the least prize
+    // (GemNumMin), and the VIP level (VIPNeed) from which a prize is VIPBouns percent more.
+    public class Contest
+    {
+        public long ContestType, ContestGame, Fee = 10000, Credits = 100000, OneTimeBet = 10000, Duration = 3600, GemNum = 200, GemNumMin = 20, VIPBouns = 10, VIPNeed = 1;
+    }
+
+    // An event of a contest: the players signed up, each with the contest coins left and the coins won.
+    public class ContestEvent
+    {
+        public long ContestEventID, ContestType, ContestGame, Fee, OneTimeBet, EndTime;
+        public readonly List<ContestEntry> entries = new List<ContestEntry>();
+    }
+
+    // A player of an event: the contest coins left, the coins won, whether the prize was taken.
+    public class ContestEntry { public long GID, ContestCoin, WinCoin; public bool taken; }
+
+    // An invite to a contest from a friend.
+    public class ContestInvite { public long GID, ContestType; }
 
     public class Game
     {
@@ -120,6 +144,14 @@ namespace GameServer
         public readonly List<Account> top1 = new List<Account>();
         public readonly Dictionary<long, long> jackpots = new Dictionary<long, long>();
         public readonly List<List<object>> bigWins = new List<List<object>>();
+        // The contests: one a slot game with a contest spin (the tree's games 11 and 15 have none), in the games' order
+        // (the same at each start, so not saved).
+        [JsonIgnore]
+        public readonly List<Contest> contests = SlotGame.all.Where(g => g.GameID != 11 && g.GameID != 15).OrderBy(g => g.GameID)
+            .Select(g => new Contest { ContestType = g.GameID, ContestGame = g.GameID }).ToList();
+        // The contests' events, the next event's id, the special jackpot (the fees go in, the gemstone exchanges come out).
+        public readonly List<ContestEvent> contestEvents = new List<ContestEvent>();
+        public long nextContestEventID = 1, specialJackPot = 10000000;
 
         public static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
 

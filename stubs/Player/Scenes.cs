@@ -34,7 +34,11 @@ namespace Player
             ["login"] = Login,
             ["lobby"] = () =>
             {
-                Inactive("FantasyLobby/contest", typeof(ContestUI));
+                // The contest window's five gemstone tiers and its special jackpot's first number are the scene's data.
+                ContestUI contest = Inactive("FantasyLobby/contest", typeof(ContestUI)).GetComponent<ContestUI>();
+                Fill(contest, "collectionNeedTxtList", Enumerable.Range(0, 5).Select(i => Add("FantasyLobby/contest/bottomUI/bar/need" + i, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>()).ToArray());
+                Add("FantasyLobby/contest/top/Text", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = "0";
+                Add("FantasyLobby/ContestInviteUI", typeof(ContestInviteUI));
                 // The wheel's three wheels, their level-up effects and the pins' grey pictures are the scene's data.
                 LuckyWheel wheel = Add("FantasyLobby/luckyWheel", typeof(LuckyWheel)).GetComponent<LuckyWheel>();
                 Fill(wheel, "WheelGameObject", new[] { "green", "blue", "red" }.Select(w => Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + w)).ToArray());
@@ -109,7 +113,9 @@ namespace Player
             foreach (string item in new[] { "Music", "Sound", "Vibrate" })
                 setting.GetComponent<Setting>().sliderTextList.Add(Add("Fantasy/Layer/setting/Slider/" + item, typeof(UnityEngine.UI.Slider)).transform.Find("Text").GetComponent<UnityEngine.UI.Text>());
             Inactive("Fantasy/Layer/vipUI", typeof(VIPUI));
-            Inactive("Fantasy/Layer/contestGameUI", typeof(ContestGameUI));
+            // The in-game contest window's five rows of players are the scene's data.
+            Fill(Inactive("Fantasy/Layer/contestGameUI", typeof(ContestGameUI)).GetComponent<ContestGameUI>(), "playerItemList",
+                Enumerable.Range(0, 5).Select(i => Add("Fantasy/Layer/contestGameUI/players/" + i)).ToArray());
             Add("Fantasy/Layer/rewardUI", typeof(RewardUI));
             Inactive("Fantasy/Layer/webViewShop", typeof(MOLWebView));
             Inactive("Fantasy/Layer/createAccountUI", typeof(CreateAccount));
