@@ -33,7 +33,7 @@ public class ContestTests
         run.Do("click FantasyLobby/Gamelobby/ContestBtn", "wait 6");
         int item = Server(run).state.contests.FindIndex(c => c.ContestGame == game);
         Player.GamePlayer.Lookup(Items).transform.GetChild(item).GetComponent<Button>().onClick.Invoke();
-        return run.Do("wait 6", "click " + InGame + "/startMsgPanel/starBtn");
+        return run.Do("wait 6");
     }
 
     [Fact]
@@ -47,6 +47,63 @@ public class ContestTests
         Assert.Contains("contestItem(Clone)/jp/text: 20~200", screen);
         Assert.Contains("top/Text: 10,000,000", screen);
         Assert.Contains(11006, Server(run).received);
+    }
+
+    [Fact]
+    public void SigningUpTakesTheFeeAndOpensTheGameInContestModeWithItsOneTimeBet()
+    {
+        using var run = Lobby();
+        long coins = Me(run).Coin;
+        Join(run, 1);
+        Assert.Equal(coins - 10000, Me(run).Coin);
+        Assert.True(Fantasy.instance.isContest);
+        Assert.Equal("gamescene", SceneManager.GetActiveScene().name);
+        Assert.Equal("10,000", Text("MainGame/totalBet"));
+        Assert.Equal("Game 1", Text(InGame + "/startMsgPanel/Message/GameName"));
+        Assert.Equal("100,000", Text(InGame + "/startMsgPanel/Message/Coin"));
+        Assert.Equal("100,000", Text(InGame + "/coins/Text"));
+    }
+
+    [Fact]
+    public void AFeeAboveThePlayersCoinsShowsTheMessageAndSignsUpForNothing()
+    {
+        using var run = Lobby();
+        Server(run).state.contests[0].Fee = Me(run).Coin + 1;
+        run.Do("click FantasyLobby/Gamelobby/ContestBtn", "wait 6", "click " + Items + "/contestItem(Clone)", "wait 1");
+        Assert.Equal("Not enough coins. Go to the shop?", Text("Fantasy/Layer/SwitchOptionUI/msgText"));
+        Assert.DoesNotContain(11001, Server(run).received);
+        Assert.Equal("lobby", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void AContestSpinMovesTheContestCoinsAndTheScoreAndNotThePlayersCoins()
+    {
+        using var run = Join(Lobby(), 1);
+        long coins = Me(run).Coin;
+        // Line 1 (the top row) holds three 1s: 5 × the line bet (10,000 / 25).
+        Server(run).namedSpins.Enqueue("1,2,3|1,4,5|1,6,7|0,2,3|4,5,6");
+        run.Do("click MainGame/spinBtn", "wait 10");
+        Assert.Contains(11999, Server(run).received);
+        Assert.DoesNotContain(10001, Server(run).received);
+        Assert.Equal(90000, Event(run).entries.Single().ContestCoin);
+        Assert.Equal(2000, Event(run).entries.Single().WinCoin);
+        Assert.Equal("90,000", Text(InGame + "/coins/Text"));
+        Assert.Equal("2,000", Text("MainGame/winTxt"));
+        Assert.Equal("2K", Text(InGame + "/players/0/Coin/Text"));
+        Assert.Equal(coins, Me(run).Coin);
+    }
+
+    [Fact]
+    public void WhenTheServerSaysTheContestIsOverTheSpinShowsTheResultScreen()
+    {
+        using var run = Join(Lobby(), 1);
+        Event(run).EndTime = State.Now - 1;
+        run.Do("click MainGame/spinBtn", "wait 10");
+        Assert.Equal("0", Text(InGame + "/endMsgPanel/Message/ScoreTxt"));
+        Assert.Equal(100000, Event(run).entries.Single().ContestCoin);
+        run.Do("click " + InGame + "/endMsgPanel/TournamentBtn", "wait 10");
+        Assert.Equal("lobby", SceneManager.GetActiveScene().name);
+        Assert.NotNull(Player.GamePlayer.Lookup("FantasyLobby/contest"));
     }
 
     // Each game's contest spin: the one-time bet out of the contest coins, not the player's coins; the spin of the last
@@ -76,5 +133,66 @@ public class ContestTests
         Assert.Equal("0", Text(InGame + "/coins/Text"));
         Assert.Equal("50,000", Text(InGame + "/endMsgPanel/Message/ScoreTxt"));
         Assert.Equal(coins, Me(run).Coin);
+    }
+
+    [Fact]
+    public void TheContestWindowAsksForTheStandingsEveryNinetySeconds()
+    {
+        using var run = Join(Lobby(), 1);
+        Assert.Equal(1, Server(run).received.Count(c => c == 11004));
+        Account other = Server(run).state.NewAccount(null, "pw");
+        Event(run).entries.Add(new ContestEntry { GID = other.GID, ContestCoin = 50000, WinCoin = 5000 });
+        run.Do("wait 91");
+        Assert.Equal(2, Server(run).received.Count(c => c == 11004));
+        Assert.Equal("5K", Text(InGame + "/players/0/Coin/Text"));
+        Assert.Equal("0", Text(InGame + "/players/1/Coin/Text"));
+        Assert.Equal("2", Text(InGame + "/players/1/RankingCount/Text"));
+    }
+
+    [Fact]
+    public void AnInviteReachesTheFriendInTheLobbyAndFollowingItSignsUpForTheSameContest()
+    {
+        var ann = Join(Lobby(), 1);
+        Account bob = Server(ann).state.NewAccount("bob", GoldenUtility.getHashStr("pw"));
+        Me(ann).friends.Add(bob.GID);
+        ann.Do("click " + InGame + "/players/1/invite", "wait 1");
+        Assert.Contains(11008, Server(ann).received);
+        ann.Dispose();
+
+        using var run = new PlayerRun(null, null, ann.stateFile).Do("wait 8", "type LoginMgr/login/login_bg2/EnterAccount/InAccount bob",
+            "type LoginMgr/login/login_bg2/EnterAccount/InPassword pw", "click LoginMgr/login/login_bg2/EnterAccount/LoginBtn", "wait 3");
+        Assert.Equal("Guest100001 invites you to a tournament", Text("FantasyLobby/ContestInviteUI/Text"));
+        run.Do("click FantasyLobby/ContestInviteUI/Button_follow", "wait 6");
+        Assert.True(Fantasy.instance.isContest);
+        Assert.Equal(1, Fantasy.instance.gameID);
+        Assert.Equal(2, Event(run).entries.Count);
+        Assert.Equal(Event(run).ContestEventID, Fantasy.instance.contestData.signUpInfo.ContestEventID);
+    }
+
+    [Fact]
+    public void AContestOverShowsInTheRecordsWithItsRankAndPrizeWhoseGemstonesAreExchangedForCoins()
+    {
+        using var run = Join(Lobby(), 1);
+        Event(run).entries.Single().ContestCoin = 10000;   // as after nine spins
+        Server(run).namedSpins.Enqueue("0,1,2|3,4,5|6,7,0|1,2,3|4,5,6");
+        run.Do("click MainGame/spinBtn", "wait 10", "click " + InGame + "/endMsgPanel/TournamentBtn", "wait 10",
+            "click FantasyLobby/contest/Button_Board", "wait 2");
+        const string Row = "FantasyLobby/contest/Board/itemCont/boardItem(Clone)";
+        Assert.Equal("1/1", Text(Row + "/RankingText"));
+        run.Do("click " + Row + "/Button_lucky", "wait 2");
+        Assert.Equal("200", Text(Row + "/Gem/Text"));
+        Assert.Equal(200, Me(run).Gemstone);
+        run.Do("click " + Row + "/Button_Result", "wait 2");
+        Assert.Equal("Guest100001", Text("FantasyLobby/contest/Results/itemCont/resultItem(Clone)/nameTxt"));
+        Assert.Equal("200", Text("FantasyLobby/contest/Results/itemCont/resultItem(Clone)/Prize/Text"));
+
+        long coins = Me(run).Coin;
+        run.Do("click FantasyLobby/contest/Results/Button_x", "click FantasyLobby/contest/Board/Button_x", "wait 1",
+            "click FantasyLobby/contest/bottomUI/ClaimRewardBtn");
+        Assert.Equal("MINI", Text("FantasyLobby/contest/ChangeGemPanel/BonusTypeTxt"));
+        run.Do("click FantasyLobby/contest/ChangeGemPanel/Button_Exchange", "wait 3");
+        Assert.Equal(100, Me(run).Gemstone);
+        Assert.Equal(coins + 50000, Me(run).Coin);
+        Assert.Equal("100", Text("FantasyLobby/contest/bottomUI/JP/Text"));
     }
 }
