@@ -34,7 +34,8 @@ namespace Player
             ["login"] = Login,
             ["lobby"] = () =>
             {
-                // The contest window's five gemstone tiers and its special jackpot's first number are the scene's data.
+                // The contest window's five gemstone tiers and its special jackpot's first number are the scene's data, and so is the
+                // contest invite window.
                 ContestUI contest = Inactive("FantasyLobby/contest", typeof(ContestUI)).GetComponent<ContestUI>();
                 Fill(contest, "collectionNeedTxtList", Enumerable.Range(0, 5).Select(i => Add("FantasyLobby/contest/bottomUI/bar/need" + i, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>()).ToArray());
                 Add("FantasyLobby/contest/top/Text", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = "0";
