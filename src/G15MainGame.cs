@@ -129,7 +129,7 @@ public class G15MainGame : MonoBehaviour
     /// </summary>
     public void getAutoMultiple()
     {
-        List<int> autoRoundList = new List<int> { -1, 2, 25, 50, 100 };
+        List<int> autoRoundList = new List<int> { -1, 10, 25, 50, 100 };
         autoRound = autoRoundList[autoUIDropDown.value];
         Debug.Log("自動局數變更=" + autoRound);
     }
@@ -1551,6 +1551,7 @@ public class G15MainGame : MonoBehaviour
 
         var history = doubleInt((List<System.Object>)Dat["History"]);
         var historySummary = objToIntList((List<System.Object>)Dat["HistorySummary"]);
+        record.enterHistory(history, historySummary);
         changeCoinPointList(objToLongList((List<System.Object>)result["CointPointList"]));
         #endregion
 
@@ -1618,8 +1619,9 @@ public class G15MainGame : MonoBehaviour
             #endregion
         }
         #endregion
-        // Delay 0 clears the loading circle and starts the 0.7 s polling loop.
+        // Delay 0 clears the loading circle and starts the 0.7 s polling loop; the table's loader fills and closes.
         StartCoroutine(circleConutDownClose(0.0f));
+        StartCoroutine(Loading.instance.baccaratLoading.percentToFull());
     }
     public void changeCoinPointList(List<long> chips)
     {

@@ -185,7 +185,11 @@ public class SlotLobby : MonoBehaviour {
 	/// Starts loading the chosen game and hides the lobby.
 	/// </summary>
 	public void getGameOtherInfo(int gameid){
-		Loading.instance.loadGame(gameid);
+		// The baccarat table (game 15) comes in with a loader of its own.
+		if (gameid == 15)
+			Loading.instance.loadBaccarat(gameid);
+		else
+			Loading.instance.loadGame(gameid);
 		gameObject.SetActive(false);
 	}
 

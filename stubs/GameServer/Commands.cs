@@ -146,7 +146,7 @@ namespace GameServer
                 case 707: GetOtherGameInfo(r, a); break;
                 case 110: FacebookBinding(r, a); break;
                 default:
-                    if (!Bonuses(r, a) && !Shop(r, a) && !Social(r, a) && !Slot(r, a)) Console.Error.WriteLine("GameServer: command " + r.comm + " is not served by the stand-in");
+                    if (!Bonuses(r, a) && !Shop(r, a) && !Social(r, a) && !Slot(r, a) && !Baccarat(r, a)) Console.Error.WriteLine("GameServer: command " + r.comm + " is not served by the stand-in");
                     break;
             }
         }

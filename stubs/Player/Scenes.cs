@@ -17,6 +17,7 @@ namespace Player
         {
             [4] = G4,
             [9] = G9,
+            [15] = G15,
         };
 
         public static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
@@ -66,6 +67,7 @@ namespace Player
             Root("Fantasy", typeof(Fantasy));
             Inactive("Fantasy/Loading/bundleLoad", typeof(BundleLoading));
             Inactive("Fantasy/Loading/gameLoad", typeof(GameLoading));
+            foreach (string part in new[] { "bg", "logo", "tip", "loadingbar" }) Add("Fantasy/Loading/baccaratLoading/" + part);   // the fourth holds the bar and its percent
             Inactive("Fantasy/Loading/baccaratLoading", typeof(BaccaratLoad));
             Inactive("Fantasy/Loading/circleLoading");
             Inactive("Fantasy/Loading/information");
@@ -251,6 +253,71 @@ namespace Player
                 game.gameUI.symbolAnimList.Add(prefabs.Find("Anim" + name).gameObject);
             }
             prefabs.gameObject.SetActive(false);
+        }
+
+        // Game 15, the baccarat table: the controller, its web service and sounds on "MainGame", and the parts it finds.
+        // The scene's data: the five bet areas (named after them, as are their totals and each seat's chip holders), the four chip buttons
+        // (value, check mark) before the chip prefabs, the table list's buttons, the auto pages' and the fixed auto's
+        // bars in the order the code reads them, the follow window's seats, the road's cells (each mark showing its
+        // name), and the sprites the code indexes: the 52 cards, four chips of each table level, the table art of each
+        // level and language; the alerts' parts in their panels. Inactive until the code opens them: the alerts, the disconnect notice, the table list,
+        // the auto round page, the pay table.
+        static void G15()
+        {
+            string[] areas = { "PlayerPair", "Player", "Tie", "Banker", "BankerPair" };
+            foreach (string area in areas) Add("MainGame/GameArea/FiveBetArea/" + area);
+            foreach (string area in areas) Add("MainGame/GameArea/BetAmountPanel/" + area);
+            for (int seat = 0; seat < 7; seat++)
+                foreach (string area in areas) Add("MainGame/PlayerChipsArea/" + seat + "/" + area);
+            for (int i = 0; i < 4; i++)
+            {
+                Add("MainGame/LOBBY/Chips/" + i + "/Value", typeof(UnityEngine.UI.Text));
+                Inactive("MainGame/LOBBY/Chips/" + i + "/Checkmark");
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                Add("MainGame/LOBBY/Chips/ChipSmall/" + i + "/Value", typeof(UnityEngine.UI.Text));
+                Inactive("MainGame/LOBBY/Chips/ChipSmall/" + i);
+            }
+            foreach (string name in new[] { "Title", "lower", "mid", "high" }) Add("MainGame/LOBBY/GameButton/TableUI/" + name);
+            Inactive("MainGame/LOBBY/GameButton/TableUI");
+            foreach (string name in new[] { "Title", "Back", "Player", "Banker", "Start" }) Add("MainGame/LOBBY/AutoRoundpage/" + name);
+            Inactive("MainGame/LOBBY/AutoRoundpage");
+            foreach (string name in new[] { "Title", "Fix", "1248cable", "11235cable", "1326", "1248", "Cancel" }) Add("MainGame/LOBBY/AutoModePage/" + name);
+            foreach (string name in new[] { "Title" }.Concat(areas).Concat(new[] { "RoundDrop", "Start", "X" })) Add("MainGame/LOBBY/FixAutoPage/" + name);
+            Add("MainGame/LOBBY/FixAutoPage", typeof(G15FixAutoPage));
+            foreach (string name in new[] { "Title" }.Concat(Enumerable.Range(0, 7).Select(i => "Seat" + i))) Add("MainGame/LOBBY/mingleChoose/MRUI/" + name);
+            string road = "MainGame/LOBBY/RecordTable/RecordTable_big/RecordTable_UI";
+            foreach (string count in new[] { "PpairText", "PlayerText", "TieText", "BankerText", "BpairText" }) Add(road + "/" + count, typeof(UnityEngine.UI.Text));
+            for (int c = 0; c < 22; c++)
+                for (int r = 0; r < 4; r++)
+                {
+                    foreach (string mark in new[] { "Player", "Tie", "Banker", "Bpair", "Ppair" })
+                        Add(road + "/SymbolSlot/" + c + "/" + r + "/" + mark, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = mark;
+                    Add(road + "/SymbolSlot/" + c + "/" + r + "/Score", typeof(UnityEngine.UI.Text));
+                }
+            Add(road, typeof(G15ControlRecord));
+            Add("MainGame/LOBBY/PokerAnim", typeof(G15CardAnim));
+            Add("MainGame/LOBBY/Timer", typeof(G15Timer));
+            Add("MainGame/GameArea/FiveBetArea", typeof(G15FiveBetArea));
+            foreach (string name in new[] { "objCoinLack", "raiseTime", "Circle" }) Inactive("MainGame/Alert/" + name);
+            Inactive("MainGame/Alert/DisconnectSever", typeof(G15DisconnectSever));
+            G15Alert alert = Add("MainGame/Alert", typeof(G15Alert)).GetComponent<G15Alert>();
+            foreach (Component part in new Component[] { alert.lackText, alert.lackBtn }) part.transform.SetParent(alert.objCoinLack.transform);
+            foreach (Component part in new Component[] { alert.timeText, alert.raiseText, alert.raiseYesBtn, alert.raiseNoBtn }) part.transform.SetParent(alert.raiseTime.transform);
+            Inactive("MainGame/Info");
+            // The web service's mainGame is the controller beside it (its Awake takes it): the blank one made for the field goes.
+            UnityEngine.Object.DestroyImmediate(Add("MainGame", typeof(G15WebService)).transform.Find("mainGame").gameObject);
+            G15MainGame game = Add("MainGame", typeof(G15AudioPool), typeof(G15MainGame)).GetComponent<G15MainGame>();
+            Fill(game, "pokerCardSpriteList", Enumerable.Range(0, 52).Select(i => new Sprite { name = "card" + i }).ToArray());
+            Fill(game, "chipsImageList", Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray());
+            string[] levels = { "lower", "mid", "high" };
+            game.g15UI.croupierSprite.AddRange(levels.Select(l => new Sprite()));
+            game.g15UI.TableSpriteEN.AddRange(levels.Select(l => new Sprite()));
+            game.g15UI.TableSpriteCN.AddRange(levels.Select(l => new Sprite()));
+            game.g15UI.tableBackGround.AddRange(levels.Select(l => Add("MainGame/Table/" + l + "/Background", typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>()));
+            foreach (List<Sprite> buttons in new[] { game.g15UI.lowerGreenEN, game.g15UI.lowerGreenCN, game.g15UI.midBlueEN, game.g15UI.midBlueCN, game.g15UI.highRedEN, game.g15UI.highRedCN })
+                buttons.AddRange(areas.Select(a => new Sprite()));
         }
     }
 }

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
+    // As Unity's, it names no target: a field's is the one that counts, and one on a property compiles.
     public sealed class SerializeField : Attribute { }
 
     public class Component : Object
