@@ -21,7 +21,7 @@ public class PlayerRun : System.IDisposable
         System.Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", this.prefsFile);
         System.Environment.SetEnvironmentVariable("GAME_SERVER_STATE", this.stateFile);
         // The settings' defaults, whatever this machine has set; numbers written as the game's invariant culture does.
-        foreach (string setting in new[] { "GAME_SERVER_PORT", "GAME_SERVER_MINVER", "GAME_SERVER_SPINS", "FB_USER_ID", "FB_USER_NAME", "FB_USER_FRIENDS" })
+        foreach (string setting in new[] { "GAME_SERVER_PORT", "GAME_SERVER_MINVER", "GAME_SERVER_SPINS", "GAME_SERVER_TABLE_PLAYERS", "FB_USER_ID", "FB_USER_NAME", "FB_USER_FRIENDS" })
             System.Environment.SetEnvironmentVariable(setting, null);
         System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         Facebook.Unity.FB.LogOut();

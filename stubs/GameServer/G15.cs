@@ -166,7 +166,7 @@ namespace GameServer
 
     public partial class Commands
     {
-        readonly List<BaccaratTable> tables = new List<BaccaratTable>();
+        public readonly List<BaccaratTable> tables = new List<BaccaratTable>();
 
         BaccaratTable Table(int level)
         {
