@@ -256,12 +256,12 @@ namespace Player
         }
 
         // Game 15, the baccarat table: the controller, its web service and sounds on "MainGame", and the parts it finds.
-        // The scene's data: the five bet areas (named after them, as are their totals and each seat's chip holders), the four chip buttons
-        // (value, check mark) before the chip prefabs, the table list's buttons, the auto pages' and the fixed auto's
-        // bars in the order the code reads them, the follow window's seats, the road's cells (each mark showing its
-        // name), and the sprites the code indexes: the 52 cards, four chips of each table level, the table art of each
-        // level and language; the alerts' parts in their panels. Inactive until the code opens them: the alerts, the disconnect notice, the table list,
-        // the auto round page, the pay table.
+        // The scene's data: the five bet areas (named after them, as are their totals and each seat's chip holders),
+        // the four chip buttons (value, check mark) before the chip prefabs, the table list's buttons, the auto pages'
+        // and the fixed auto's bars in the order the code reads them, the follow window's seats, the road's counts and
+        // cells (each mark showing its name), the alerts' parts in their panels, and the sprites the code indexes: the
+        // 52 cards, four chips of each table level, the table art of each level and language. Inactive until the code
+        // opens them: the alerts, the disconnect notice, the table list, the auto round page, the pay table.
         static void G15()
         {
             string[] areas = { "PlayerPair", "Player", "Tie", "Banker", "BankerPair" };
@@ -309,7 +309,7 @@ namespace Player
             // The web service's mainGame is the controller beside it (its Awake takes it): the blank one made for the field goes.
             UnityEngine.Object.DestroyImmediate(Add("MainGame", typeof(G15WebService)).transform.Find("mainGame").gameObject);
             G15MainGame game = Add("MainGame", typeof(G15AudioPool), typeof(G15MainGame)).GetComponent<G15MainGame>();
-            Fill(game, "pokerCardSpriteList", Enumerable.Range(0, 52).Select(i => new Sprite { name = "card" + i }).ToArray());
+            Fill(game, "pokerCardSpriteList", Enumerable.Range(0, 52).Select(i => new Sprite()).ToArray());
             Fill(game, "chipsImageList", Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray());
             string[] levels = { "lower", "mid", "high" };
             game.g15UI.croupierSprite.AddRange(levels.Select(l => new Sprite()));
