@@ -44,7 +44,8 @@ namespace GameServer
                         "PlayerName", o.PlayerName, "VIP", o.VIP)).ToList()));
                     break;
                 case 11004:
-                    if (e == null) { Reply(11004, Failed("No such contest.")); break; }
+                    // Games ask for it after a spin refused for its coins, in a contest or not: no contest, no standings.
+                    if (e == null) { Reply(11004, D("ContestState", new List<object>())); break; }
                     Reply(11004, D("ContestState", Ranked(e).Take(ContestStateRows).Select(x => ByGID(x.GID)).Where(o => o != null)
                         .Select(o => (object)D("FB", o.FB, "GID", o.GID, "ProfilePic", o.ProfilePic, "WinCoin", Entry(e, o).WinCoin)).ToList()));
                     break;

@@ -90,7 +90,8 @@ namespace Player
         {
             Root("Fantasy", typeof(Fantasy));
             Inactive("Fantasy/Loading/bundleLoad", typeof(BundleLoading));
-            Inactive("Fantasy/Loading/gameLoad", typeof(GameLoading));
+            // The loading screen's tips, in turn.
+            Fill(Inactive("Fantasy/Loading/gameLoad", typeof(GameLoading)).GetComponent<GameLoading>(), "descStringIdList", "1101001", "1101002");
             foreach (string part in new[] { "bg", "logo", "tip", "loadingbar" }) Add("Fantasy/Loading/baccaratLoading/" + part);   // the fourth holds the bar and its percent
             Inactive("Fantasy/Loading/baccaratLoading", typeof(BaccaratLoad));
             Inactive("Fantasy/Loading/circleLoading");
