@@ -5,36 +5,10 @@ using System.Collections.Generic;
 public class G11MainGameData
 {
     /// <summary>
-    /// 25 paylines, each a row index for each of the 5 reels; the order matches the line index of
+    /// 25 paylines, each a row index for each of the 5 reels (G4's); the order matches the line index of
     /// the server's per-line win lists and the children of the line controller.
     /// </summary>
-    public int[][] LineIndexList = new int[][] {
-        new int[] {1,1,1,1,1},
-        new int[] {0,0,0,0,0},
-        new int[] {2,2,2,2,2},
-        new int[] {0,1,2,1,0},
-        new int[] {2,1,0,1,2},
-        new int[] {0,0,1,2,2},
-        new int[] {2,2,1,0,0},
-        new int[] {1,0,0,0,1},
-        new int[] {1,2,2,2,1},
-        new int[] {0,1,1,1,0},
-        new int[] {2,1,1,1,2},
-        new int[] {1,0,1,2,1},
-        new int[] {1,2,1,0,1},
-        new int[] {0,1,0,1,0},
-        new int[] {2,1,2,1,2},
-        new int[] {1,1,0,1,1},
-        new int[] {1,1,2,1,1},
-        new int[] {0,0,2,0,0},
-        new int[] {2,2,0,2,2},
-        new int[] {0,2,0,2,0},
-        new int[] {2,0,2,0,2},
-        new int[] {1,0,2,0,1},
-        new int[] {1,2,0,2,1},
-        new int[] {0,2,2,2,0},
-        new int[] {2,0,0,0,2}
-    };
+    public int[][] LineIndexList = new G4MainGameData().LineIndexList;
 
     /// <summary>
     /// The last spin's reply; MainGameSymbolList is read from it.

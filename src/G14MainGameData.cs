@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using static GameSet;
 using System;
+using System.Linq;
 
 #region Struct
 /// <summary>
@@ -828,35 +829,10 @@ public class G14MainGame : MonoBehaviour
 public class G14MainGameData
 {
     /// <summary>
-    /// 40 paylines, each a row index for each of the 5 reels; the order matches the line index of
+    /// 40 paylines, each a row index for each of the 5 reels (G4's 25 and 15 more); the order matches the line index of
     /// the server's per-line win lists and the children of the line controller.
     /// </summary>
-    public int[][] LineIndexList = new int[][] {
-        new int[] {1,1,1,1,1},
-        new int[] {0,0,0,0,0},
-        new int[] {2,2,2,2,2},
-        new int[] {0,1,2,1,0},
-        new int[] {2,1,0,1,2},
-        new int[] {0,0,1,2,2},
-        new int[] {2,2,1,0,0},
-        new int[] {1,0,0,0,1},
-        new int[] {1,2,2,2,1},
-        new int[] {0,1,1,1,0},
-        new int[] {2,1,1,1,2},
-        new int[] {1,0,1,2,1},
-        new int[] {1,2,1,0,1},
-        new int[] {0,1,0,1,0},
-        new int[] {2,1,2,1,2},
-        new int[] {1,1,0,1,1},
-        new int[] {1,1,2,1,1},
-        new int[] {0,0,2,0,0},
-        new int[] {2,2,0,2,2},
-        new int[] {0,2,0,2,0},
-        new int[] {2,0,2,0,2},
-        new int[] {1,0,2,0,1},
-        new int[] {1,2,0,2,1},
-        new int[] {0,2,2,2,0},
-        new int[] {2,0,0,0,2},
+    public int[][] LineIndexList = new G4MainGameData().LineIndexList.Concat(new int[][] {
         new int[] {0,0,1,0,0},
         new int[] {2,2,1,2,2},
         new int[] {1,0,1,0,1},
@@ -872,7 +848,7 @@ public class G14MainGameData
         new int[] {0,2,0,0,0},
         new int[] {2,0,2,2,2},
         new int[] {0,0,0,1,0}
-    };
+    }).ToArray();
 
     public Dictionary<string, object> spinResult;
 
