@@ -62,9 +62,9 @@ public class G7Tests
     {
         using var run = Enter(Enumerable.Repeat(Losing, 10).ToArray()).Do("click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 15");
         Assert.InRange(int.Parse(Text("MainGame/autoTxt")), 1, 8);
-        run.Do("click MainGame/stopBtn", "wait 10");
+        run.Do("click MainGame/stopBtn");
         int spins = Spins(run);
-        run.Do("wait 10");
+        run.Do("wait 20");
         Assert.Equal("0", Text("MainGame/autoTxt"));
         Assert.Equal(spins, Spins(run));
         Assert.True(Game.gameUI.spinBtn.interactable);
