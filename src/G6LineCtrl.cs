@@ -168,11 +168,6 @@ public class G6LineCtrl : MonoBehaviour
         }
     }
 
-    public int getLineCount()
-    {
-        return lineObjList.Count;
-    }
-
     /// <summary>
     /// 關閉全部特效和停止字程序
     /// </summary>
