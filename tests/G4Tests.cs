@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static SlotGameRun;
 
 // Game 4's jobs, from the player's start (log in, slot lobby, game 4) through the server stand-in.
 public class G4Tests
@@ -9,20 +10,7 @@ public class G4Tests
     const string NoWin = "0,1,2|3,4,3|0,1,2|3,4,3|0,1,2";
     const string Bonus = "5,0,1|2,3,4|5,1,2|0,3,4|5,2,3";
 
-    static PlayerRun Enter(params string[] spins)
-    {
-        var run = new PlayerRun();
-        foreach (string spin in spins) run.player.server.commands.namedSpins.Enqueue(spin);
-        return run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
-            "click SlotLobby/Scroll_View/Viewport/Content/3", "wait 5");
-    }
-
-    static string Screen(PlayerRun run, string path)
-    {
-        run.output.GetStringBuilder().Clear();
-        run.Do("show " + path);
-        return run.output.ToString();
-    }
+    static PlayerRun Enter(params string[] spins) { return SlotGameRun.Enter(4, spins); }
 
     static int Spins(PlayerRun run) { return run.player.server.commands.received.Count(c => c == 10004); }
 

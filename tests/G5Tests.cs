@@ -4,23 +4,15 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static SlotGameRun;
 
 // Game 5's jobs, from the player's start (log in, slot lobby, game 5) through the server stand-in.
 public class G5Tests
 {
     // Logs in as a guest and enters game 5; the server's next spins are those named (cells left to right, top to bottom).
-    static PlayerRun Enter(params string[] spins)
-    {
-        var run = new PlayerRun();
-        foreach (string s in spins) run.player.server.commands.namedSpins.Enqueue(s);
-        return run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
-            "click SlotLobby/Scroll_View/Viewport/Content/4", "wait 5");
-    }
+    static PlayerRun Enter(params string[] spins) { return SlotGameRun.Enter(5, spins); }
 
     static G5MainGame Game { get { return G5MainGame.instance; } }
-    static string Text(string path) { return Player.GamePlayer.Lookup(path).GetComponent<Text>().text; }
-    static bool Active(string path) { return Player.GamePlayer.Lookup(path) != null; }
-    static long ServerCoin(PlayerRun run) { return run.player.server.commands.state.accounts.Values.Single().Coin; }
     static int[] Cells() { return GameObject.Find("MainGame/Slot/Cells").GetComponentsInChildren<G5SymbolCell>().Select(c => c.symbolId).ToArray(); }
     const string Losing = "0,1,2,3,4,5,6,7,0";
 

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static SlotGameRun;
 
 // Game 6's jobs, from the player's start (log in, slot lobby, game 6) through the server stand-in.
 public class G6Tests
@@ -9,16 +10,7 @@ public class G6Tests
     // Spins the server is to answer, each "column|column|..." of three symbols from the top.
     const string Lose = "0,1,2|3,4,5|6,7,0|1,2,3|4,5,6";
 
-    static PlayerRun Enter(params string[] spins)
-    {
-        var run = new PlayerRun();
-        foreach (string spin in spins) run.player.server.commands.namedSpins.Enqueue(spin);
-        return run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
-            "click SlotLobby/Scroll_View/Viewport/Content/5", "wait 5");
-    }
-
-    static string Text(string path) { return Player.GamePlayer.Lookup(path)?.GetComponent<Text>().text; }
-    static bool Active(string path) { return Player.GamePlayer.Lookup(path) != null; }
+    static PlayerRun Enter(params string[] spins) { return SlotGameRun.Enter(6, spins); }
     static int Spins(PlayerRun run) { return run.player.server.commands.received.Count(c => c == 10006); }
     static bool SpinLocked() { return !Player.GamePlayer.Lookup("MainGame/spinBtn").GetComponent<Button>().interactable; }
 

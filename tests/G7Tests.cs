@@ -4,23 +4,15 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static SlotGameRun;
 
 // Game 7's jobs, from the player's start (log in, slot lobby, game 7) through the server stand-in.
 public class G7Tests
 {
     // Logs in as a guest and enters game 7; the server's next spins are those named (6 reels of 4 rows).
-    static PlayerRun Enter(params string[] spins)
-    {
-        var run = new PlayerRun();
-        foreach (string s in spins) run.player.server.commands.namedSpins.Enqueue(s);
-        return run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
-            "click SlotLobby/Scroll_View/Viewport/Content/6", "wait 5");
-    }
+    static PlayerRun Enter(params string[] spins) { return SlotGameRun.Enter(7, spins); }
 
     static G7MainGame Game { get { return GameObject.Find("MainGame").GetComponent<G7MainGame>(); } }
-    static string Text(string path) { return Player.GamePlayer.Lookup(path).GetComponent<Text>().text; }
-    static bool Active(string path) { return Player.GamePlayer.Lookup(path) != null; }
-    static long ServerCoin(PlayerRun run) { return run.player.server.commands.state.accounts.Values.Single().Coin; }
     static int Spins(PlayerRun run) { return run.player.server.commands.received.Count(c => c == 10007); }
     // Two lines win (rows 3, 2, 1 of the first reels: lines 22 and 23); the other spin wins nothing.
     const string Winning = "4,5,6,7|5,6,7,4|6,7,4,5|1,2,3,0|1,2,3,0|1,2,3,0", Losing = "4,5,6,7|4,5,6,7|1,1,2,2|1,2,3,0|1,2,3,0|1,2,3,0";

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static SlotGameRun;
 
 // The jobs of slot games 1, 2 and 3 (the same screen and rules, each game's own code), from the player's start through
 // the server stand-in, whose next spins each test names.
@@ -11,22 +12,6 @@ public class SlotGamesTests
     const string Lose = "0,1,2|3,4,5|6,7,0|1,2,3|4,5,6";
     const string FreeGames = "0,1,2|10,3,4|5,10,6|7,1,10|2,3,4";
 
-    static PlayerRun Enter(int game, params string[] spins)
-    {
-        var run = new PlayerRun();
-        foreach (string spin in spins) run.player.server.commands.namedSpins.Enqueue(spin);
-        return run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
-            "click SlotLobby/Scroll_View/Viewport/Content/" + (game - 1), "wait 5");
-    }
-
-    static string Screen(PlayerRun run, string path)
-    {
-        run.output.GetStringBuilder().Clear();
-        run.Do("show " + path);
-        return run.output.ToString();
-    }
-
-    static bool Active(string path) { return Player.GamePlayer.Lookup(path) != null; }
     static int Spins(PlayerRun run, int game) { return run.player.server.commands.received.Count(c => c == 10000 + game); }
 
     // The symbol a reel's cell shows: its sprite (games 1, 2) or the symbol prefab it holds (game 3).
@@ -109,7 +94,7 @@ public class SlotGamesTests
         using var run = Enter(game, new[] { FreeGames }.Concat(Enumerable.Repeat("2,1,3|2,4,5|2,6,7|0,1,3|4,5,6", 12)).ToArray());
         run.Do("click MainGame/spinBtn", "wait 5");
         // The server paid the free games at once: 2,000 each, on the 91,100 coins left after the bet.
-        int count = (int)(run.player.server.commands.state.accounts.Values.Single().Coin - 91100) / 2000;
+        int count = (int)(ServerCoin(run) - 91100) / 2000;
         Assert.Contains(count, new[] { 6, 9, 12 });
         if (game != 3) Assert.Contains("countDownObject/CD_Text: ", Screen(run, "MainGame/bonusGame/FreeSpinChoose"));
         run.Do(pick, "wait 15");
@@ -126,7 +111,7 @@ public class SlotGamesTests
     {
         using var run = Enter(game, "9,1,2|9,3,4|9,5,6|9,7,1|9,2,3").Do("click MainGame/spinBtn", "wait 20");
         Assert.Contains("MainGame/winTxt: 1,000,000", Screen(run, "MainGame"));
-        Assert.Equal(1091100, run.player.server.commands.state.accounts.Values.Single().Coin);
+        Assert.Equal(1091100, ServerCoin(run));
     }
 
     // The board of one symbol (with wilds) shows its fifteen-symbol prefab over the reels.
