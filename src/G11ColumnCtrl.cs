@@ -15,8 +15,6 @@ public class G11ColumnCtrl : MonoBehaviour
 
     List<List<int>> resultSymbolList;
 
-    bool spinFinish = true;
-
     void Awake()
     {
         Transform animParent = this.transform.parent.Find("AnimSlot");
@@ -41,7 +39,6 @@ public class G11ColumnCtrl : MonoBehaviour
     /// </summary>
     public IEnumerator startSpin()
     {
-        spinFinish = false;
         destroyAnimList();
         for (int i = 0; i < columnList.Count; i++)
         {
@@ -67,13 +64,7 @@ public class G11ColumnCtrl : MonoBehaviour
                 addToSlot(mainGame.gameUI.symbolList[symbolList[i][row]], columnList[i].GetChild(row));
             }
         }
-        spinFinish = true;
         mainGame.showWinLine();
-    }
-
-    public bool chkIsFinishAll()
-    {
-        return spinFinish;
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ using UnityEngine.Audio;
 public class G9AudioPool : MonoBehaviour
 {
     private AudioMixerGroup SoundEffectOutput; // 音效輸出
-    public G9SlotGameBackgroundMusic BGM;
+    public SlotGameBackgroundMusic BGM;
     public G9SlotGameClips _clips;
     private AudioSource Background;
     private Transform SoundEffectPool;
