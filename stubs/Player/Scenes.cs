@@ -624,30 +624,15 @@ namespace Player
             Fill(main.bonusGame, "winEffectPanelList", Enumerable.Range(0, 4).Select(i => Inactive("MainGame/bonusGame/winEffectPanelList/" + i)).ToArray());
         }
 
-        // Game 10: "MainGame" holds the controller and its web service; five reels of two strips of three slots, their
-        // animation slots and the 25 lines stand beside the column and line controllers. The scene's data: the auto
-        // panel's buttons, named by count; the pay table's pages, each showing its number (G13InfoPage turns them, as G10
-        // has no page script), closed; the free game's look and its start and end animations, hidden; the prefabs of the
-        // 11 symbols (each labelled with its name), of their animations and the two hints, and of the 4 big symbols of the
-        // first reel (labelled "big N") and their animations; the big symbols' 4 sounds.
+        // Game 10: the slot screen of games 1 to 3 (SlotScreen; G13InfoPage turns the pay table's pages, as G10 has no
+        // page script), then "MainGame" with the controller and its web service. The scene's data: the pay table's
+        // pages, each showing its number; the free game's look and its start and end animations, hidden; the prefabs of
+        // the 11 symbols (each labelled with its name), of their animations and the two hints, and of the 4 big symbols
+        // of the first reel (labelled "big N") and their animations; the big symbols' 4 sounds.
         static void G10()
         {
-            for (int c = 0; c < 5; c++)
-                for (int r = 0; r < 3; r++)
-                {
-                    Add("MainGame/columnCtrl/" + c + "/0/" + r);
-                    Add("MainGame/columnCtrl/" + c + "/1/" + r);
-                    Add("MainGame/AnimSlot/" + c + "/" + r);
-                }
-            for (int i = 0; i < 25; i++) Add("MainGame/lineCtrl/" + i);
-            foreach (string count in new[] { "10", "50", "100", "Auto" }) Add("MainGame/autoPanelObj/" + count, typeof(Button));
-            for (int i = 0; i < 3; i++)
-            {
-                Add("MainGame/payTable/Page/" + i, typeof(Text)).GetComponent<Text>().text = "page " + (i + 1);
-                Add("MainGame/payTable/Page/" + i).SetActive(i == 0);
-                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
-            }
-            Inactive("MainGame/payTable", typeof(G13InfoPage));
+            SlotScreen(typeof(G13InfoPage));
+            for (int i = 0; i < 3; i++) Add("MainGame/payTable/Page/" + i, typeof(Text)).GetComponent<Text>().text = "page " + (i + 1);
             foreach (string part in new[] { "stopBtn", "freeSpinCount", "freeSpinBG", "freeGameLogo", "BonusGameAnimation/0", "BonusGameAnimation/1" })
                 Inactive("MainGame/" + part);
             G10MainGame game = Add("MainGame", typeof(G10WebService), typeof(G10MainGame)).GetComponent<G10MainGame>();
