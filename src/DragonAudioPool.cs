@@ -9,7 +9,6 @@ using UnityEngine.Audio;
 public class DragonAudioPool : MonoBehaviour
 {
     private AudioMixerGroup SoundEffectOutput; // 音效輸出
-    public DragonBackgroundMusic BGM;
     public DragonGameClips _clips;
     public AudioSource Background;
     private Transform SoundEffectPool;
