@@ -17,30 +17,29 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
-        internal static readonly List<Task> io = new List<Task>();
+        internal static readonly List<WWW> io = new List<WWW>();
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         static readonly List<Component> waking = new List<Component>();
         static int deserializing;
 
         internal class Invocation { public MonoBehaviour target; public string method; public float at, rate; }
 
-        // Runs frames for that much game time, then on while HTTP answers are still on their way.
+        // Runs frames for that much game time, then on until the answers still on their way are seen.
         public static void Run(float seconds)
         {
             float end = Time.unscaledTime + seconds;
             while (Time.unscaledTime < end - step / 2) Frame();
-            while (io.Count > 0) Frame();
+            while (io.Exists(w => !w.isDone)) Frame();
         }
 
-        // Waits (in real time) for the HTTP requests that are on their way, so each answer lands in the next frame.
-        public static void Track(Task request) { lock (io) io.Add(request); }
+        // Waits (in real time) for the HTTP requests that are on their way, so each answer is there when its round trip
+        // of game time ends; a request is tracked until its answer is seen.
+        internal static void Track(WWW request) { io.Add(request); }
         static void AwaitRequests()
         {
-            Task[] pending;
-            lock (io) pending = io.ToArray();
-            if (pending.Length == 0) return;
-            try { Task.WaitAll(pending, TimeSpan.FromSeconds(30)); } catch (AggregateException) { }
-            lock (io) io.RemoveAll(t => t.IsCompleted);
+            if (io.Count == 0) return;
+            try { Task.WaitAll(io.Select(w => w.sending).ToArray(), TimeSpan.FromSeconds(30)); } catch (AggregateException) { }
+            io.RemoveAll(w => w.isDone);
         }
 
         public static void Frame()
@@ -98,7 +97,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); invokes.Clear(); destroys.Clear(); waking.Clear();
-            lock (io) io.Clear();
+            io.Clear();
             Time.time = Time.unscaledTime = Time.deltaTime = 0; Time.frameCount = 0; Time.timeScale = 1;
             SceneManagement.SceneManager.pending = null;
             SceneManagement.SceneManager.pendingOps.Clear();

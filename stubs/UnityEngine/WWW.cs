@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine: WWW and WWWForm as real HTTP requests (GET, or POST of the form).
 // The setting WWW_HOSTS ("host=http://127.0.0.1:port,...") points a host that the code names at a server on this machine;
-// a request to any other host than this machine's fails at once and is never sent.
+// a request to any other host than this machine's fails and is never sent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +18,7 @@ namespace UnityEngine
         readonly float sentAt = Time.unscaledTime;
         volatile bool answered;
         bool done { get { return answered && Time.unscaledTime >= sentAt + roundTrip; } set { answered = value; } }
+        internal readonly Task sending = Task.CompletedTask;
         byte[] m_bytes = new byte[0];
         public string url { get; }
         public string error { get; private set; }
@@ -29,8 +30,9 @@ namespace UnityEngine
         {
             this.url = url;
             string target = MapHost(url);
-            if (Uri.TryCreate(target, UriKind.Absolute, out Uri uri) && uri.IsLoopback) EngineLoop.Track(Send(target, postData, headers));
+            if (Uri.TryCreate(target, UriKind.Absolute, out Uri uri) && uri.IsLoopback) sending = Send(target, postData, headers);
             else { error = "Cannot resolve destination host: " + (uri?.Host ?? url); done = true; }
+            EngineLoop.Track(this);
         }
 
         // Rewrites the scheme and host of a URL whose host the WWW_HOSTS setting names.
