@@ -154,7 +154,7 @@ namespace GameServer
         void GameSet(Account a)
         {
             var result = state.games.Select(g => (object)D("GameID", g.GameID, "GameName", g.GameID, "IconName", g.IconName,
-                "isOpen", 1L, "isComingSoon", 0L, "NewGame", 0L, "HotGame", 0L, "LevelLimit", g.LevelLimit, "PID", g.PID, "Price", g.Price,
+                "isOpen", g.Open ? 1L : 0L, "isComingSoon", g.Open ? 0L : 1L, "NewGame", 0L, "HotGame", 0L, "LevelLimit", g.LevelLimit, "PID", g.PID, "Price", g.Price,
                 "betSort", "1|100$0;2|500$0;3|1000$0;4|5000$0;5|10000$0;6|50000$0")).ToList();
             Reply(135, D("GameSetVersion", 1L, "PlayerSlotUnlockData", a.unlockedGames.Cast<object>().ToList(), "Result", result));
         }

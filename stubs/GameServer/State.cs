@@ -95,6 +95,8 @@ namespace GameServer
     {
         public long GameID, LevelLimit = 1, PID, Price;
         public string IconName;
+        // The tree holds no game 12: the game set shows it closed, coming soon.
+        public bool Open { get { return GameID != 12; } }
         public Game(long id, long levelLimit, long pid, long price) { GameID = id; LevelLimit = levelLimit; PID = pid; Price = price; IconName = "g" + id; }
     }
 
@@ -103,7 +105,7 @@ namespace GameServer
         public readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
         public long nextGID = 100001;
 
-        // The slot games of the game set: games 1 to 15, the last ones locked behind a level or gold (the same at each
+        // The slot games of the game set: games 1 to 15 (12 closed), the last ones locked behind a level or gold (the same at each
         // start, so not saved).
         [JsonIgnore]
         public readonly List<Game> games = Enumerable.Range(1, 15)

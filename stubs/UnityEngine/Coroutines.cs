@@ -59,7 +59,6 @@ namespace UnityEngine
             this.owner = owner; this.routine = routine; this.parent = parent;
         }
 
-        // Whether the wait of the last yield is over, in the Update phase of a later frame.
         // Whether the wait of the last yield is over: WaitForEndOfFrame in the end-of-frame pass of the same
         // frame (unless it was yielded in that pass), the others in the Update pass of a later frame.
         internal bool Ready(bool endOfFramePass)
