@@ -269,7 +269,10 @@ public class BonusTests
     public void TheDaysFirstOfTheTotalWinIsAnnouncedOnceAtTheNextDaysLobby()
     {
         using var run = new PlayerRun().Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 5");
+        // A day's play: the total win, the biggest win and the spins.
         Player(run).dayScore[0] = 50000;
+        Player(run).dayScore[1] = 20000;
+        Player(run).dayScore[2] = 30;
         run.player.server.commands.state.rankDay--;
         FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetAdvertisementData, null, false);
         run.Do("wait 2");

@@ -303,7 +303,7 @@ namespace GameServer
                 var ranked = state.accounts.Values.Where(x => x.dayScore[board] > 0).OrderByDescending(x => x.dayScore[board]).Take(RankPrizes.Length).ToList();
                 for (int i = 0; i < ranked.Count; i++)
                     ranked[i].rankRewards.Add(new RankReward { day = state.rankDay, board = board, no = i + 1, score = ranked[i].dayScore[board], prize = RankPrizes[i] });
-                if (board == 0 && ranked.Count > 0) state.top1.Add(ranked[0]);
+                if (board == 0 && ranked.Count > 0) state.top1.Add(ranked[0].GID);
             }
             foreach (Account x in state.accounts.Values) Array.Clear(x.dayScore);
             state.rankDay = today;
@@ -340,9 +340,10 @@ namespace GameServer
         void Top1Bulletin(Account a)
         {
             a.Top1Day = state.rankDay;
-            string targets = MiniJSON.Json.Serialize(state.top1.Select(x => (object)D("GID", x.GID, "PlayerName", x.PlayerName)).ToList());
+            List<Account> firsts = state.top1.Select(ByGID).ToList();
+            string targets = MiniJSON.Json.Serialize(firsts.Select(x => (object)D("GID", x.GID, "PlayerName", x.PlayerName)).ToList());
             Reply(209, D("BulletinList", new List<object> { D("TYPE", 1L, "GAMEID", 0L, "TARGETINFO", targets,
-                "COIN", state.top1[0].rankRewards.Last().score, "TitleStringTable", 1004001L, "PicNo", 0L) }));
+                "COIN", firsts[0].rankRewards.Last(x => x.board == 0).score, "TitleStringTable", 1004001L, "PicNo", 0L) }));
         }
 
         // ---- Marquee and ads ----

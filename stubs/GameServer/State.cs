@@ -138,10 +138,10 @@ namespace GameServer
         // The shop's activity offer, and the billing receipts already credited.
         public readonly List<Offer> offers = new List<Offer> { new Offer { PID = 401, IAPID = "gold_150", TimeEnd = Now + 7 * 86400, Limit = 1, Coin = 300000 } };
         public readonly HashSet<string> purchaseTokens = new HashSet<string>();
-        // The day whose scores the rankings hold, the first of its total-win board once it closed, the games'
+        // The day whose scores the rankings hold, the GID of the first of its total-win board once it closed, the games'
         // jackpots, the big wins of the marquee.
         public long rankDay = Now / 86400;
-        public readonly List<Account> top1 = new List<Account>();
+        public readonly List<long> top1 = new List<long>();
         public readonly Dictionary<long, long> jackpots = new Dictionary<long, long>();
         public readonly List<List<object>> bigWins = new List<List<object>>();
         // The contests: one a slot game with a contest spin (the tree's games 11 and 15 have none), in the games' order
