@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -93,10 +94,16 @@ public class ShopTests
         run.Do("click " + Bar + "/coins/Button", "wait 2", "click " + Shop + "/GroupBtn/Viewport/Content/GiftPackage", "wait 2",
             "click " + Shop + "/giftPackagePage/FreeGiftPackage/BannerScrollView/Viewport/Content/MonthPackage_0/ClaimRewardBtn", "wait 2");
         Assert.Equal(coins + 15000, Fantasy.instance.playerData.Coin);
-        var claim = Layer.instance.coinShop.transform.Find("giftPackagePage/FreeGiftPackage/BannerScrollView/Viewport/Content/MonthPackage_0/ClaimRewardBtn");
         run.Do("click " + Bar + "/coins/Button", "wait 2", "click " + Shop + "/GroupBtn/Viewport/Content/GiftPackage", "wait 2");
-        claim = Layer.instance.coinShop.transform.Find("giftPackagePage/FreeGiftPackage/BannerScrollView/Viewport/Content/MonthPackage_0/ClaimRewardBtn");
+        var claim = Layer.instance.coinShop.transform.Find("giftPackagePage/FreeGiftPackage/BannerScrollView/Viewport/Content/MonthPackage_0/ClaimRewardBtn");
         Assert.False(claim.GetComponent<UnityEngine.UI.Button>().interactable);
+
+        // A month on, a package whose thirty payments are all taken pays nothing more.
+        Player(run).monthPackages[0].start -= 30 * 86400;
+        Player(run).monthPackages[0].daysLeft = 0;
+        FantasyService.intstance.sendCommand(FantasyEnum.eC2S.TakenMonthPackageGift, new Dictionary<string, string> { ["PID"] = "301" }, false);
+        run.Do("wait 2");
+        Assert.Equal(coins + 15000, Player(run).Coin);
     }
 
     [Fact]
