@@ -152,7 +152,7 @@ public class BonusTests
     public void TheThreeDayMissionsDonePayTheVipLevelsExtraBonusOnce()
     {
         using var run = AtTheMissions().Do("click FantasyLobby/mission/TopButton/Button_x", "wait 1");
-        Player(run).Spins = 30;
+        Player(run).records[1] = new GameServer.PlayRecord { Spins = 30 };
         run.Do("click FantasyLobby/LeftMenu/MissionBtn", "wait 3");
         MissionTab(NewMission.MissionTypeEnum.ThreeDays);
         long coins = Player(run).Coin;
@@ -168,7 +168,7 @@ public class BonusTests
     {
         const string Item = "FantasyLobby/mission/achievementsUI/scrollContentTrans/achievementsItem(Clone)";
         using var run = AtTheMissions().Do("click FantasyLobby/mission/TopButton/Button_x", "wait 1");
-        Player(run).Spins = 10;
+        Player(run).records[1] = new GameServer.PlayRecord { Spins = 10 };
         run.Do("click FantasyLobby/LeftMenu/MissionBtn", "wait 3", "click FantasyLobby/mission/TopButton/AchievementsBtn", "wait 3");
         Assert.Equal("10/10", Text(Item + "/bar/Text"));
         long coins = Player(run).Coin;

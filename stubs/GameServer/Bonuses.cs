@@ -75,7 +75,6 @@ namespace GameServer
             a.dayScore[0] += spin.win;
             a.dayScore[1] = Math.Max(a.dayScore[1], spin.win);
             a.dayScore[2]++;
-            a.Spins++;
             state.jackpots[game] = Jackpot(game) + spin.totalBet / 100;
             if (spin.win >= 20 * spin.totalBet && spin.totalBet > 0)
                 state.bigWins.Add(new List<object> { State.Now.ToString(), a.PlayerName, spin.win, spin.win / spin.totalBet, game, 5L });
@@ -187,12 +186,15 @@ namespace GameServer
             };
         }
 
+        // All the spins played, of every game (the play record's).
+        static long Spins(Account a) { return a.records.Values.Sum(p => p.Spins); }
+
         // A mission's progress: spins of the day for the daily ones, all spins for the others.
         long Progress(Account a, Mission m)
         {
             if (m.type == 0) return m.done ? 1 : 0;
             if (m.id == 32) return 0;
-            return Math.Min(m.type == 1 ? a.dayScore[2] : a.Spins, m.need);
+            return Math.Min(m.type == 1 ? a.dayScore[2] : Spins(a), m.need);
         }
 
         // The three-day missions pay nothing themselves (the window shows them taken once done): the extra bonus
@@ -259,7 +261,7 @@ namespace GameServer
         Dictionary<string, object> Achievement(Account a, int i)
         {
             long grade = a.achievementGrades[i], need = AchievementBase[i] * (long)Math.Pow(10, grade);
-            return D("Grade", grade, "NextGradeExplanation", 1005200L + i, "NextGradeNeed", need, "NextGradeNow", Math.Min(i == 0 ? a.Spins : a.Coin, need),
+            return D("Grade", grade, "NextGradeExplanation", 1005200L + i, "NextGradeNeed", need, "NextGradeNow", Math.Min(i == 0 ? Spins(a) : a.Coin, need),
                 "NextGradeReward", need * 100 / (i == 0 ? 1 : 1000), "NextGradeSubType", (long)i, "IconID", (long)i);
         }
 
@@ -300,7 +302,7 @@ namespace GameServer
             state.top1.Clear();
             foreach (int board in boards.BoradType)
             {
-                var ranked = state.accounts.Values.Where(x => x.dayScore[board] > 0).OrderByDescending(x => x.dayScore[board]).Take(RankPrizes.Length).ToList();
+                var ranked = Ranking(board).Take(RankPrizes.Length).ToList();
                 for (int i = 0; i < ranked.Count; i++)
                     ranked[i].rankRewards.Add(new RankReward { day = state.rankDay, board = board, no = i + 1, score = ranked[i].dayScore[board], prize = RankPrizes[i] });
                 if (board == 0 && ranked.Count > 0) state.top1.Add(ranked[0].GID);
@@ -309,11 +311,14 @@ namespace GameServer
             state.rankDay = today;
         }
 
+        // The players who scored on a board of the day, the best first.
+        List<Account> Ranking(int board) { return state.accounts.Values.Where(x => x.dayScore[board] > 0).OrderByDescending(x => x.dayScore[board]).ToList(); }
+
         // A board of the day: the first ten, and the player's own row.
         void BillBoardInfo(Request r, Account a)
         {
             int board = int.Parse(r.Get("RankID") ?? "0");
-            var ranked = state.accounts.Values.Where(x => x.dayScore[board] > 0).OrderByDescending(x => x.dayScore[board]).ToList();
+            var ranked = Ranking(board);
             int no = ranked.IndexOf(a) + 1;
             long Prize(int n) { return n >= 1 && n <= RankPrizes.Length ? RankPrizes[n - 1] : 0; }
             var self = no == 0 ? new List<object>() : new List<object> { (long)no, a.dayScore[board], a.GID, a.ProfilePic, a.FB, a.PlayerName, a.VIP, a.Country, 0L, 2L, Prize(no), 0L };

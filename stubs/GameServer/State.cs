@@ -31,10 +31,10 @@ namespace GameServer
         public readonly List<MonthPackage> monthPackages = new List<MonthPackage>();
         public readonly Dictionary<long, long> bought = new Dictionary<long, long>();
         public long Bought(long pid) { return bought.TryGetValue(pid, out long n) ? n : 0; }
-        // The bonuses: the day's scores (total win, biggest win, spins), all spins, the ranking prizes won, the day
-        // of the last top-1 bulletin seen, the login the marquee was started for, the missions and the achievements' grades.
+        // The bonuses: the day's scores (total win, biggest win, spins), the ranking prizes won, the day of the last
+        // top-1 bulletin seen, the login the marquee was started for, the missions and the achievements' grades.
         public readonly long[] dayScore = new long[3];
-        public long Spins, Top1Day = -1, MarqueeLogon = -1;
+        public long Top1Day = -1, MarqueeLogon = -1;
         public readonly List<RankReward> rankRewards = new List<RankReward>();
         public readonly List<Mission> missions = Commands.NewMissions();
         public readonly long[] achievementGrades = new long[2];
