@@ -19,11 +19,10 @@ namespace GameServer
         public string PlayerName = "", FB = "", Country = "TW";
         public readonly List<long> unlockedGames = new List<long>();
         // Friends (the players this one added), invites (players who added this one, waiting for an answer), gifts
-        // received, when this one last sent a gift to each friend, private messages, the play record by game.
+        // received, private messages, the play record by game.
         public long LastLogonTime;
         public readonly List<long> friends = new List<long>(), invites = new List<long>();
         public readonly List<Gift> gifts = new List<Gift>();
-        public readonly Dictionary<long, long> giftSent = new Dictionary<long, long>();
         public readonly List<Message> messages = new List<Message>();
         public readonly Dictionary<long, PlayRecord> records = new Dictionary<long, PlayRecord>();
         // The shop: the day the free package was taken, the monthly packages bought, the activity offers bought by PID.
