@@ -254,8 +254,12 @@ public class BonusTests
     [Fact]
     public void TheMarqueeScrollsTheOfficialMessageAndTheBigWinsOfTheLastHour()
     {
-        using var run = new PlayerRun();
-        run.player.server.commands.state.bigWins.Add(new List<object> { GameServer.State.Now.ToString(), "Ann", 500000L, 50L, 4L, 5L });
+        // A big win of the last hour, in the state that an earlier start of the server left.
+        var earlier = new GameServer.State();
+        earlier.bigWins.Add(new GameServer.BigWin { time = GameServer.State.Now, name = "Ann", win = 500000, times = 50, game = 4 });
+        string stateFile = System.IO.Path.GetTempFileName();
+        earlier.Save(stateFile);
+        using var run = new PlayerRun(null, null, stateFile);
         run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 5");
         Assert.Equal("Welcome! Spin the lucky wheel for free every four hours.", Text("Fantasy/Layer/marquee/MarqueeText(Clone)"));
         run.Do("wait 15");

@@ -77,7 +77,7 @@ namespace GameServer
             a.dayScore[2]++;
             state.jackpots[game] = Jackpot(game) + spin.totalBet / 100;
             if (spin.win >= 20 * spin.totalBet && spin.totalBet > 0)
-                state.bigWins.Add(new List<object> { State.Now.ToString(), a.PlayerName, spin.win, spin.win / spin.totalBet, game, 5L });
+                state.bigWins.Add(new BigWin { time = State.Now, name = a.PlayerName, win = spin.win, times = spin.win / spin.totalBet, game = game });
         }
 
         long Jackpot(long game) { return state.jackpots.TryGetValue(game, out long j) ? j : 1000000 * Math.Max(game, 1); }
@@ -356,9 +356,9 @@ namespace GameServer
         // GetMarqueeMsg 700: the official message and the big wins of the last hour.
         void Marquee()
         {
-            state.bigWins.RemoveAll(w => long.Parse((string)w[0]) < State.Now - 3600);
+            state.bigWins.RemoveAll(w => w.time < State.Now - 3600);
             Reply(700, D("OfficialMList", new List<object> { new List<object> { "Welcome! Spin the lucky wheel for free every four hours." } },
-                "Result", state.bigWins.Cast<object>().ToList()));
+                "Result", state.bigWins.Select(w => (object)new List<object> { w.time.ToString(), w.name, w.win, w.times, w.game, 5L }).ToList()));
         }
 
         // The lobby's ads, one shown at each lobby entry in turn, for a week: a text whose button opens the window its

@@ -65,6 +65,9 @@ namespace GameServer
     // A ranking prize: the day and board, the place and score, the coins, whether taken.
     public class RankReward { public long day, board, no, score, prize; public bool taken; }
 
+    // A big win of the marquee: when, the player's name, the win, how many times the bet it is, the game.
+    public class BigWin { public long time, win, times, game; public string name; }
+
     // A mission: its category (0 rookie, 1 daily, 2 challenge, 3 three days), the spins it needs, its coins, the
     // lobby system it goes to; done (a rookie one), taken, and the coins it paid.
     public class Mission { public long id, type, need, coin, goTo, prize; public bool done, taken; }
@@ -142,7 +145,7 @@ namespace GameServer
         public long rankDay = Now / 86400;
         public readonly List<long> top1 = new List<long>();
         public readonly Dictionary<long, long> jackpots = new Dictionary<long, long>();
-        public readonly List<List<object>> bigWins = new List<List<object>>();
+        public readonly List<BigWin> bigWins = new List<BigWin>();
         // The contests: one a slot game with a contest spin (the tree's games 11 and 15 have none), in the games' order
         // (the same at each start, so not saved).
         [JsonIgnore]
