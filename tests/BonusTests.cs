@@ -152,7 +152,7 @@ public class BonusTests
     public void TheThreeDayMissionsDonePayTheVipLevelsExtraBonusOnce()
     {
         using var run = AtTheMissions().Do("click FantasyLobby/mission/TopButton/Button_x", "wait 1");
-        Player(run).Spins = 30;
+        Player(run).records[1] = new GameServer.PlayRecord { Spins = 30 };
         run.Do("click FantasyLobby/LeftMenu/MissionBtn", "wait 3");
         MissionTab(NewMission.MissionTypeEnum.ThreeDays);
         long coins = Player(run).Coin;
@@ -168,7 +168,7 @@ public class BonusTests
     {
         const string Item = "FantasyLobby/mission/achievementsUI/scrollContentTrans/achievementsItem(Clone)";
         using var run = AtTheMissions().Do("click FantasyLobby/mission/TopButton/Button_x", "wait 1");
-        Player(run).Spins = 10;
+        Player(run).records[1] = new GameServer.PlayRecord { Spins = 10 };
         run.Do("click FantasyLobby/LeftMenu/MissionBtn", "wait 3", "click FantasyLobby/mission/TopButton/AchievementsBtn", "wait 3");
         Assert.Equal("10/10", Text(Item + "/bar/Text"));
         long coins = Player(run).Coin;
@@ -254,8 +254,12 @@ public class BonusTests
     [Fact]
     public void TheMarqueeScrollsTheOfficialMessageAndTheBigWinsOfTheLastHour()
     {
-        using var run = new PlayerRun();
-        run.player.server.commands.state.bigWins.Add(new List<object> { GameServer.State.Now.ToString(), "Ann", 500000L, 50L, 4L, 5L });
+        // A big win of the last hour, in the state that an earlier start of the server left.
+        var earlier = new GameServer.State();
+        earlier.bigWins.Add(new GameServer.BigWin { time = GameServer.State.Now, name = "Ann", win = 500000, times = 50, game = 4 });
+        string stateFile = System.IO.Path.GetTempFileName();
+        earlier.Save(stateFile);
+        using var run = new PlayerRun(null, null, stateFile);
         run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 5");
         Assert.Equal("Welcome! Spin the lucky wheel for free every four hours.", Text("Fantasy/Layer/marquee/MarqueeText(Clone)"));
         run.Do("wait 15");
@@ -269,7 +273,10 @@ public class BonusTests
     public void TheDaysFirstOfTheTotalWinIsAnnouncedOnceAtTheNextDaysLobby()
     {
         using var run = new PlayerRun().Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 5");
+        // A day's play: the total win, the biggest win and the spins.
         Player(run).dayScore[0] = 50000;
+        Player(run).dayScore[1] = 20000;
+        Player(run).dayScore[2] = 30;
         run.player.server.commands.state.rankDay--;
         FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetAdvertisementData, null, false);
         run.Do("wait 2");

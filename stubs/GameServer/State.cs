@@ -19,11 +19,10 @@ namespace GameServer
         public string PlayerName = "", FB = "", Country = "TW";
         public readonly List<long> unlockedGames = new List<long>();
         // Friends (the players this one added), invites (players who added this one, waiting for an answer), gifts
-        // received, when this one last sent a gift to each friend, private messages, the play record by game.
+        // received, private messages, the play record by game.
         public long LastLogonTime;
         public readonly List<long> friends = new List<long>(), invites = new List<long>();
         public readonly List<Gift> gifts = new List<Gift>();
-        public readonly Dictionary<long, long> giftSent = new Dictionary<long, long>();
         public readonly List<Message> messages = new List<Message>();
         public readonly Dictionary<long, PlayRecord> records = new Dictionary<long, PlayRecord>();
         // The shop: the day the free package was taken, the monthly packages bought, the activity offers bought by PID.
@@ -31,10 +30,10 @@ namespace GameServer
         public readonly List<MonthPackage> monthPackages = new List<MonthPackage>();
         public readonly Dictionary<long, long> bought = new Dictionary<long, long>();
         public long Bought(long pid) { return bought.TryGetValue(pid, out long n) ? n : 0; }
-        // The bonuses: the day's scores (total win, biggest win, spins), all spins, the ranking prizes won, the day
-        // of the last top-1 bulletin seen, the login the marquee was started for, the missions and the achievements' grades.
+        // The bonuses: the day's scores (total win, biggest win, spins), the ranking prizes won, the day of the last
+        // top-1 bulletin seen, the login the marquee was started for, the missions and the achievements' grades.
         public readonly long[] dayScore = new long[3];
-        public long Spins, Top1Day = -1, MarqueeLogon = -1;
+        public long Top1Day = -1, MarqueeLogon = -1;
         public readonly List<RankReward> rankRewards = new List<RankReward>();
         public readonly List<Mission> missions = Commands.NewMissions();
         public readonly long[] achievementGrades = new long[2];
@@ -65,6 +64,9 @@ namespace GameServer
 
     // A ranking prize: the day and board, the place and score, the coins, whether taken.
     public class RankReward { public long day, board, no, score, prize; public bool taken; }
+
+    // A big win of the marquee: when, the player's name, the win, how many times the bet it is, the game.
+    public class BigWin { public long time, win, times, game; public string name; }
 
     // A mission: its category (0 rookie, 1 daily, 2 challenge, 3 three days), the spins it needs, its coins, the
     // lobby system it goes to; done (a rookie one), taken, and the coins it paid.
@@ -154,12 +156,12 @@ namespace GameServer
         // The shop's activity offer, and the billing receipts already credited.
         public readonly List<Offer> offers = new List<Offer> { new Offer { PID = 401, IAPID = "gold_150", TimeEnd = Now + 7 * 86400, Limit = 1, Coin = 300000 } };
         public readonly HashSet<string> purchaseTokens = new HashSet<string>();
-        // The day whose scores the rankings hold, the first of its total-win board once it closed, the games'
+        // The day whose scores the rankings hold, the GID of the first of its total-win board once it closed, the games'
         // jackpots, the big wins of the marquee.
         public long rankDay = Now / 86400;
-        public readonly List<Account> top1 = new List<Account>();
+        public readonly List<long> top1 = new List<long>();
         public readonly Dictionary<long, long> jackpots = new Dictionary<long, long>();
-        public readonly List<List<object>> bigWins = new List<List<object>>();
+        public readonly List<BigWin> bigWins = new List<BigWin>();
         // The contests: one a slot game with a contest spin (the tree's games 11 and 15 have none), in the games' order
         // (the same at each start, so not saved).
         [JsonIgnore]
