@@ -123,7 +123,6 @@ namespace GameServer
         static readonly JsonSerializerOptions json = new JsonSerializerOptions
         {
             IncludeFields = true,
-            Converters = { new Untyped() },
             TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { type => {
                 foreach (JsonPropertyInfo p in type.Properties)
                     if (p.Set == null && p.AttributeProvider is FieldInfo f) p.Set = f.SetValue;
@@ -143,16 +142,6 @@ namespace GameServer
 
         // A value saved with no type of its own (a big win's row) is read back as it was written, a string or a whole
         // number, not as a JsonElement.
-        class Untyped : JsonConverter<object>
-        {
-            public override object Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions options)
-            {
-                if (reader.TokenType == JsonTokenType.String) return reader.GetString();
-                if (reader.TokenType == JsonTokenType.Number && reader.TryGetInt64(out long n)) return n;
-                return JsonElement.ParseValue(ref reader);
-            }
-            public override void Write(Utf8JsonWriter writer, object value, JsonSerializerOptions options) { JsonSerializer.Serialize(writer, value, value.GetType(), options); }
-        }
         // The shop's activity offer, and the billing receipts already credited.
         public readonly List<Offer> offers = new List<Offer> { new Offer { PID = 401, IAPID = "gold_150", TimeEnd = Now + 7 * 86400, Limit = 1, Coin = 300000 } };
         public readonly HashSet<string> purchaseTokens = new HashSet<string>();
