@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
+using static SlotGameRun;
 
 // The lobby's bonus jobs from the player's start: daily bonus, sign-in award, lucky wheels, missions, achievements,
 // rankings, marquee, ad, top-1 bulletin, level-up and the in-game jackpot poll.
@@ -9,9 +10,7 @@ public class BonusTests
     const string Wheel = "FantasyLobby/luckyWheel/luckywheel/wheel";
 
     static PlayerRun Lobby() { return new PlayerRun().Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 5"); }
-    static GameServer.Account Player(PlayerRun run) { return run.player.server.commands.state.accounts.Values.Single(); }
     static int Sent(PlayerRun run, int comm) { return run.player.server.commands.received.Count(c => c == comm); }
-    static string Text(string path) { return global::Player.GamePlayer.Lookup(path).GetComponent<UnityEngine.UI.Text>().text; }
 
     [Fact]
     public void TheDailyBonusIsCollectedThenTheSignInAwardThenTheFreeSpinPays()
@@ -19,11 +18,11 @@ public class BonusTests
         using var run = Lobby();
         Assert.Equal("1,100", Text("FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect/coinTxt"));
         run.Do("click FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect", "wait 3", "click FantasyLobby/signInAward/btn_gift", "wait 4");
-        Assert.Equal(1, Player(run).SignUpRewardIdx);
+        Assert.Equal(1, Me(run).SignUpRewardIdx);
         Assert.Equal(102100, Fantasy.instance.playerData.Coin);
         run.Do("click FantasyLobby/signInAward/btn_exit", "wait 3", "click " + Wheel + "/giftlist/Button_freespin", "wait 4",
             "send " + Wheel + "/giftlist/gift_move animationEnd", "click " + Wheel + "/giftlist/Button_AutoPick", "wait 15");
-        long win = Player(run).Coin - 102100;
+        long win = Me(run).Coin - 102100;
         Assert.True(win > 0);
         Assert.True(Fantasy.instance.playerData.FreeWheelTime > GameServer.State.Now);
     }
@@ -47,27 +46,27 @@ public class BonusTests
     {
         using var run = FreeSpun().Do("click " + Wheel + "/giftlist/Button_Spinagain", "wait 3");
         Assert.True(Layer.instance.coinShop.transform.Find("goldPage").gameObject.activeSelf);
-        Assert.Equal(10, Player(run).Gold);
-        long coins = Player(run).Coin;
-        Player(run).Gold = 100;
+        Assert.Equal(10, Me(run).Gold);
+        long coins = Me(run).Coin;
+        Me(run).Gold = 100;
         run.Do("click Fantasy/Layer/coinShop/Btn_Close", "wait 2");
         run.Do("click " + Wheel + "/giftlist/Button_Spinagain", "wait 4", "send " + Wheel + "/giftlist/gift_move animationEnd",
             "click " + Wheel + "/giftlist/Button_AutoPick", "wait 20");
-        Assert.Equal(70, Player(run).Gold);
-        Assert.True(Player(run).Coin > coins);
-        Assert.Equal(Player(run).Coin - coins, long.Parse(Text(Wheel + "/Checkout/TotalMoneyTxt").Replace(",", "")));
+        Assert.Equal(70, Me(run).Gold);
+        Assert.True(Me(run).Coin > coins);
+        Assert.Equal(Me(run).Coin - coins, long.Parse(Text(Wheel + "/Checkout/TotalMoneyTxt").Replace(",", "")));
     }
 
     [Fact]
     public void AFreeSpinBeforeItsTimeIsRefusedWithTheTimeItComes()
     {
         using var run = FreeSpun().Do("click " + Wheel + "/Button_X", "wait 2");
-        long coins = Player(run).Coin, next = Player(run).FreeWheelTime;
+        long coins = Me(run).Coin, next = Me(run).FreeWheelTime;
         Assert.Equal(coins, Fantasy.instance.playerData.Coin);
         Fantasy.instance.playerData.FreeWheelTime = 0;
         run.Do("click FantasyLobby/Gamelobby/LuckyWheelBtn", "wait 3", "click " + Wheel + "/giftlist/Button_freespin", "wait 3");
         Assert.True(Layer.instance.messageBox.gameObject.activeSelf);
-        Assert.Equal(coins, Player(run).Coin);
+        Assert.Equal(coins, Me(run).Coin);
         Assert.Equal(next, Fantasy.instance.playerData.FreeWheelTime);
     }
 
@@ -76,7 +75,7 @@ public class BonusTests
     {
         const string Packages = "Fantasy/Layer/coinShop/giftPackagePage/FreeGiftPackage/BannerScrollView/Viewport/Content";
         using var run = Lobby().Do("click Fantasy/Layer/topInfo/n_TopInfo/coins/Button", "wait 2", "click Fantasy/Layer/coinShop/GroupBtn/Viewport/Content/GiftPackage", "wait 2");
-        long coins = Player(run).Coin;
+        long coins = Me(run).Coin;
         try
         {
             UnityEngine.Purchasing.StandardPurchasingModule.testPurchasesSucceed = true;
@@ -86,7 +85,7 @@ public class BonusTests
         finally { UnityEngine.Purchasing.StandardPurchasingModule.testPurchasesSucceed = false; }
         Assert.True(FantasyLobby.instance.luckyWheel.times_10CS.isTen10);
         run.Do("send " + Wheel + "/giftlist/gift_move animationEnd", "click " + Wheel + "/giftlist/Button_AutoPick", "wait 135");
-        Assert.Equal((Player(run).Coin - coins).ToString("#,##0"), FantasyLobby.instance.luckyWheel.transform.Find("TenReward/bg/Reward_MoneyText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal((Me(run).Coin - coins).ToString("#,##0"), FantasyLobby.instance.luckyWheel.transform.Find("TenReward/bg/Reward_MoneyText").GetComponent<UnityEngine.UI.Text>().text);
         Assert.False(FantasyLobby.instance.luckyWheel.times_10CS.isTen10);
         Assert.True(Layer.instance.coinShop.transform.Find("goldPage").gameObject.activeSelf);
     }
@@ -115,10 +114,10 @@ public class BonusTests
         using var run = AtTheMissions().Do("click " + Missions + "/GoToBtn", "wait 3");
         Assert.False(FantasyLobby.instance.mission.gameObject.activeSelf);
         Assert.True(FantasyLobby.instance.luckyWheel.isOpenLuckyWheelUI(LuckyWheelType.FreeSpin));
-        long coins = Player(run).Coin;
+        long coins = Me(run).Coin;
         run.Do("click " + Wheel + "/Button_X", "wait 2", "click FantasyLobby/LeftMenu/MissionBtn", "wait 3", "click " + Missions + "/ClaimRewardBtn", "wait 2");
         Assert.Equal("2000", Text("FantasyLobby/mission/completeEffectUI/BG/Text"));
-        Assert.Equal(coins + 2000, Player(run).Coin);
+        Assert.Equal(coins + 2000, Me(run).Coin);
         Assert.Equal(coins + 2000, Fantasy.instance.playerData.Coin);
     }
 
@@ -126,13 +125,13 @@ public class BonusTests
     public void AMissionRewardIsPaidOnceAndOnlyWhenTheMissionIsComplete()
     {
         using var run = AtTheMissions().Do("click " + Missions + "/GoToBtn", "wait 3");
-        long coins = Player(run).Coin;
+        long coins = Me(run).Coin;
         foreach (string mission in new[] { "1", "1", "2", "11" })
         {
             FantasyService.intstance.sendCommand(FantasyEnum.eC2S.CompleteMissionTakenReward, new Dictionary<string, string> { ["MissionID"] = mission });
             run.Do("wait 4");
         }
-        Assert.Equal(coins + 2000, Player(run).Coin);
+        Assert.Equal(coins + 2000, Me(run).Coin);
     }
 
     [Fact]
@@ -140,9 +139,9 @@ public class BonusTests
     {
         using var run = AtTheMissions();
         MissionTab(NewMission.MissionTypeEnum.Challenge);
-        long coins = Player(run).Coin;
+        long coins = Me(run).Coin;
         run.Do("click FantasyLobby/mission/bottomTrans/3daysALLBtn", "wait 2");
-        Assert.Equal(coins - 5000, Player(run).Coin);
+        Assert.Equal(coins - 5000, Me(run).Coin);
         Assert.Equal((coins - 5000).ToString("#,##0"), Text("FantasyLobby/mission/coinText"));
         Assert.Equal(new[] { "0/200", "0/400" }, FantasyLobby.instance.mission.transform.Find("missionItemContent").GetComponentsInChildren<UnityEngine.UI.Text>()
             .Where(t => t.name == "Text" && t.transform.parent.name == "bar").Select(t => t.text).TakeLast(2));
@@ -152,12 +151,12 @@ public class BonusTests
     public void TheThreeDayMissionsDonePayTheVipLevelsExtraBonusOnce()
     {
         using var run = AtTheMissions().Do("click FantasyLobby/mission/TopButton/Button_x", "wait 1");
-        Player(run).records[1] = new GameServer.PlayRecord { Spins = 30 };
+        Me(run).records[1] = new GameServer.PlayRecord { Spins = 30 };
         run.Do("click FantasyLobby/LeftMenu/MissionBtn", "wait 3");
         MissionTab(NewMission.MissionTypeEnum.ThreeDays);
-        long coins = Player(run).Coin;
+        long coins = Me(run).Coin;
         run.Do("click FantasyLobby/mission/bottomTrans/ExtraBonusBtn", "wait 2");
-        Assert.Equal(coins + 10000, Player(run).Coin);
+        Assert.Equal(coins + 10000, Me(run).Coin);
         Assert.False(global::Player.GamePlayer.Lookup("FantasyLobby/mission/bottomTrans/ExtraBonusBtn").GetComponent<UnityEngine.UI.Button>().interactable);
         run.Do("wait 3");
         Assert.Equal("Claimed", Text("FantasyLobby/mission/bottomTrans/ExtraBonusBtn/DescTxt"));
@@ -168,14 +167,14 @@ public class BonusTests
     {
         const string Item = "FantasyLobby/mission/achievementsUI/scrollContentTrans/achievementsItem(Clone)";
         using var run = AtTheMissions().Do("click FantasyLobby/mission/TopButton/Button_x", "wait 1");
-        Player(run).records[1] = new GameServer.PlayRecord { Spins = 10 };
+        Me(run).records[1] = new GameServer.PlayRecord { Spins = 10 };
         run.Do("click FantasyLobby/LeftMenu/MissionBtn", "wait 3", "click FantasyLobby/mission/TopButton/AchievementsBtn", "wait 3");
         Assert.Equal("10/10", Text(Item + "/bar/Text"));
-        long coins = Player(run).Coin;
+        long coins = Me(run).Coin;
         int counts = Sent(run, 136);
         run.Do("click " + Item + "/complete/button", "wait 2");
         Assert.Equal("Spins played", Text("Fantasy/Layer/rewardUI/NormalReward/bg/Reward_MissonText"));
-        Assert.Equal(coins + 1000, Player(run).Coin);
+        Assert.Equal(coins + 1000, Me(run).Coin);
         Assert.Equal("10/100", Text(Item + "/bar/Text"));
         Assert.Equal(counts + 1, Sent(run, 136));
     }
@@ -186,33 +185,33 @@ public class BonusTests
         using var run = Lobby().Do("click FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect", "wait 3", "click FantasyLobby/signInAward/btn_exit", "wait 3",
             "click " + Wheel + "/Button_X", "wait 2");
         var state = run.player.server.commands.state;
-        Player(run).dayScore[0] = 50000;
-        Player(run).VIP = Fantasy.instance.playerData.VIP = 2;
+        Me(run).dayScore[0] = 50000;
+        Me(run).VIP = Fantasy.instance.playerData.VIP = 2;
         state.rankDay--;
         run.Do("click FantasyLobby/LeftMenu/RankingBtn", "wait 3");
         Assert.True(global::Player.GamePlayer.Lookup("FantasyLobby/billBoard").activeSelf);
-        long coins = Player(run).Coin;
+        long coins = Me(run).Coin;
         run.Do("click FantasyLobby/billBoard/DetailBtnImage", "wait 2");
         var rows = UnityEngine.Object.FindObjectOfType<BillBoardHistoryUI>().transform;
         Assert.Contains("100,000", string.Join(" ", rows.GetComponentsInChildren<UnityEngine.UI.Text>(true).Select(t => t.text)));
         var gift = rows.GetComponentsInChildren<UnityEngine.UI.Button>(true).First(b => b.name == "Gift_Button");
         gift.onClick.Invoke();
         run.Do("wait 3");
-        Assert.Equal(coins + 110000, Player(run).Coin);
+        Assert.Equal(coins + 110000, Me(run).Coin);
         Assert.Equal(coins + 110000, Fantasy.instance.playerData.Coin);
         FantasyService.intstance.sendCommand(FantasyEnum.eC2S.TakenBillBoardReward, new Dictionary<string, string> { ["RankID"] = "0" });
         run.Do("wait 3");
-        Assert.Equal(coins + 110000, Player(run).Coin);
+        Assert.Equal(coins + 110000, Me(run).Coin);
     }
 
     [Fact]
     public void ABoardShowsTheDaysFirstAndThePlayersOwnRow()
     {
         using var run = AtTheWheel().Do("click " + Wheel + "/Button_X", "wait 2");
-        Player(run).dayScore[0] = 5000;
+        Me(run).dayScore[0] = 5000;
         run.Do("click FantasyLobby/LeftMenu/RankingBtn", "wait 3", "click FantasyLobby/billBoard/rankingTypesPanel/boardPrefab(Clone)", "wait 2");
         var row = FantasyLobby.instance.billBoard.transform.Find("rankingPlayerPanel/rankingPlayerObject(Clone)");
-        Assert.Equal(new[] { "1", Player(run).PlayerName.Substring(0, 10) + "...", "5,000", "100,000" }, row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
+        Assert.Equal(new[] { "1", Me(run).PlayerName.Substring(0, 10) + "...", "5,000", "100,000" }, row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
         Assert.Equal("1", Text("FantasyLobby/billBoard/YourRank/rankTxt"));
         Assert.Equal("5,000", Text("FantasyLobby/billBoard/YourScore/ScoreTxt"));
     }
@@ -221,17 +220,17 @@ public class BonusTests
     public void TheHistoryListsTheDaysPrizesAndTakesThemAll()
     {
         using var run = AtTheWheel().Do("click " + Wheel + "/Button_X", "wait 2");
-        Player(run).dayScore[0] = 50000;
-        Player(run).dayScore[1] = 20000;
-        Player(run).dayScore[2] = 30;
+        Me(run).dayScore[0] = 50000;
+        Me(run).dayScore[1] = 20000;
+        Me(run).dayScore[2] = 30;
         run.player.server.commands.state.rankDay--;
         run.Do("click FantasyLobby/LeftMenu/RankingBtn", "wait 3", "click FantasyLobby/billBoard/DetailBtnImage", "wait 2");
         var history = UnityEngine.Object.FindObjectOfType<BillBoardHistoryUI>().transform;
         Assert.Equal(new[] { "Total Win", "Biggest Win", "Most Spins" }, history.GetComponentsInChildren<UnityEngine.UI.Text>().Where(t => t.name == "RankCategoryID").Select(t => t.text));
-        long coins = Player(run).Coin;
+        long coins = Me(run).Coin;
         history.Find("Accept All").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         run.Do("wait 3");
-        Assert.Equal(coins + 300000, Player(run).Coin);
+        Assert.Equal(coins + 300000, Me(run).Coin);
         Assert.Equal(coins + 300000, Fantasy.instance.playerData.Coin);
         Assert.DoesNotContain(history.GetComponentsInChildren<UnityEngine.UI.Button>(), b => b.name == "Gift_Button");
     }
@@ -274,13 +273,13 @@ public class BonusTests
     {
         using var run = new PlayerRun().Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 5");
         // A day's play: the total win, the biggest win and the spins.
-        Player(run).dayScore[0] = 50000;
-        Player(run).dayScore[1] = 20000;
-        Player(run).dayScore[2] = 30;
+        Me(run).dayScore[0] = 50000;
+        Me(run).dayScore[1] = 20000;
+        Me(run).dayScore[2] = 30;
         run.player.server.commands.state.rankDay--;
         FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetAdvertisementData, null, false);
         run.Do("wait 2");
-        Assert.Equal("Total Win\n" + Player(run).PlayerName + "\n50,000", Layer.instance.messageBox.transform.GetComponentsInChildren<UnityEngine.UI.Text>().First(t => t.text.Length > 0).text);
+        Assert.Equal("Total Win\n" + Me(run).PlayerName + "\n50,000", Layer.instance.messageBox.transform.GetComponentsInChildren<UnityEngine.UI.Text>().First(t => t.text.Length > 0).text);
         run.Do("click Fantasy/Layer/messageBox/okBtn");
         FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetAdvertisementData, null, false);
         run.Do("wait 2");
@@ -291,7 +290,7 @@ public class BonusTests
     public void AVipLevelBoughtOpensItsMessageAndTheVipWindowShowsTheLevels()
     {
         using var run = Lobby();
-        Player(run).VIP_EXP = 99;
+        Me(run).VIP_EXP = 99;
         try
         {
             UnityEngine.Purchasing.StandardPurchasingModule.testPurchasesSucceed = true;
@@ -309,11 +308,8 @@ public class BonusTests
     [Fact]
     public void ALevelUpAfterASpinOpensTheLevelUpWindow()
     {
-        using var run = new PlayerRun();
-        run.player.server.commands.namedSpins.Enqueue("0,1,2|3,4,3|0,1,2|3,4,3|0,1,2");
-        run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
-            "click SlotLobby/Scroll_View/Viewport/Content/3", "wait 5");
-        Player(run).EXP = 950;
+        using var run = Enter(4, "0,1,2|3,4,3|0,1,2|3,4,3|0,1,2");
+        Me(run).EXP = 950;
         run.Do("click MainGame/spinBtn", "wait 5");
         Assert.True(Layer.instance.levelUp.gameObject.activeSelf);
         Assert.Equal(2, Fantasy.instance.playerData.LV);

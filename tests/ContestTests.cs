@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static SlotGameRun;
 
 // The contests (list, sign-up, the contest spin of each game, the in-game contest window, invites, records), from the
 // player's start through the server stand-in.
@@ -15,16 +16,7 @@ public class ContestTests
 
     static PlayerRun Lobby(PlayerRun run = null) { return (run ?? new PlayerRun()).Do("wait 8", Guest, "wait 3"); }
     static Commands Server(PlayerRun run) { return run.player.server.commands; }
-    static Account Me(PlayerRun run) { return Server(run).state.accounts.Values.Single(a => a.GID == Fantasy.instance.playerData.GID); }
     static ContestEvent Event(PlayerRun run) { return Server(run).state.contestEvents.Last(); }
-    static string Text(string path) { return Player.GamePlayer.Lookup(path)?.GetComponent<Text>().text; }
-
-    static string Screen(PlayerRun run, string path)
-    {
-        run.output.GetStringBuilder().Clear();
-        run.Do("show " + path);
-        return run.output.ToString();
-    }
 
     // Opens the contest list and signs up for the contest of the game. The list's items all bear their prefab's name,
     // so the item is clicked by its place in the list.

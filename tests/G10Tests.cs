@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static SlotGameRun;
 
 // Game 10's jobs, from the player's start (log in, slot lobby, game 10) through the server stand-in.
 public class G10Tests
@@ -10,20 +11,7 @@ public class G10Tests
     const string NoWin = "0,1,2|3,4,3|0,1,2|3,4,3|0,1,2";
     const string Hold = "2,2,2|2,5,8|6,2,4|2,7,5|4,6,2";
 
-    static PlayerRun Enter(params string[] spins)
-    {
-        var run = new PlayerRun();
-        foreach (string spin in spins) run.player.server.commands.namedSpins.Enqueue(spin);
-        return run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
-            "click SlotLobby/Scroll_View/Viewport/Content/9", "wait 5");
-    }
-
-    static string Screen(PlayerRun run, string path)
-    {
-        run.output.GetStringBuilder().Clear();
-        run.Do("show " + path);
-        return run.output.ToString();
-    }
+    static PlayerRun Enter(params string[] spins) { return SlotGameRun.Enter(10, spins); }
 
     static int Spins(PlayerRun run) { return run.player.server.commands.received.Count(c => c == 10010); }
 

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static SlotGameRun;
 
 // Game 13's jobs, from the player's start (log in, unlock the game with gold, enter it) through the server stand-in.
 public class G13Tests
@@ -9,16 +10,8 @@ public class G13Tests
     const string Lose = "0,1,2,3|4,5,6,7|0,1,2,3|4,5,6,7|0,1,2,3|4,5,6,7";
 
     // Enters game 13; the server answers the next spins with these symbols.
-    static PlayerRun Enter(params string[] spins)
-    {
-        var run = new PlayerRun();
-        foreach (string spin in spins) run.player.server.commands.namedSpins.Enqueue(spin);
-        return run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
-            "click SlotLobby/Scroll_View/Viewport/Content/12", "wait 5");
-    }
+    static PlayerRun Enter(params string[] spins) { return SlotGameRun.Enter(13, spins); }
 
-    static string Text(string path) { return Player.GamePlayer.Lookup(path)?.GetComponent<Text>().text; }
-    static bool Active(string path) { return Player.GamePlayer.Lookup(path) != null; }
     static int Spins(PlayerRun run) { return run.player.server.commands.received.Count(c => c == 10013); }
 
     // The symbols shown on a reel, top to bottom (an expanded wild shows as the one big wild, 11).
@@ -67,7 +60,7 @@ public class G13Tests
     public void AutoSpinsForTheChosenCountOrWithoutEndOnALongPressUntilStopped()
     {
         using var run = Enter(Enumerable.Repeat(Lose, 20).ToArray());
-        run.player.server.commands.state.accounts.Values.Single().Coin = 1000000;
+        Me(run).Coin = 1000000;
         run.Do("click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 5");
         int spins = Spins(run);
         Assert.True(spins > 1);

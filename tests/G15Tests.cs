@@ -2,6 +2,7 @@ using System.Linq;
 using GameServer;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static SlotGameRun;
 
 // Game 15's jobs, the baccarat table, from the player's start (log in, slot lobby, item 14 unlocked with gold) through
 // the server stand-in's tables. A round: bets (the countdown shows 15 s), the first cards and the raise window, then
@@ -24,15 +25,6 @@ public class G15Tests
         return run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
             "click SlotLobby/Scroll_View/Viewport/Content/14", "wait 4");
     }
-
-    static string Screen(PlayerRun run, string path)
-    {
-        run.output.GetStringBuilder().Clear();
-        run.Do("show " + path);
-        return run.output.ToString();
-    }
-
-    static Account Me(PlayerRun run) { return run.player.server.commands.state.accounts.Values.First(a => a.GID == Fantasy.instance.playerData.GID); }
 
     static BaccaratTable.Seat Seat(PlayerRun run, out BaccaratTable table)
     {

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static SlotGameRun;
 
 // G9, the 6×6 bear board with cascades, from the player's start: log in, the slot lobby, the game.
 public class G9Tests
@@ -17,16 +18,9 @@ public class G9Tests
         return string.Join("|", Enumerable.Range(0, 6).Select(c => string.Join(",", Enumerable.Range(0, 6).Select(r => b[r * 6 + c]))));
     }
 
-    static PlayerRun InGame(params string[] spins)
-    {
-        var run = new PlayerRun();
-        foreach (string s in spins) run.player.server.commands.namedSpins.Enqueue(s);
-        return run.Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3", "click FantasyLobby/Gamelobby/SlotBtn", "wait 3",
-            "click SlotLobby/Scroll_View/Viewport/Content/8", "wait 5");
-    }
+    static PlayerRun InGame(params string[] spins) { return SlotGameRun.Enter(9, spins); }
 
     static GameObject Find(string path) { return Player.GamePlayer.Lookup(path); }
-    static string Text(string path) { return Find(path).GetComponent<Text>().text; }
     // An object of the game, active or not.
     static GameObject Held(string path) { return Find("MainGame").transform.Find(path).gameObject; }
     // The colour of the bear in a slot of the board, as its picture's placeholder shows it.
@@ -37,7 +31,7 @@ public class G9Tests
     {
         // A line of 1 on the top row; the bears that come in put the row back to 0, 1, 2.
         using var run = InGame(Board((0, 1), (1, 1), (2, 1)) + "|0,1,2");
-        GameServer.Account player = run.player.server.commands.state.accounts.Values.Single();
+        GameServer.Account player = Me(run);
         long coins = player.Coin;
         run.Do("click MainGame/SpinBtn", "wait 15");
         Assert.Equal(Enumerable.Range(0, 36).Select(p => Base(p).ToString()), Enumerable.Range(0, 36).Select(Bear));
@@ -180,7 +174,7 @@ public class G9Tests
         var run = new PlayerRun().Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 3");
         using (run)
         {
-            run.player.server.commands.state.accounts.Values.Single().G9LastBonus.AddRange(new long[] { 7000, 8000 });
+            Me(run).G9LastBonus.AddRange(new long[] { 7000, 8000 });
             run.Do("click FantasyLobby/Gamelobby/SlotBtn", "wait 3", "click SlotLobby/Scroll_View/Viewport/Content/8", "wait 5");
             Assert.Equal(new[] { "8000", "7000", "" }, Enumerable.Range(0, 3).Select(i => Text("MainGame/LastBonus/" + i)));
             run.Do("click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");

@@ -2,19 +2,12 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static SlotGameRun;
 
 // The start-up jobs, from the player's start through the server stand-in.
 public class LoginTests
 {
     const string Guest = "click LoginMgr/login/login_bg2/GuestButton";
-
-    static bool Active(string path) { return Player.GamePlayer.Lookup(path) != null; }
-    static string Screen(PlayerRun run, string path)
-    {
-        run.output.GetStringBuilder().Clear();
-        run.Do("show " + path);
-        return run.output.ToString();
-    }
 
     [Fact]
     public void VersionCheckOpensTheLoaderWhichLoadsEveryTableThenTheLoginView()

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static SlotGameRun;
 
 // The shop's jobs from the lobby's top bar: its pages, buying with money (unpaid, and paid when the test sets the
 // billing so), gold to coins, the gift packages and the activity offers' limits; the web shop; the sound settings.
@@ -12,8 +13,6 @@ public class ShopTests
     const string Bar = "Fantasy/Layer/topInfo/n_TopInfo";
 
     static PlayerRun Lobby() { return new PlayerRun().Do("wait 8", "click LoginMgr/login/login_bg2/GuestButton", "wait 5"); }
-    static GameServer.Account Player(PlayerRun run) { return run.player.server.commands.state.accounts.Values.Single(); }
-    static string Screen(PlayerRun run, string path) { run.output.GetStringBuilder().Clear(); run.Do("show " + path); return run.output.ToString(); }
     static string Message() { return Layer.instance.messageBox.transform.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).FirstOrDefault(t => t.Length > 0); }
 
     [Fact]
@@ -47,7 +46,7 @@ public class ShopTests
         }
         finally { StandardPurchasingModule.testPurchasesSucceed = false; }
         Assert.Equal(40, Fantasy.instance.playerData.Gold);
-        Assert.Equal(40, Player(run).Gold);
+        Assert.Equal(40, Me(run).Gold);
         Assert.Equal("Purchase complete!", Message());
         Assert.False(Layer.instance.coinShop.gameObject.activeSelf);
     }
@@ -56,9 +55,9 @@ public class ShopTests
     public void GoldBuysTheCoinsTheItemShowsAndTooLittleGoldOpensTheGoldPage()
     {
         using var run = Lobby();
-        Player(run).Gold = Fantasy.instance.playerData.Gold = 200;
+        Me(run).Gold = Fantasy.instance.playerData.Gold = 200;
         run.Do("click " + Bar + "/coins/Button", "wait 2");
-        long coins = Player(run).Coin;
+        long coins = Me(run).Coin;
         var items = Layer.instance.coinShop.transform.Find("coinPage/ScrollView/Viewport/Content");
         Assert.Equal("180,000", items.GetChild(1).Find("TotalCoinTxt").GetComponent<UnityEngine.UI.Text>().text);
         run.Do("click " + Shop + "/coinPage/ScrollView/Viewport/Content/coinItemPref(Clone)", "wait 2");
@@ -66,7 +65,7 @@ public class ShopTests
         Assert.Equal(coins + 30000, Fantasy.instance.playerData.Coin);
 
         int sent = run.player.server.commands.received.Count(c => c == 126);
-        Player(run).Gold = Fantasy.instance.playerData.Gold = 100;
+        Me(run).Gold = Fantasy.instance.playerData.Gold = 100;
         run.Do("click " + Bar + "/coins/Button", "wait 2");
         Layer.instance.coinShop.transform.Find("coinPage/ScrollView/Viewport/Content").GetChild(1).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         run.Do("wait 2");
@@ -78,10 +77,10 @@ public class ShopTests
     public void TheFreePackageIsTakenOnceADayAndABoughtMonthlyPackagePaysOnceADay()
     {
         using var run = Lobby().Do("click " + Bar + "/coins/Button", "wait 2", "click " + Shop + "/GroupBtn/Viewport/Content/GiftPackage", "wait 2");
-        long coins = Player(run).Coin;
+        long coins = Me(run).Coin;
         string free = Shop + "/giftPackagePage/FreeGiftPackage/FreeGift/ClaimRewardBtn";
         run.Do("click " + free, "wait 2", "click " + free, "wait 2");
-        Assert.Equal(coins + 5000, Player(run).Coin);
+        Assert.Equal(coins + 5000, Me(run).Coin);
         Assert.Equal(coins + 5000, Fantasy.instance.playerData.Coin);
 
         try
@@ -90,7 +89,7 @@ public class ShopTests
             run.Do("click " + Shop + "/giftPackagePage/FreeGiftPackage/BannerScrollView/Viewport/Content/giftGiftPackageItem(Clone)/Btn_Buy", "wait 2");
         }
         finally { StandardPurchasingModule.testPurchasesSucceed = false; }
-        Assert.Single(Player(run).monthPackages);
+        Assert.Single(Me(run).monthPackages);
         run.Do("click " + Bar + "/coins/Button", "wait 2", "click " + Shop + "/GroupBtn/Viewport/Content/GiftPackage", "wait 2",
             "click " + Shop + "/giftPackagePage/FreeGiftPackage/BannerScrollView/Viewport/Content/MonthPackage_0/ClaimRewardBtn", "wait 2");
         Assert.Equal(coins + 15000, Fantasy.instance.playerData.Coin);
@@ -99,24 +98,24 @@ public class ShopTests
         Assert.False(claim.GetComponent<UnityEngine.UI.Button>().interactable);
 
         // A month on, a package whose thirty payments are all taken pays nothing more.
-        Player(run).monthPackages[0].start -= 30 * 86400;
-        Player(run).monthPackages[0].daysLeft = 0;
+        Me(run).monthPackages[0].start -= 30 * 86400;
+        Me(run).monthPackages[0].daysLeft = 0;
         FantasyService.intstance.sendCommand(FantasyEnum.eC2S.TakenMonthPackageGift, new Dictionary<string, string> { ["PID"] = "301" }, false);
         run.Do("wait 2");
-        Assert.Equal(coins + 15000, Player(run).Coin);
+        Assert.Equal(coins + 15000, Me(run).Coin);
     }
 
     [Fact]
     public void AnActivityOfferPastItsLimitIsNotBoughtAndItsEndClosesTheShop()
     {
         using var run = Lobby();
-        Player(run).bought[401] = 1;
+        Me(run).bought[401] = 1;
         string offer = Shop + "/activityPage/ScrollView/Viewport/Content/ShopActivity0";
         run.Do("click " + Bar + "/coins/Button", "wait 2", "click " + Shop + "/GroupBtn/Viewport/Content/Activity", "wait 2", "click " + offer, "wait 1");
         Assert.Equal("You have reached the purchase limit.", Message());
 
         // An offer ending while its page is open closes the shop at its end.
-        Player(run).bought.Clear();
+        Me(run).bought.Clear();
         run.player.server.commands.state.offers[0].TimeEnd = GameServer.State.Now + 2;
         run.Do("click " + Shop + "/GroupBtn/Viewport/Content/Coin", "wait 1", "click " + Shop + "/GroupBtn/Viewport/Content/Activity", "wait 1");
         Assert.True(Layer.instance.coinShop.gameObject.activeSelf);

@@ -1,4 +1,5 @@
-// Test helper of the slot games' tests: a guest in a game, the server's next spins named, and the screen read.
+// Test helper of the games' and the lobby's tests: a guest in a game, the server's next spins named, the screen read
+// and the player's account on the server.
 using System.Linq;
 
 public static class SlotGameRun
@@ -23,6 +24,8 @@ public static class SlotGameRun
     // The text of the Text at PATH, null when no active object stands there.
     public static string Text(string path) { return Player.GamePlayer.Lookup(path)?.GetComponent<UnityEngine.UI.Text>().text; }
     public static bool Active(string path) { return Player.GamePlayer.Lookup(path) != null; }
+    // The player's account on the server, among the others there may be.
+    public static GameServer.Account Me(PlayerRun run) { return run.player.server.commands.state.accounts.Values.Single(a => a.GID == Fantasy.instance.playerData.GID); }
     // The player's coins on the server.
-    public static long ServerCoin(PlayerRun run) { return run.player.server.commands.state.accounts.Values.Single().Coin; }
+    public static long ServerCoin(PlayerRun run) { return Me(run).Coin; }
 }

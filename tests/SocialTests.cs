@@ -3,6 +3,7 @@ using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static SlotGameRun;
 
 // The lobby's social jobs (profile, friends, gifts, mail and messages, Facebook), from the player's start through
 // the server stand-in. The other players are made as a user would (another start) or, where that is the plain
@@ -14,16 +15,8 @@ public class SocialTests
     const string Mail = "Fantasy/Layer/mailBox";
     const string Friends = "LobbyUI/friendsUI";
 
-    static string Screen(PlayerRun run, string path)
-    {
-        run.output.GetStringBuilder().Clear();
-        run.Do("show " + path);
-        return run.output.ToString();
-    }
-
     static PlayerRun LoggedIn() { return new PlayerRun().Do("wait 8", Guest, "wait 3"); }
     static Commands Server(PlayerRun run) { return run.player.server.commands; }
-    static Account Me(PlayerRun run) { return Server(run).state.accounts.Values.Single(a => a.GID == Fantasy.instance.playerData.GID); }
     static Account Other(PlayerRun run, string name)
     {
         Account a = Server(run).state.NewAccount(null, "pw");
