@@ -31,9 +31,7 @@ namespace GameServer
                 List<List<List<long>>> free = Enumerable.Range(0, freeGames[spin.Next(freeGames.Length)]).Select(i => spin.Grid(3, symbols)).ToList();
                 List<LineWins> wins = free.Select(g => spin.Lines(g, Lines, Wild, Jackpot, Bonus)).ToList();
                 d["FreeGameSymbolList"] = free;
-                d["FreeGameLineWinList"] = wins.Select(w => w.win).ToList();
-                d["FreeGameLineWinSymbolList"] = wins.Select(w => w.symbol).ToList();
-                d["FreeGameLineWinCountList"] = wins.Select(w => w.count).ToList();
+                LineWins.AddTo(d, "FreeGame", wins);
                 d["FreeGameTotalWin"] = wins.Sum(w => w.total);
                 spin.win += wins.Sum(w => w.total);
             }

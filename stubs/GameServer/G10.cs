@@ -36,9 +36,7 @@ namespace GameServer
             List<LineWins> free = grids.Select(g => spin.Lines(g, lines, Wild, JP, Bonus)).ToList();
             d["IsFreeGame"] = 1L;
             d["FreeGameSymbolList"] = grids;
-            d["FreeGameLineWinList"] = free.Select(w => (object)w.win).ToList();
-            d["FreeGameLineWinSymbolList"] = free.Select(w => (object)w.symbol).ToList();
-            d["FreeGameLineWinCountList"] = free.Select(w => (object)w.count).ToList();
+            LineWins.AddTo(d, "FreeGame", free);
             d["FreeGameTotalWin"] = free.Sum(w => w.total);
             spin.win += free.Sum(w => w.total);
             return d;

@@ -40,7 +40,7 @@ namespace GameServer
             bool bonus = new[] { 0, 2, 4 }.All(c => first[c].Contains(Bonus));
             while (respin && !bonus) respin = Play(spin, kept, spin.Grid(Rows, respinReels), grids, wins);
             var d = new Dictionary<string, object> { ["MainGameSymbolList"] = grids, ["MainGameTotalWin"] = wins.Sum(w => w.total) };
-            Lists(d, "", f => wins.Select(w => (object)f(w)).ToList());
+            LineWins.AddTo(d, "", wins);
             spin.win += wins.Sum(w => w.total);
             if (bonus) Feature(spin, d, first[0].IndexOf(Bonus));
             if (new[] { 2, 3, 4 }.All(c => first[c].Contains(JP)))
@@ -94,7 +94,9 @@ namespace GameServer
                 roundWins.Add(wins);
             }
             d["FreeGameSymbolList"] = rounds;
-            Lists(d, "FreeGame", f => roundWins.Select(r => (object)r.Select(w => (object)f(w)).ToList()).ToList());
+            // Each round's lists under the game's keys, gathered: a list of one a round, each of one a grid.
+            List<Dictionary<string, object>> lists = roundWins.Select(r => LineWins.AddTo(new Dictionary<string, object>(), "FreeGame", r)).ToList();
+            foreach (string key in lists[0].Keys) d[key] = lists.Select(l => l[key]).ToList();
             return roundWins.Sum(r => r.Sum(w => w.total));
         }
 
@@ -108,14 +110,6 @@ namespace GameServer
             grids.Add(grid);
             wins.Add(spin.Lines(whole, lines, Wild, Bonus, JP));
             return kept.Count > count;
-        }
-
-        // The wins' lists (win, symbol, count of each line), under the game's key names.
-        static void Lists(Dictionary<string, object> d, string prefix, System.Func<System.Func<LineWins, List<object>>, object> each)
-        {
-            d[prefix + "LineWinList"] = each(w => w.win);
-            d[prefix + "LineWinSymbolList"] = each(w => w.symbol);
-            d[prefix + "LineWinCountList"] = each(w => w.count);
         }
     }
 }

@@ -28,9 +28,7 @@ namespace GameServer
             List<List<List<long>>> grids = Enumerable.Range(0, FreeSpins).Select(i => Grid(spin)).ToList();
             List<LineWins> free = grids.Select(g => Wins(spin, g)).ToList();
             d["FreeGameSymbolList"] = grids;
-            d["FreeGameLineWinList"] = free.Select(w => (object)w.win).ToList();
-            d["FreeGameLineWinSymbolList"] = free.Select(w => (object)w.symbol).ToList();
-            d["FreeGameLineWinCountList"] = free.Select(w => (object)w.count).ToList();
+            LineWins.AddTo(d, "FreeGame", free);
             d["FreeGameTotalWin"] = free.Sum(w => w.total);
             spin.win += free.Sum(w => w.total);
             // The jackpot is counted into the free game's win and shown on its last panel (JPFlag 0).

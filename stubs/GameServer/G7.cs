@@ -36,22 +36,17 @@ namespace GameServer
             if (new[] { 1, 3, 5 }.All(c => grid[c].Contains(Bonus)))
             {
                 var boards = new List<object>();
-                var free = new[] { "LineWinList", "LineWinSymbolList", "LineWinCountList" }.ToDictionary(k => k, k => new List<object>());
-                long total = 0;
+                var free = new List<LineWins>();
                 for (int i = 0; i < FreeGames; i++)
                 {
                     List<List<long>> board = spin.Grid(6, 2, 4).Select(c => c.SelectMany(x => new[] { x, x }).ToList()).ToList();
-                    LineWins w = spin.Lines(board, lines);
+                    free.Add(spin.Lines(board, lines));
                     boards.Add(Lists(board));
-                    free["LineWinList"].Add(w.win);
-                    free["LineWinSymbolList"].Add(w.symbol);
-                    free["LineWinCountList"].Add(w.count);
-                    total += w.total;
                 }
                 d["FreeGameSymbolList"] = boards;
-                d["FreeGameTotalWin"] = total;
-                foreach (var list in free) d["FreeGame" + list.Key] = list.Value;
-                spin.win += total;
+                d["FreeGameTotalWin"] = free.Sum(w => w.total);
+                LineWins.AddTo(d, "FreeGame", free);
+                spin.win += free.Sum(w => w.total);
             }
             return d;
         }
