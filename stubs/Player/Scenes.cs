@@ -170,14 +170,7 @@ namespace Player
             Inactive("MainGame/Bonuslogo");
             Inactive("MainGame/BonusGameJackPot");
             foreach (string count in new[] { "10", "50", "100" }) Add("MainGame/MainGameAutoTable/" + count, typeof(UnityEngine.UI.Button));
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject page = Add("MainGame/payTable/Page/" + i, typeof(UnityEngine.UI.Text));
-                page.GetComponent<UnityEngine.UI.Text>().text = "page " + (i + 1);
-                page.SetActive(i == 0);
-                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
-            }
-            Inactive("MainGame/payTable", typeof(G13InfoPage));
+            PayTable(typeof(G13InfoPage));
             Inactive("MainGame/Prefabs");
             G9MainGameUI ui = Add("MainGame", typeof(G9MainGameUI)).GetComponent<G9MainGameUI>();
             ui.BearItemList = new GameObject[8];
@@ -254,14 +247,7 @@ namespace Player
                     Add("MainGame/AnimSlot/" + c + "/" + r);
                 }
             for (int i = 0; i < 25; i++) Add("MainGame/Line/" + i);
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject page = Add("MainGame/payTable/Page/" + i, typeof(UnityEngine.UI.Text));
-                page.GetComponent<UnityEngine.UI.Text>().text = "page " + (i + 1);
-                page.SetActive(i == 0);
-                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
-            }
-            Inactive("MainGame/payTable", typeof(G4InfoPage));
+            PayTable(typeof(G4InfoPage));
             foreach (string name in new[] { "10", "50", "100", "Auto" }) Add("MainGame/autoPanelObj/" + name, typeof(UnityEngine.UI.Button));
             Inactive("MainGame/freeSpinCount");
             Inactive("MainGame/jpOddsPanel");
@@ -342,13 +328,22 @@ namespace Player
                 }
             for (int i = 0; i < 25; i++) Add("MainGame/lineCtrl/" + i);
             foreach (string count in new[] { "10", "20", "50", "100", "Auto" }) Add("MainGame/autoPanelObj/" + count, typeof(Button));
-            Inactive("MainGame/payTable", infoPage);
+            PayTable(infoPage);
+            Add("MainGame/bonusGame");
+        }
+
+        // The closed pay table under "MainGame" with its page script: three pages, each labelled with its number, and
+        // their page points, the first shown.
+        static void PayTable(Type infoPage)
+        {
             for (int i = 0; i < 3; i++)
             {
-                Add("MainGame/payTable/Page/" + i).SetActive(i == 0);
+                GameObject page = Add("MainGame/payTable/Page/" + i, typeof(Text));
+                page.GetComponent<Text>().text = "page " + (i + 1);
+                page.SetActive(i == 0);
                 Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
             }
-            Add("MainGame/bonusGame");
+            Inactive("MainGame/payTable", infoPage);
         }
 
         // G5: a 3×3 grid of cells on 8 lines, the box bonus (5 boxes), the dragon; the inspector's links to the
@@ -478,14 +473,7 @@ namespace Player
                     Add("MainGame/AnimSlot/" + c + "/" + r);
                 }
             for (int i = 0; i < 25; i++) Add("MainGame/lineCtrl/" + i);
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject page = Add("MainGame/payTable/Page/" + i, typeof(UnityEngine.UI.Text));
-                page.GetComponent<UnityEngine.UI.Text>().text = "page " + (i + 1);
-                page.SetActive(i == 0);
-                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
-            }
-            Inactive("MainGame/payTable", typeof(G11InfoPage));
+            PayTable(typeof(G11InfoPage));
             foreach (string name in new[] { "10", "50", "100", "Auto" }) Add("MainGame/autoPanelObj/" + name, typeof(UnityEngine.UI.Button));
             Inactive("MainGame/stopBtn");
             Inactive("MainGame/luckyWheel");
@@ -531,14 +519,7 @@ namespace Player
                     Add("MainGame/AnimSlot/" + c + "/" + r);
                 }
             for (int i = 0; i < 40; i++) Inactive("MainGame/lineCtrl/" + i);
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject page = Add("MainGame/payTable/Page/" + i, typeof(UnityEngine.UI.Text));
-                page.GetComponent<UnityEngine.UI.Text>().text = "page " + (i + 1);
-                page.SetActive(i == 0);
-                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
-            }
-            Inactive("MainGame/payTable", typeof(G14InfoPage));
+            PayTable(typeof(G14InfoPage));
             foreach (string name in new[] { "10", "50", "100", "Auto" })
                 Add("MainGame/autoPanel/" + name, typeof(UnityEngine.UI.Button), typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = name;
             Inactive("MainGame/stopBtn");
@@ -607,7 +588,6 @@ namespace Player
         static void G6()
         {
             SlotScreen(typeof(G6InfoPage));
-            for (int i = 0; i < 3; i++) Add("MainGame/payTable/Page/" + i, typeof(Text)).GetComponent<Text>().text = "page " + (i + 1);
             G6MainGame main = Add("MainGame", typeof(G6MainGame), typeof(G6WebService)).GetComponent<G6MainGame>();
             Transform symbols = Inactive("MainGame/symbolList").transform, anims = Inactive("MainGame/symbolAnimList").transform;
             for (int i = 0; i < 11; i++)
@@ -632,7 +612,6 @@ namespace Player
         static void G10()
         {
             SlotScreen(typeof(G13InfoPage));
-            for (int i = 0; i < 3; i++) Add("MainGame/payTable/Page/" + i, typeof(Text)).GetComponent<Text>().text = "page " + (i + 1);
             foreach (string part in new[] { "stopBtn", "freeSpinCount", "freeSpinBG", "freeGameLogo", "BonusGameAnimation/0", "BonusGameAnimation/1" })
                 Inactive("MainGame/" + part);
             G10MainGame game = Add("MainGame", typeof(G10WebService), typeof(G10MainGame)).GetComponent<G10MainGame>();
