@@ -40,7 +40,7 @@ public class G3LineCtrl : MonoBehaviour
         disableAllLine();
         // Stops by name only a coroutine started by that name, so it does not stop a showG3WinLine
         // already running from a StartCoroutine(IEnumerator) call.
-        StopCoroutine("showG3WinLine");
+        StopCoroutine("showAllWinLine");
         StartCoroutine(showG3WinLine(isAuto));
     }
 
@@ -210,7 +210,7 @@ public class G3LineCtrl : MonoBehaviour
 
     public void showFreeGameWinLine(Dictionary<int, G3LineInfo> lineInfo)
     {
-        StopCoroutine("showG3WinLine");
+        StopCoroutine("showAllWinLine");
         StartCoroutine(showFreeGameAllWinLine(lineInfo));
     }
 

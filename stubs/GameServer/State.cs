@@ -140,8 +140,6 @@ namespace GameServer
             File.WriteAllText(path, JsonSerializer.Serialize(this, json));
         }
 
-        // A value saved with no type of its own (a big win's row) is read back as it was written, a string or a whole
-        // number, not as a JsonElement.
         // The shop's activity offer, and the billing receipts already credited.
         public readonly List<Offer> offers = new List<Offer> { new Offer { PID = 401, IAPID = "gold_150", TimeEnd = Now + 7 * 86400, Limit = 1, Coin = 300000 } };
         public readonly HashSet<string> purchaseTokens = new HashSet<string>();

@@ -6,11 +6,11 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum FakeStoreUIMode { Default, StandardUser, DeveloperUser }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum ProductType { Consumable }
+    public enum FakeStoreUIMode { StandardUser }
+    public enum PurchaseProcessingResult { Complete }
     public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
     public interface IPurchasingModule { }
     public interface IStoreConfiguration { }
@@ -75,7 +75,6 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; internal set; }
         public bool availableToPurchase { get; internal set; }
         public string receipt { get; internal set; }
-        public bool hasReceipt => receipt != null;
         public string transactionID { get; internal set; }
     }
 
@@ -83,7 +82,6 @@ namespace UnityEngine.Purchasing
     {
         internal ProductCollection(Product[] all) { this.all = all; }
         public Product[] all { get; }
-        public Product WithID(string id) { return all.FirstOrDefault(p => p.definition.id == id); }
     }
 
     public class PurchaseEventArgs
@@ -98,7 +96,6 @@ namespace UnityEngine.Purchasing
         ConfigurationBuilder() { }
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
         public T Configure<T>() where T : IStoreConfiguration { return (T)(object)StoreExtensions.Instance; }
-        public ConfigurationBuilder AddProduct(string id, ProductType type) { return AddProduct(id, type, null); }
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             string storeId = id;

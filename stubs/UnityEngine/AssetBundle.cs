@@ -17,7 +17,6 @@ namespace UnityEngine
         // A folder that is not there reads as a bundle of blank art (no text assets).
         public static AssetBundle LoadFromFile(string path) { return new AssetBundle(path); }
 
-        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
 
         // Null when a text asset has no file, as Unity gives null for an asset the bundle lacks.
         public Object LoadAsset(string name, Type type)

@@ -10,9 +10,8 @@ namespace UnityEngine
     public class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
     public class ColorUsageAttribute : PropertyAttribute
     {
-        public readonly bool showAlpha, hdr;
+        public readonly bool showAlpha;
         public ColorUsageAttribute(bool showAlpha) { this.showAlpha = showAlpha; }
-        public ColorUsageAttribute(bool showAlpha, bool hdr) { this.showAlpha = showAlpha; this.hdr = hdr; }
     }
     [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute { }

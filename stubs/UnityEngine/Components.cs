@@ -7,12 +7,10 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed { get; set; } = 1f;
         protected internal override void OnClone(Component original) { parameters = new Dictionary<string, object>(((Animator)original).parameters); }
         public void SetTrigger(string name) { parameters[name] = true; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
@@ -30,9 +28,6 @@ namespace UnityEngine
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
-        public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
         public void UnPause() { if (clip != null) isPlaying = true; }
     }
@@ -51,36 +46,16 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material material_;
-        public bool enabled { get; set; } = true;
         public Material sharedMaterial { get => material_ ??= new Material(); set => material_ = value; }
-        public Material material { get => sharedMaterial; set => material_ = value; }
     }
 
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Play(bool withChildren) { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Stop(bool withChildren) { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void Clear() { }
-    }
+    public class ParticleSystem : Component { }
 
     public class Collider2D : Behaviour { }
 
-    public class PolygonCollider2D : Collider2D
-    {
-        Vector2[] points_ = new Vector2[0];
-        public Vector2[] points { get => (Vector2[])points_.Clone(); set => points_ = value == null ? new Vector2[0] : (Vector2[])value.Clone(); }
-    }
+    public class PolygonCollider2D : Collider2D { }
 
-    public class Collision2D
-    {
-        public Collider2D collider { get; internal set; }
-        public GameObject gameObject => collider != null ? collider.gameObject : null;
-        public Transform transform => collider != null ? collider.transform : null;
-    }
+    public class Collision2D { }
 
     public struct RaycastHit2D
     {
@@ -97,8 +72,6 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public static class RectTransformUtility

@@ -3,18 +3,13 @@ using System;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
         public static void Log(object message) { EngineLoop.log(LogType.Log, Convert.ToString(message)); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { EngineLoop.log(LogType.Warning, Convert.ToString(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { EngineLoop.log(LogType.Error, Convert.ToString(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { EngineLoop.log(LogType.Exception, exception.ToString()); }
-        public static void Assert(bool condition) { if (!condition) EngineLoop.log(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) EngineLoop.log(LogType.Assert, Convert.ToString(message)); }
     }
 }

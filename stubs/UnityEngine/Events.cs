@@ -11,7 +11,6 @@ namespace UnityEngine.Events
     {
         readonly List<Delegate> calls = new List<Delegate>();
         protected void AddCall(Delegate call) { if (call != null) calls.Add(call); }
-        protected void RemoveCall(Delegate call) { if (call != null) calls.RemoveAll(c => c.Equals(call)); }
         protected Delegate[] Calls() { return calls.ToArray(); }
         public void RemoveAllListeners() { calls.Clear(); }
     }
@@ -20,7 +19,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
         public void Invoke() { foreach (var c in Calls()) ((UnityAction)c)(); }
     }
 
@@ -28,7 +26,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
         public void Invoke(T0 arg0) { foreach (var c in Calls()) ((UnityAction<T0>)c)(arg0); }
     }
 }

@@ -27,10 +27,8 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
         float m_FillAmount = 1f;
         public Sprite sprite { get; set; }
-        public Type type { get; set; }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Math.Clamp(value, 0f, 1f); } }
         public int fillOrigin { get; set; }
     }
@@ -67,23 +65,7 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
-        ToggleGroup m_Group;
         bool m_IsOn;
-
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set
-            {
-                if (m_Group != null) m_Group.UnregisterToggle(this);
-                m_Group = value;
-                if (m_Group != null)
-                {
-                    m_Group.RegisterToggle(this);
-                    if (m_IsOn && IsActive()) m_Group.NotifyToggleOn(this);
-                }
-            }
-        }
 
         public bool isOn
         {
@@ -92,11 +74,6 @@ namespace UnityEngine.UI
             {
                 if (m_IsOn == value) return;
                 m_IsOn = value;
-                if (m_Group != null && m_Group.isActiveAndEnabled && IsActive() && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
-                {
-                    m_IsOn = true;
-                    m_Group.NotifyToggleOn(this);
-                }
                 onValueChanged.Invoke(m_IsOn);
             }
         }
@@ -112,30 +89,10 @@ namespace UnityEngine.UI
         {
             base.OnClone(original);
             onValueChanged = new ToggleEvent();
-            if (m_Group != null) m_Group.RegisterToggle(this);
         }
     }
 
-    public class ToggleGroup : UIBehaviour
-    {
-        List<Toggle> m_Toggles = new List<Toggle>();
-        public bool allowSwitchOff { get; set; }
-
-        public void RegisterToggle(Toggle toggle) { if (!m_Toggles.Contains(toggle)) m_Toggles.Add(toggle); }
-        public void UnregisterToggle(Toggle toggle) { m_Toggles.Remove(toggle); }
-        public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
-
-        public void NotifyToggleOn(Toggle toggle)
-        {
-            foreach (var t in m_Toggles.ToArray()) if (t != toggle) t.isOn = false;
-        }
-
-        protected internal override void OnClone(Component original)
-        {
-            base.OnClone(original);
-            m_Toggles = new List<Toggle>();
-        }
-    }
+    public class ToggleGroup : UIBehaviour { }
 
     public class InputField : Selectable
     {
@@ -184,7 +141,6 @@ namespace UnityEngine.UI
         SliderEvent m_OnValueChanged = new SliderEvent();
         float m_MinValue, m_MaxValue = 1f, m_Value;
 
-        public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         public float value
         {
             get { return m_Value; }
@@ -234,7 +190,6 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
-        public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         protected internal override void OnClone(Component original)
         {
@@ -282,7 +237,6 @@ namespace UnityEngine.UI
             captionText.text = m_Options.Count > 0 ? m_Options[Math.Clamp(m_Value, 0, m_Options.Count - 1)].text : string.Empty;
         }
 
-        public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
         public void AddOptions(List<string> options) { foreach (var s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
 
         protected internal override void OnClone(Component original)
