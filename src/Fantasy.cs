@@ -180,13 +180,14 @@ public class Fantasy : MonoBehaviour
     }
 
     /// <summary>
-    /// Refreshes what the lobby shows of the player (name, coins, level, head).
+    /// Refreshes what the lobby shows of the player (name, coins, level, head): the lobby bar even while a window
+    /// hides it, the in-game bar while a game shows it.
     /// </summary>
     public void setLobbyUI()
     {
-        if (Layer.instance.topInfo.n_TopInfo.gameObject.activeSelf)
+        if (!Layer.instance.topInfo.g_TopInfo.gameObject.activeSelf)
             Layer.instance.topInfo.n_TopInfo.setLobbyUI();
-        else if (Layer.instance.topInfo.g_TopInfo.gameObject.activeSelf)
+        else
             Layer.instance.topInfo.g_TopInfo.updateData();
     }
 
@@ -336,6 +337,8 @@ public class Fantasy : MonoBehaviour
     public void s2c_SendPlayerLevelUp(Dictionary<string, object> data, int commID)
     {
         playerData.LV = (long)data["LV"];
+        Layer.instance.topInfo.g_TopInfo.levelUpAddCoin((long)data["Coin"]);
+        Layer.instance.topInfo.g_TopInfo.updatePlayerExp();
         Layer.instance.levelUp.setLevelUpUIandOpen((long)data["LV"], (long)data["VIPPoint"], (long)data["Coin"]);
     }
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The lobby scene's main object: its buttons open the lobby windows (slot lobby, contest, lucky
-/// wheel, ranking, missions, sign-in award), and on entering it asks for the daily bonus, the
+/// wheel, ranking, missions, sign-in award), and on entering it asks for the player, the daily bonus, the
 /// sign-in award, the ranking rewards and the mission count. The replies come back through
 /// openDailyBonusUI, signInAward, billBoard, setMissionInfo and the badges below.
 /// </summary>
@@ -90,6 +90,8 @@ public class FantasyLobby : MonoBehaviour {
 		Lobby_AudioPool.instance.BGM_Lobby();
 		CheckAndUpdateLuckyWheelCoundDown();
 
+		// The player read back: a game or a contest left may have moved the coins without the lobby knowing.
+		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.PlayerInfo, null, false);
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetSignInAwardInfo, null, false);
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetDailyBonusInfo, null, false);
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetBillBoardExclamtion, null, false);

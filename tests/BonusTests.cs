@@ -24,7 +24,35 @@ public class BonusTests
             "send " + Wheel + "/giftlist/gift_move animationEnd", "click " + Wheel + "/giftlist/Button_AutoPick", "wait 15");
         long win = Me(run).Coin - 102100;
         Assert.True(win > 0);
+        // The segments lit on the coin wheel are those paid, and show their values.
+        var pads = global::Player.GamePlayer.Lookup(Wheel + "/green/Image (1)/lightPads").transform;
+        var lit = Enumerable.Range(0, 16).Where(i => pads.GetChild(i).gameObject.activeSelf).ToList();
+        var values = Tables.instance.luckyWheelMainWheelTable.getMainWheelContent(1, 0);
+        Assert.Equal(lit.Sum(i => values[i]).ToString("#,##0"), Text(Wheel + "/Checkout/Money/Text2"));
+        Assert.Equal(lit.Select(i => GoldenUtility.getTransformCoinKMB(values[i]).ToLower()), lit.Select(i => Text(Wheel + "/green/Image (1)/Text/" + i)));
         Assert.True(Fantasy.instance.playerData.FreeWheelTime > GameServer.State.Now);
+    }
+
+    [Fact]
+    public void TheDailyBonusAddsTheFriendsAndTheVipPercentAndTheSignInAwardKeepsTheGemstones()
+    {
+        using var run = Lobby().Do("click FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect", "wait 3", "click FantasyLobby/signInAward/btn_exit", "wait 3",
+            "click " + Wheel + "/Button_X", "wait 2");
+        // A VIP 2 player with a friend and 300 gemstones, on the fourth day in a row.
+        Me(run).VIP = 2;
+        Me(run).friends.Add(run.player.server.commands.state.NewAccount(null, "pw").GID);
+        Me(run).Gemstone = 300;
+        Me(run).LastDailyBonusDay--;
+        Me(run).LoginCount = 2;
+        long coins = Me(run).Coin;
+        FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetDailyBonusInfo, null, false);
+        run.Do("wait 3");
+        Assert.Equal("001", Text("FantasyLobby/dailyBonusUI(Clone)/resultUI/friends/friendTxt"));
+        Assert.Equal("20%", Text("FantasyLobby/dailyBonusUI(Clone)/resultUI/VIP/coinTxt"));
+        Assert.Equal("5,040", Text("FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect/coinTxt"));
+        run.Do("click FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect", "wait 3", "click FantasyLobby/signInAward/btn_gift", "wait 4");
+        Assert.Equal(coins + 5040 + 1000, Me(run).Coin);
+        Assert.Equal(300, Fantasy.instance.playerData.Gemstone);
     }
 
     // Logged in, the daily bonus and the first sign-in award taken: the free wheel is open.
@@ -96,6 +124,7 @@ public class BonusTests
         using var run = AtTheWheel().Do("click " + Wheel + "/Button_?", "wait 1");
         Assert.Equal("The higher your level, the bigger the wheel.", Text(Wheel + "/morewheel/Desc"));
         Assert.Equal(6, global::Player.GamePlayer.Lookup(Wheel + "/morewheel/redScrollView/Viewport/Content").transform.childCount);
+        Assert.EndsWith("redShell(Clone)/red (2)/Image (1)/Text/5: 60\n", Screen(run, Wheel + "/morewheel/redScrollView"));
         run.Do("click " + Wheel + "/morewheel/Button_X", "wait 1");
         Assert.False(FantasyLobby.instance.transform.Find("luckyWheel/luckywheel/wheel/morewheel").gameObject.activeSelf);
     }
@@ -209,11 +238,14 @@ public class BonusTests
     {
         using var run = AtTheWheel().Do("click " + Wheel + "/Button_X", "wait 2");
         Me(run).dayScore[0] = 5000;
+        Me(run).dayScore[3] = 70000;   // the week's total win
         run.Do("click FantasyLobby/LeftMenu/RankingBtn", "wait 3", "click FantasyLobby/billBoard/rankingTypesPanel/boardPrefab(Clone)", "wait 2");
         var row = FantasyLobby.instance.billBoard.transform.Find("rankingPlayerPanel/rankingPlayerObject(Clone)");
         Assert.Equal(new[] { "1", Me(run).PlayerName.Substring(0, 10) + "...", "5,000", "100,000" }, row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
         Assert.Equal("1", Text("FantasyLobby/billBoard/YourRank/rankTxt"));
         Assert.Equal("5,000", Text("FantasyLobby/billBoard/YourScore/ScoreTxt"));
+        run.Do("click FantasyLobby/billBoard/topBtnList/1", "wait 2");
+        Assert.Equal("70,000", Text("FantasyLobby/billBoard/YourScore/ScoreTxt"));
     }
 
     [Fact]
@@ -233,6 +265,8 @@ public class BonusTests
         Assert.Equal(coins + 300000, Me(run).Coin);
         Assert.Equal(coins + 300000, Fantasy.instance.playerData.Coin);
         Assert.DoesNotContain(history.GetComponentsInChildren<UnityEngine.UI.Button>(), b => b.name == "Gift_Button");
+        run.Do("click FantasyLobby/billBoard/Button_x");
+        Assert.Equal(GoldenUtility.getTransformCoinKMB(coins + 300000), Text("Fantasy/Layer/topInfo/n_TopInfo/coins/Text"));
     }
 
     [Fact]
@@ -306,13 +340,18 @@ public class BonusTests
     }
 
     [Fact]
-    public void ALevelUpAfterASpinOpensTheLevelUpWindow()
+    public void ALevelUpAfterASpinOpensTheLevelUpWindowAndShowsOnTheBarAndItsVipPointRaisesTheVipLevel()
     {
         using var run = Enter(4, "0,1,2|3,4,3|0,1,2|3,4,3|0,1,2");
         Me(run).EXP = 950;
+        Me(run).VIP_EXP = 99;
         run.Do("click MainGame/spinBtn", "wait 5");
         Assert.True(Layer.instance.levelUp.gameObject.activeSelf);
         Assert.Equal(2, Fantasy.instance.playerData.LV);
+        Assert.Equal("2", Text("Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Level/Text"));
+        Assert.Equal(ServerCoin(run).ToString("#,##0"), Text("Fantasy/Layer/topInfo/g_TopInfo/coins/Text"));
+        Assert.Equal(1, Me(run).VIP);
+        Assert.Equal(1, Fantasy.instance.playerData.VIP);
         run.Do("wait 6");
         Assert.False(Layer.instance.levelUp.gameObject.activeSelf);
     }

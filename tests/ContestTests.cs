@@ -166,13 +166,25 @@ public class ContestTests
     }
 
     [Fact]
+    public void AnInviteFollowedWithoutTheFeeShowsTheServersRefusal()
+    {
+        using var run = Lobby();
+        Me(run).contestInvites.Add(new ContestInvite { GID = Server(run).state.NewAccount(null, "pw").GID, ContestType = 1 });
+        Me(run).Coin = 5000;
+        run.Do("click FantasyLobby/Gamelobby/ContestBtn", "wait 6", "click FantasyLobby/ContestInviteUI/Button_follow", "wait 3");
+        Assert.Equal("Too few coins for the fee.", Layer.instance.messageBox.GetComponentsInChildren<Text>().First(t => t.text.Length > 0).text);
+        Assert.Equal("lobby", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void AContestOverShowsInTheRecordsWithItsRankAndPrizeWhoseGemstonesAreExchangedForCoins()
     {
         using var run = Join(Lobby(), 1);
         Event(run).entries.Single().ContestCoin = 10000;   // as after nine spins
         Server(run).namedSpins.Enqueue("0,1,2|3,4,5|6,7,0|1,2,3|4,5,6");
-        run.Do("click MainGame/spinBtn", "wait 10", "click " + InGame + "/endMsgPanel/TournamentBtn", "wait 10",
-            "click FantasyLobby/contest/Button_Board", "wait 2");
+        run.Do("click MainGame/spinBtn", "wait 10", "click " + InGame + "/endMsgPanel/TournamentBtn", "wait 10");
+        Assert.Equal(Me(run).Coin, Fantasy.instance.playerData.Coin);
+        run.Do("click FantasyLobby/contest/Button_Board", "wait 2");
         const string Row = "FantasyLobby/contest/Board/itemCont/boardItem(Clone)";
         Assert.Equal("1/1", Text(Row + "/RankingText"));
         run.Do("click " + Row + "/Button_lucky", "wait 2");

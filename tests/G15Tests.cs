@@ -210,9 +210,11 @@ public class G15Tests
     [Fact]
     public void LeavingFreesTheSeatAndTheTableKeepsItsRoadForTheNextEntry()
     {
-        using var run = Enter(PlayerNine).Do("wait 50", "click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
+        using var run = Enter(PlayerNine).Do("click MainGame/LOBBY/Chips/1", "click " + Areas + "Banker", "wait 50",
+            "click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
         Assert.Equal("lobby", SceneManager.GetActiveScene().name);
         Assert.Contains(12010, run.player.server.commands.received);
+        Assert.Equal(ServerCoin(run), Fantasy.instance.playerData.Coin);
         Assert.Null(Seat(run));
         run.Do("click FantasyLobby/Gamelobby/SlotBtn", "wait 3", "click SlotLobby/Scroll_View/Viewport/Content/14", "wait 4");
         Assert.NotNull(Seat(run));

@@ -1,7 +1,8 @@
-// Stand-in of the game's server: the lobby's bonuses and what the player's play earns. The daily bonus, the
-// sign-in award, the lucky wheels (read from the game's wheel tables), the missions and achievements, the
-// rankings of the day's scores (the day's first three of each board win a prize, bigger with the VIP level), the
-// marquee of big wins, the lobby's ad, the top-1 bulletin and the games' jackpots.
+// Stand-in of the game's server: the lobby's bonuses and what the player's play earns. The daily bonus (100 coins a
+// friend, the whole more by the VIP level's extra coins percent), the sign-in award, the lucky wheels (read from the
+// game's wheel tables), the missions and achievements, the rankings of the day's, week's and month's scores (the
+// period's first three of each board win a prize, bigger with the VIP level), the marquee of big wins, the lobby's ad,
+// the top-1 bulletin and the games' jackpots.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,18 +39,18 @@ namespace GameServer
                 case 211: SignInAward(a); break;
                 case 106:
                     Reply(106, D("RankingActivateList", Enumerable.Range(0, 4).ToDictionary(t => t.ToString(),
-                        t => (object)boards.No.ToDictionary(n => n.ToString(), n => (object)(long)boards.BoradType[boards.No.IndexOf(n)])),
+                        t => (object)boards.No.Where(n => n / 3 == t % 3).ToDictionary(n => n.ToString(), n => (object)(long)boards.BoradType[boards.No.IndexOf(n)])),
                         "RankingTimeList", new List<object> { PeriodEnd(1), PeriodEnd(7), PeriodEnd(30) }));
                     break;
                 case 115: BillBoardInfo(r, a); break;
                 case 116: TakeRankRewards(r, a, a.rankRewards.Where(x => !x.taken && x.board.ToString() == r.Get("RankID")).Take(1)); break;
-                case 119: TakeRankRewards(r, a, a.rankRewards.Where(x => !x.taken && r.Get("RankCategoryID") == "0")); break;
+                case 119: TakeRankRewards(r, a, a.rankRewards.Where(x => !x.taken && (x.board / 3).ToString() == r.Get("RankCategoryID"))); break;
                 case 117:
-                    Reply(117, D("HasRewardBoardTypeList", Enumerable.Range(0, 4).Select(t => (object)(t > 0 ? new List<object>()
-                        : a.rankRewards.Where(x => !x.taken).Select(x => (object)x.board).Distinct().ToList())).ToList()));
+                    Reply(117, D("HasRewardBoardTypeList", Enumerable.Range(0, 4).Select(t => (object)a.rankRewards.Where(x => !x.taken && x.board / 3 == t)
+                        .Select(x => (object)x.board).Distinct().ToList()).ToList()));
                     break;
                 case 118:
-                    Reply(118, D("Result", a.rankRewards.Where(x => r.Get("RankCategoryID") == "0").Select(x => (object)new List<object> {
+                    Reply(118, D("Result", a.rankRewards.Where(x => (x.board / 3).ToString() == r.Get("RankCategoryID")).Select(x => (object)new List<object> {
                         (x.day + 1) * 86400, x.board, x.no, x.score, a.GID, a.ProfilePic, a.FB, a.PlayerName, a.VIP, a.Country, 2L,
                         x.taken ? 1L : 0L, RankBonus(a) * 1.0m, 0L, x.score, x.prize }).ToList()));
                     break;
@@ -67,14 +68,17 @@ namespace GameServer
             return true;
         }
 
-        // What a spin adds to the player's scores of the day (the rankings and the missions), to the game's
-        // jackpot, and to the marquee when it wins twenty times its bet or more.
+        // What a spin adds to the player's scores of the day, week and month (the rankings and the missions), to the
+        // game's jackpot, and to the marquee when it wins twenty times its bet or more.
         void Played(Account a, long game, Spin spin)
         {
             Settle();
-            a.dayScore[0] += spin.win;
-            a.dayScore[1] = Math.Max(a.dayScore[1], spin.win);
-            a.dayScore[2]++;
+            for (int p = 0; p < a.dayScore.Length; p += 3)
+            {
+                a.dayScore[p] += spin.win;
+                a.dayScore[p + 1] = Math.Max(a.dayScore[p + 1], spin.win);
+                a.dayScore[p + 2]++;
+            }
             state.jackpots[game] = Jackpot(game) + spin.totalBet / 100;
             if (spin.win >= 20 * spin.totalBet && spin.totalBet > 0)
                 state.bigWins.Add(new BigWin { time = State.Now, name = a.PlayerName, win = spin.win, times = spin.win / spin.totalBet, game = game });
@@ -84,7 +88,8 @@ namespace GameServer
 
         // ---- Daily bonus and sign-in award ----
 
-        // The day's bonus on the first request of a day: (basic + level) coins, seven days in a row at most.
+        // The day's bonus on the first request of a day: (basic + level + friends) coins and the VIP level's extra
+        // percent of them, seven days in a row at most.
         void DailyBonus(Account a)
         {
             long day = State.Now / 86400;
@@ -92,10 +97,10 @@ namespace GameServer
             a.LoginCount = a.LastDailyBonusDay == day - 1 ? Math.Min(a.LoginCount + 1, 6) : 0;
             a.LastDailyBonusDay = day;
             var basic = Enumerable.Range(1, 7).Select(i => (object)(1000L * i)).ToList();
-            long basicReward = (long)basic[(int)a.LoginCount], levelReward = 100 * a.LV;
-            a.Coin += basicReward + levelReward;
+            long basicReward = (long)basic[(int)a.LoginCount], levelReward = 100 * a.LV, friendReward = 100 * a.friends.Count, vipFold = (long)vipTable.ExtraCoins[(int)a.VIP];
+            a.Coin += (basicReward + levelReward + friendReward) * (100 + vipFold) / 100;
             Reply(201, D("HasBonus", 1L, "IsBonusMax", a.LoginCount >= 6 ? 1L : 0L, "LoginCount", a.LoginCount, "BasicRewardList", basic,
-                "BasicReward", basicReward, "LevelReward", levelReward, "FriendReward", 0L, "FriendCount", 0L, "VipFold", 0L));
+                "BasicReward", basicReward, "LevelReward", levelReward, "FriendReward", friendReward, "FriendCount", (long)a.friends.Count, "VipFold", vipFold));
         }
 
         static readonly long[] SignInAwards = { 1000, 2000, 3000, 4000, 5000, 6000, 7000 };
@@ -108,7 +113,7 @@ namespace GameServer
                 a.Coin += SignInAwards[a.SignUpRewardIdx++];
                 a.CurrentSignUpDate = State.Now;
             }
-            Reply(211, D("CurrentSignUpDate", a.CurrentSignUpDate, "SignUpRewardIdx", a.SignUpRewardIdx, "Coin", a.Coin, "Gemstone", 0L));
+            Reply(211, D("CurrentSignUpDate", a.CurrentSignUpDate, "SignUpRewardIdx", a.SignUpRewardIdx, "Coin", a.Coin, "Gemstone", a.Gemstone));
         }
 
         // ---- Lucky wheel ----
@@ -156,7 +161,7 @@ namespace GameServer
                 awards.Add(Enumerable.Range(0, (int)pins[w]).Select(j =>
                 {
                     if (locked[w]) return (object)0L;
-                    long value = contents[w][(at + j) % contents[w].Count];
+                    long value = contents[w][(at + j) % segments[w]];
                     sums[w] += value;
                     return w < 2 ? D("Coins", value) : D("Multiple", value);
                 }).ToList());
@@ -293,8 +298,9 @@ namespace GameServer
         // The end of the day, week or month (of days) now running, as the countdowns take it.
         static long PeriodEnd(long days) { return State.Now / (days * 86400) * (days * 86400) + days * 86400; }
 
-        // A new day closes the last: the first three of each board win its prize, kept for them to take, the first
-        // of the total-win board is announced; the day's scores start again.
+        // A new day closes the last (and a new week or month the last one): the first three of each board of the period
+        // win its prize, kept for them to take, the first of the day's total-win board is announced; the period's scores
+        // start again.
         void Settle()
         {
             long today = State.Now / 86400;
@@ -302,19 +308,21 @@ namespace GameServer
             state.top1.Clear();
             foreach (int board in boards.BoradType)
             {
+                long days = new long[] { 1, 7, 30 }[board / 3];
+                if (state.rankDay / days == today / days) continue;
                 var ranked = Ranking(board).Take(RankPrizes.Length).ToList();
                 for (int i = 0; i < ranked.Count; i++)
                     ranked[i].rankRewards.Add(new RankReward { day = state.rankDay, board = board, no = i + 1, score = ranked[i].dayScore[board], prize = RankPrizes[i] });
                 if (board == 0 && ranked.Count > 0) state.top1.Add(ranked[0].GID);
+                foreach (Account x in state.accounts.Values) x.dayScore[board] = 0;
             }
-            foreach (Account x in state.accounts.Values) Array.Clear(x.dayScore);
             state.rankDay = today;
         }
 
-        // The players who scored on a board of the day, the best first.
+        // The players who scored on a board of its period, the best first.
         List<Account> Ranking(int board) { return state.accounts.Values.Where(x => x.dayScore[board] > 0).OrderByDescending(x => x.dayScore[board]).ToList(); }
 
-        // A board of the day: the first ten, and the player's own row.
+        // A board of its period: the first ten, and the player's own row.
         void BillBoardInfo(Request r, Account a)
         {
             int board = int.Parse(r.Get("RankID") ?? "0");
@@ -329,7 +337,7 @@ namespace GameServer
 
         long RankBonus(Account a) { return long.Parse(vipTable.RankingRewardBonus[(int)a.VIP]); }
 
-        // TakenBillBoardReward 116 (one board's prize) and TakenBillBoardAllReward 119 (all of the daily boards): the
+        // TakenBillBoardReward 116 (one board's prize) and TakenBillBoardAllReward 119 (all of a tab's boards): the
         // prizes and the VIP level's extra percent of them. Nothing to take is refused.
         void TakeRankRewards(Request r, Account a, IEnumerable<RankReward> rewards)
         {

@@ -76,12 +76,12 @@ namespace GameServer
         }
 
         // EnterContest 11001: the fee paid, the player in the running event with the contest's coins (a second sign-up
-        // starts over), and what the contest game reads of its own.
+        // starts over), and what the contest game reads of its own. A refusal is a message (90).
         void EnterContest(Request r, Account a)
         {
             Contest c = state.contests.FirstOrDefault(x => x.ContestType.ToString() == r.Get("ContestType"));
-            if (c == null) { Reply(11001, Failed("No such contest.")); return; }
-            if (a.Coin < c.Fee) { Reply(11001, Failed("Too few coins for the fee.")); return; }
+            if (c == null) { Reply(90, D("Message", "No such contest.")); return; }
+            if (a.Coin < c.Fee) { Reply(90, D("Message", "Too few coins for the fee.")); return; }
             ContestEvent e = Running(c);
             if (e == null)
             {

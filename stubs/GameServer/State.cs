@@ -30,9 +30,10 @@ namespace GameServer
         public readonly List<MonthPackage> monthPackages = new List<MonthPackage>();
         public readonly Dictionary<long, long> bought = new Dictionary<long, long>();
         public long Bought(long pid) { return bought.TryGetValue(pid, out long n) ? n : 0; }
-        // The bonuses: the day's scores (total win, biggest win, spins), the ranking prizes won, the day of the last
-        // top-1 bulletin seen, the login the marquee was started for, the missions and the achievements' grades.
-        public readonly long[] dayScore = new long[3];
+        // The bonuses: the scores of the day, week and month (total win, biggest win, spins of each; a ranking board's
+        // index), the ranking prizes won, the day of the last top-1 bulletin seen, the login the marquee was started for,
+        // the missions and the achievements' grades.
+        public readonly long[] dayScore = new long[9];
         public long Top1Day = -1, MarqueeLogon = -1;
         public readonly List<RankReward> rankRewards = new List<RankReward>();
         public readonly List<Mission> missions = Commands.NewMissions();

@@ -52,6 +52,9 @@ namespace Player
                 foreach (var (color, pads) in new[] { ("green", 16), ("blue", 10), ("red", 6) })
                     for (int i = 0; i < pads; i++) Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + color + "/Image (1)/lightPads/" + i, typeof(UnityEngine.UI.Image));
                 Inactive("FantasyLobby/luckyWheel/luckywheel/wheel/morewheel", typeof(MoreWheel));
+                // So are the wheels' value texts, one a segment, and the six of the VIP wheel that the wheel info copies for each level.
+                foreach (var (color, texts) in new[] { ("green", 16), ("blue", 10), ("red", 6), ("morewheel/redShell/red (2)", 6) })
+                    for (int i = 0; i < texts; i++) Add("FantasyLobby/luckyWheel/luckywheel/wheel/" + color + "/Image (1)/Text/" + i, typeof(UnityEngine.UI.Text));
                 // The rankings' tabs (day, week, month and a fourth), the rows' two colours and the first three's crowns are the scene's data.
                 BillBoard board = Inactive("FantasyLobby/billBoard", typeof(BillBoard)).GetComponent<BillBoard>();
                 Fill(board, "topBtnList", Enumerable.Range(0, 4).Select(i => Add("FantasyLobby/billBoard/topBtnList/" + i, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>()).ToArray());
