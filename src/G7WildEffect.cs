@@ -43,6 +43,7 @@ public class G7WildEffect: MonoBehaviour
     void moveArrow()
     {
         int baseIndex = (int)mainGame.gameData.wildShowInfo["WildBase"];
+        if (arrowDict.Count == 0) this.mainGame.showWildEffect(); // a lone wild has no arrow to wait for
         foreach (KeyValuePair<int, GameObject> pair in arrowDict)
         {
             int index = pair.Key;
@@ -76,8 +77,8 @@ public class G7WildEffect: MonoBehaviour
     }
 
     /// <summary>
-    /// showWildEffect runs when the dictionary empties. When there are no -1 cells, no arrow is
-    /// created and it is never called.
+    /// showWildEffect runs when the dictionary empties (moveArrow calls it when there are no -1
+    /// cells, so no arrow).
     /// </summary>
     public void arrowMoveEnd(int key)
     {

@@ -94,6 +94,14 @@ public class G7Tests
     }
 
     [Fact]
+    public void ALoneWildNeedsNoArrowAndItsSpinEndsWithItsLinesPaid()
+    {
+        using var run = Enter("4,5,6,7|5,8,7,4|4,5,6,7|1,2,3,0|1,2,3,0|1,2,3,0").Do("click MainGame/spinBtn", "wait 30");
+        Assert.Equal("11,000", Text("MainGame/winTxt"));
+        Assert.True(Game.gameUI.spinBtn.interactable);
+    }
+
+    [Fact]
     public void BonusSymbolsOnReelsOneThreeAndFiveStartThreeFreeGamesOfThreeLockedReSpins()
     {
         using var run = Enter("4,5,6,7|10,5,6,7|4,5,6,7|10,2,3,0|1,2,3,0|10,2,3,0").Do("click MainGame/spinBtn", "wait 15");
@@ -116,7 +124,7 @@ public class G7Tests
         Assert.True(Active("Fantasy/Layer/winEffectUI/JackPot"));
         Assert.True(Active("MainGame/AnimSlot/3/0/11(Clone)"));
         run.Do("wait 25");
-        Assert.Equal("1,000,000", Text("MainGame/winTxt"));
+        Assert.Equal("7,000,000", Text("MainGame/winTxt"));
         Assert.Equal(ServerCoin(run), Fantasy.instance.playerData.Coin);
     }
 
