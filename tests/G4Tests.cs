@@ -26,12 +26,13 @@ public class G4Tests
     }
 
     [Fact]
-    public void AWildOnReelTwoStandsForItsWholeReel()
+    public void AWildOnReelsOneToThreeShowsOnReelTwoAndStandsForAllThree()
     {
         using var run = Enter("0,0,0|3,6,4|0,0,0|1,2,3|1,2,3").Do("click MainGame/spinBtn", "wait 32");
-        // The reel hides its symbols under the big wild, and each of the 25 lines pays three red sevens.
-        Assert.Equal("", Screen(run, "MainGame/columnCtrl/1/1"));
-        Assert.Equal("MainGame/winTxt: 50,000\n", Screen(run, "MainGame/winTxt"));
+        // Reels 1 to 3 hide their symbols under the big wild drawn on reel 2, and each of the 25 lines pays four red sevens.
+        Assert.Equal("", Screen(run, "MainGame/columnCtrl/1/1") + Screen(run, "MainGame/columnCtrl/3/1"));
+        Assert.Equal("MainGame/columnCtrl/2/1/1/SYMBOL_WILD(Clone): SYMBOL_WILD\n", Screen(run, "MainGame/columnCtrl/2/1"));
+        Assert.Equal("MainGame/winTxt: 100,000\n", Screen(run, "MainGame/winTxt"));
     }
 
     [Fact]
@@ -86,14 +87,14 @@ public class G4Tests
         run.Do("wait 20");
         string panel = Screen(run, "MainGame/bonusGame/winEffect/1/Txt");
         Assert.Contains("JP/JpCount: 3\n", panel);
-        Assert.Contains("JP/JPTxt: 1,000,000\n", panel);
+        Assert.Contains("JP/JPTxt: 4,000,000\n", panel);
         Assert.Contains("BonusWin/BonusWin_Txt: 2,000\n", panel);
-        Assert.Contains("TotalWin/TotalWin_Txt: 1002000\n", panel);
+        Assert.Contains("TotalWin/TotalWin_Txt: 4002000\n", panel);
         run.Do("wait 13");
         Assert.Null(Player.GamePlayer.Lookup("MainGame/jpOddsPanel"));
         Assert.Null(Player.GamePlayer.Lookup("MainGame/freeSpinCount"));
-        Assert.Equal("MainGame/winTxt: 1,002,000\n", Screen(run, "MainGame/winTxt"));
-        Assert.Equal(101100 - 10000 + 1002000, Fantasy.instance.playerData.Coin);
+        Assert.Equal("MainGame/winTxt: 4,002,000\n", Screen(run, "MainGame/winTxt"));
+        Assert.Equal(101100 - 10000 + 4002000, Fantasy.instance.playerData.Coin);
     }
 
     [Fact]

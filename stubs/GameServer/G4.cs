@@ -1,7 +1,7 @@
 // Stand-in of the game's server: game 4's spin (10004). Five reels of three symbols, read on the game's own 25 lines.
 // Drawn symbols are the fruits, sevens and bonus (0 to 5); the wild and the jackpot symbol come in named spins. A wild
-// in column 1 stands for the whole column, as the game shows it. A bonus symbol on each of columns 0, 2 and 4 starts
-// the free spins; three or more jackpot symbols in the free spins win the jackpot.
+// in columns 1 to 3 stands for all three, as the game draws one wild over them. A bonus symbol on each of columns 0,
+// 2 and 4 starts the free spins; three or more jackpot symbols in the free spins win the jackpot.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -44,7 +44,7 @@ namespace GameServer
         static List<List<long>> Grid(Spin spin)
         {
             List<List<long>> grid = spin.Grid(5, 3, 6);
-            if (grid[1].Contains(Wild)) grid[1] = grid[1].Select(x => Wild).ToList();
+            if (grid.Skip(1).Take(3).Any(c => c.Contains(Wild))) for (int c = 1; c <= 3; c++) grid[c] = grid[c].Select(x => Wild).ToList();
             return grid;
         }
 
