@@ -336,4 +336,17 @@ public class BonusTests
         run.Do("wait 20");
         Assert.Equal(polls, Sent(run, 10000));
     }
+
+    static long Bar() { return long.Parse(Text("Fantasy/Layer/topInfo/g_TopInfo/jacpot/Text").Replace(",", "")); }
+
+    [Fact]
+    public void AJackpotWinPaysThePoolTheTopBarShowsAndThePoolStartsAgain()
+    {
+        using var run = Enter(1, "0,1,2|3,4,5|6,7,0|1,2,3|4,5,6", "9,1,2|9,3,4|9,5,6|9,7,1|9,2,3").Do("click MainGame/spinBtn", "wait 20");
+        // The bar counts up to each poll's answer: the pool of 1,000,000 and the lost spin's hundredth.
+        Assert.InRange(Bar(), 1000090, 1000100);
+        run.Do("click MainGame/spinBtn", "wait 30");
+        Assert.Equal("1,000,100", Text("MainGame/winTxt"));
+        Assert.InRange(Bar(), 1000000, 1000010);
+    }
 }

@@ -124,8 +124,8 @@ public class G10Tests
         using var run = Enter("9,1,2|3,4,3|9,1,2|3,4,3|9,1,2").Do("click MainGame/spinBtn", "wait 6");
         Assert.NotNull(Player.GamePlayer.Lookup("Fantasy/Layer/winEffectUI/JackPot"));
         run.Do("wait 10");
-        Assert.Equal("MainGame/winTxt: 1000000\n", Screen(run, "MainGame/winTxt"));
-        Assert.Equal(101100 - 10000 + 1000000, Fantasy.instance.playerData.Coin);
+        Assert.Equal("MainGame/winTxt: 10000000\n", Screen(run, "MainGame/winTxt"));
+        Assert.Equal(101100 - 10000 + 10000000, Fantasy.instance.playerData.Coin);
     }
 
     [Fact]

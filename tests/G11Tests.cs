@@ -117,8 +117,8 @@ public class G11Tests
         using var run = Enter("9,1,2|3,9,4|2,1,9|4,3,3|3,4,4").Do("click MainGame/spinBtn", "wait 5");
         Assert.NotNull(Player.GamePlayer.Lookup("MainGame/winEffect/JackPotWin"));
         run.Do("wait 8");
-        Assert.Equal("MainGame/winTxt: 1,000,000\n", Screen(run, "MainGame/winTxt"));
-        Assert.Equal(101100 - 10000 + 1000000, Fantasy.instance.playerData.Coin);
+        Assert.Equal("MainGame/winTxt: 11,000,000\n", Screen(run, "MainGame/winTxt"));
+        Assert.Equal(101100 - 10000 + 11000000, Fantasy.instance.playerData.Coin);
     }
 
     [Fact]

@@ -113,8 +113,8 @@ public class G13Tests
     public void JackpotSymbolsOnThreeReelsWinTheJackpot()
     {
         using var run = Enter("9,1,2,3|9,1,2,3|9,4,5,6|0,4,5,6|1,1,1,1|2,2,2,2").Do("click MainGame/spinBtn", "wait 15");
-        Assert.Equal("1000000", Text("MainGame/winTxt"));
-        Assert.Equal("1,091,100", Text("Fantasy/Layer/topInfo/g_TopInfo/coins/Text"));
+        Assert.Equal("13000000", Text("MainGame/winTxt"));
+        Assert.Equal("13,091,100", Text("Fantasy/Layer/topInfo/g_TopInfo/coins/Text"));
     }
 
     [Fact]

@@ -109,7 +109,7 @@ public class G5Tests
         using var run = Enter("8,8,8,2,3,4,5,6,7").Do("click MainGame/spinBtn", "wait 8");
         Assert.True(Active("Fantasy/Layer/winEffectUI/JackPot"));
         run.Do("wait 15");
-        Assert.Equal("1,000,000", Text("MainGame/winTxt"));
+        Assert.Equal("5,000,000", Text("MainGame/winTxt"));
         Assert.Equal(ServerCoin(run), Fantasy.instance.playerData.Coin);
     }
 

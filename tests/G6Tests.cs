@@ -97,8 +97,8 @@ public class G6Tests
         using var run = Enter("9,1,2|9,4,5|9,1,2|3,4,5|6,7,6").Do("click MainGame/spinBtn", "wait 2.1");
         Assert.True(SpinLocked());
         run.Do("wait 13");
-        Assert.Equal("1000000", Text("MainGame/winTxt"));
-        Assert.Equal("1,091,100", Text("Fantasy/Layer/topInfo/g_TopInfo/coins/Text"));
+        Assert.Equal("6000000", Text("MainGame/winTxt"));
+        Assert.Equal("6,091,100", Text("Fantasy/Layer/topInfo/g_TopInfo/coins/Text"));
     }
 
     [Fact]

@@ -140,10 +140,10 @@ public class G9Tests
         Assert.Equal(36, bonusBoard.GetComponentsInChildren<Text>().Length);
         run.Do("wait 50");
         Assert.False(Find("MainGame/Bonuslogo"));
-        Assert.Equal("1000000", Layer.instance.winEffectUI.transform.Find("JackPot/BG/CoinTxt").GetComponent<Text>().text);
+        Assert.Equal("9000000", Layer.instance.winEffectUI.transform.Find("JackPot/BG/CoinTxt").GetComponent<Text>().text);
         // Four main rounds of 50,000, bonus boards of 50,000 (100,000 for the line of four 3s) and the jackpot.
-        Assert.Equal("1,500,000", Text("MainGame/WinMoneyText"));
-        Assert.Equal("1300000", Text("MainGame/LastBonus/0"));
+        Assert.Equal("9,500,000", Text("MainGame/WinMoneyText"));
+        Assert.Equal("9300000", Text("MainGame/LastBonus/0"));
     }
 
     [Fact]

@@ -110,8 +110,8 @@ public class SlotGamesTests
     public void TheJackpotSymbolOnEveryReelWinsTheJackpot(int game)
     {
         using var run = Enter(game, "9,1,2|9,3,4|9,5,6|9,7,1|9,2,3").Do("click MainGame/spinBtn", "wait 20");
-        Assert.Contains("MainGame/winTxt: 1,000,000", Screen(run, "MainGame"));
-        Assert.Equal(1091100, ServerCoin(run));
+        Assert.Contains("MainGame/winTxt: " + game + ",000,000", Screen(run, "MainGame"));
+        Assert.Equal(91100 + game * 1000000, ServerCoin(run));
     }
 
     // The board of one symbol (with wilds) shows its fifteen-symbol prefab over the reels.

@@ -105,8 +105,9 @@ namespace GameServer
             if (entry == null) { Reply(11999, D("Error", "not in this contest")); return; }
             if (Over(e)) { Reply(11999, D("ContestCoin", entry.ContestCoin, "WinCoin", entry.WinCoin)); return; }
             SlotGame game = SlotGame.all.First(g => g.GameID == e.ContestGame);
-            var spin = new Spin(a, e.OneTimeBet / game.LineCount, e.OneTimeBet, NamedSpins(r), random);
+            var spin = new Spin(a, e.OneTimeBet / game.LineCount, e.OneTimeBet, NamedSpins(r), random, Jackpot(game.GameID));
             Dictionary<string, object> d = game.Spin(spin);
+            if (d.ContainsKey("JPTotalWin")) state.jackpots.Remove(game.GameID);
             entry.ContestCoin -= e.OneTimeBet;
             entry.WinCoin += spin.win;
             d["ContestCoin"] = entry.ContestCoin;
