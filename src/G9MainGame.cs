@@ -319,7 +319,7 @@ public class G9MainGame : MonoBehaviour {
     }
 
     public void stopAuto() {
-
+        CancelAuto();
     }
 
     private void spinServerCallBack(Dictionary<string, object> data) {

@@ -100,6 +100,18 @@ public class G9Tests
     }
 
     [Fact]
+    public void OpeningTheTopBarsMenuStopsAuto()
+    {
+        using var run = InGame(Enumerable.Repeat(Board(), 10).ToArray());
+        run.Do("click MainGame/AutoSpinBtn", "click MainGame/MainGameAutoTable/10", "click MainGame/SpinBtn", "wait 3",
+            "click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/Button_menu", "wait 5");
+        int spins = run.player.server.commands.received.Count(c => c == 10009);
+        run.Do("wait 10");
+        Assert.Equal("0", Text("MainGame/AutoSpinCountTxt"));
+        Assert.Equal(spins, run.player.server.commands.received.Count(c => c == 10009));
+    }
+
+    [Fact]
     public void TheAutoTableClosesByItself()
     {
         using var run = InGame();
