@@ -195,7 +195,8 @@ public class G15MainGame : MonoBehaviour
     internal long AutoBet;
     /// <summary>
     /// The first progression bet is one smallest chip. autoFirstFlag makes nextAutoMode skip the
-    /// win/loss step on the first round, because there is no previous result yet.
+    /// win/loss step on the first round, because there is no previous result yet; autoShoot clears
+    /// it once that round's bet goes down.
     /// </summary>
     void startAuto()
     {
@@ -224,6 +225,7 @@ public class G15MainGame : MonoBehaviour
         }
         checkAutoIsEnble(Coin);
         AutoWait();
+        autoFirstFlag = false;
     }
     /// <summary>
     /// Copies the fixed layout onto the seat, takes the whole total at once, then fires one flight

@@ -149,15 +149,16 @@ public class G15Tests
     }
 
     [Fact]
-    public void AutoBetsEveryRoundOnTheChosenSideUntilStopped()
+    public void AutoBetsEveryRoundOnTheChosenSideTheProgressionsStakeUntilStopped()
     {
-        using var run = Enter(PlayerNine, PlayerNine).Do("click " + Buttons + "AUTOBet", "click MainGame/LOBBY/AutoModePage/1248cable",
+        using var run = Enter(PlayerNine, PlayerNine).Do("click " + Buttons + "AUTOBet", "click MainGame/LOBBY/AutoModePage/1326",
             "type MainGame/autoUIDropDown 10", "click MainGame/LOBBY/AutoRoundpage/Banker", "click MainGame/LOBBY/AutoRoundpage/Start", "wait 1");
         Assert.Equal("MainGame/LOBBY/GameButton/AUTOBet/AutoText: Stop auto(9)\n", Screen(run, Buttons + "AUTOBet"));
         Assert.Equal(new long[] { 0, 0, 0, 100, 0 }, Seat(run).bet);
         run.Do("wait 50");
         Assert.Equal("MainGame/LOBBY/GameButton/AUTOBet/AutoText: Stop auto(8)\n", Screen(run, Buttons + "AUTOBet"));
-        Assert.Equal(new long[] { 0, 0, 0, 100, 0 }, Seat(run).bet);
+        // The banker lost: 1-3-2-6 stakes 3 chips.
+        Assert.Equal(new long[] { 0, 0, 0, 300, 0 }, Seat(run).bet);
         run.Do("click " + Buttons + "AUTOBet", "wait 1");
         Assert.Equal("MainGame/LOBBY/GameButton/AUTOBet/AutoText: Auto\n", Screen(run, Buttons + "AUTOBet"));
         Assert.Equal(new long[5], Seat(run).bet);
