@@ -85,6 +85,7 @@ public class G15ControlRecord : MonoBehaviour
         closeAllRecord();
         SpaceRowPos = 0;
         previousWinArea = -1;
+        enterHistory(History, historySummary);
     }
 
     /// <summary>

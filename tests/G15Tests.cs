@@ -197,15 +197,19 @@ public class G15Tests
     }
 
     [Fact]
-    public void ChangingTableMovesTheSeatAndTheChips()
+    public void ChangingTableMovesTheSeatAndTheChipsAndBackDrawsTheTablesRoad()
     {
-        using var run = Enter().Do("click " + Buttons + "ChangTableBtn");
+        using var run = Enter(PlayerNine).Do("wait 50", "click " + Buttons + "ChangTableBtn");
         Assert.Equal("MainGame/LOBBY/GameButton/TableUI/high/Text: 10K~500K\n", Screen(run, Buttons + "TableUI/high"));
         run.Do("click " + Buttons + "TableUI/high", "wait 6");
         Seat(run, out BaccaratTable table);
         Assert.Equal(2, table.level);
         Assert.Equal(new[] { "10K", "50K", "100K", "500K" }, Screen(run, "MainGame/LOBBY/Chips").Trim().Split('\n').Select(l => l.Split(": ")[1]));
         Assert.Empty(run.player.server.commands.tables.Single(t => t.level == 0).seats.Where(s => s != null));
+        run.Do("click " + Buttons + "ChangTableBtn", "click " + Buttons + "TableUI/lower", "wait 6");
+        string road = Screen(run, "MainGame/LOBBY/RecordTable/RecordTable_big/RecordTable_UI");
+        Assert.Contains("RecordTable_UI/PlayerText: 1\n", road);
+        Assert.Contains("SymbolSlot/0/1/Score: 9\n", road);
     }
 
     [Fact]
