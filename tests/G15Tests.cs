@@ -213,6 +213,15 @@ public class G15Tests
     }
 
     [Fact]
+    public void LeavingMidRoundLeavesTheBetInItsRoundWhichIsSettled()
+    {
+        using var run = Enter(PlayerNine).Do("click MainGame/LOBBY/Chips/1", "click " + Areas + "Banker", "wait 1",
+            "click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
+        Assert.Null(Seat(run));
+        Assert.Equal(100100, Me(run).Coin);
+    }
+
+    [Fact]
     public void LeavingFreesTheSeatAndTheTableKeepsItsRoadForTheNextEntry()
     {
         using var run = Enter(PlayerNine).Do("wait 50", "click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");

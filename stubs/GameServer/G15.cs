@@ -160,6 +160,8 @@ namespace GameServer
 
         public void Leave(Seat s)
         {
+            // A stake placed stays in its round: the round runs on to its payout before the seat is freed.
+            if (s.TotalBet > 0 && step < 2) { clock = Math.Max(clock, nextStep); Run(); }
             seats[Array.IndexOf(seats, s)] = null;
         }
     }
