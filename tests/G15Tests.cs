@@ -149,15 +149,16 @@ public class G15Tests
     }
 
     [Fact]
-    public void AutoBetsEveryRoundOnTheChosenSideUntilStopped()
+    public void AutoBetsEveryRoundOnTheChosenSideTheProgressionsStakeUntilStopped()
     {
-        using var run = Enter(PlayerNine, PlayerNine).Do("click " + Buttons + "AUTOBet", "click MainGame/LOBBY/AutoModePage/1248cable",
+        using var run = Enter(PlayerNine, PlayerNine).Do("click " + Buttons + "AUTOBet", "click MainGame/LOBBY/AutoModePage/1326",
             "type MainGame/autoUIDropDown 10", "click MainGame/LOBBY/AutoRoundpage/Banker", "click MainGame/LOBBY/AutoRoundpage/Start", "wait 1");
         Assert.Equal("MainGame/LOBBY/GameButton/AUTOBet/AutoText: Stop auto(9)\n", Screen(run, Buttons + "AUTOBet"));
         Assert.Equal(new long[] { 0, 0, 0, 100, 0 }, Seat(run).bet);
         run.Do("wait 50");
         Assert.Equal("MainGame/LOBBY/GameButton/AUTOBet/AutoText: Stop auto(8)\n", Screen(run, Buttons + "AUTOBet"));
-        Assert.Equal(new long[] { 0, 0, 0, 100, 0 }, Seat(run).bet);
+        // The banker lost: 1-3-2-6 stakes 3 chips.
+        Assert.Equal(new long[] { 0, 0, 0, 300, 0 }, Seat(run).bet);
         run.Do("click " + Buttons + "AUTOBet", "wait 1");
         Assert.Equal("MainGame/LOBBY/GameButton/AUTOBet/AutoText: Auto\n", Screen(run, Buttons + "AUTOBet"));
         Assert.Equal(new long[5], Seat(run).bet);
@@ -196,15 +197,28 @@ public class G15Tests
     }
 
     [Fact]
-    public void ChangingTableMovesTheSeatAndTheChips()
+    public void ChangingTableMovesTheSeatAndTheChipsAndBackDrawsTheTablesRoad()
     {
-        using var run = Enter().Do("click " + Buttons + "ChangTableBtn");
+        using var run = Enter(PlayerNine).Do("wait 50", "click " + Buttons + "ChangTableBtn");
         Assert.Equal("MainGame/LOBBY/GameButton/TableUI/high/Text: 10K~500K\n", Screen(run, Buttons + "TableUI/high"));
         run.Do("click " + Buttons + "TableUI/high", "wait 6");
         Seat(run, out BaccaratTable table);
         Assert.Equal(2, table.level);
         Assert.Equal(new[] { "10K", "50K", "100K", "500K" }, Screen(run, "MainGame/LOBBY/Chips").Trim().Split('\n').Select(l => l.Split(": ")[1]));
         Assert.Empty(run.player.server.commands.tables.Single(t => t.level == 0).seats.Where(s => s != null));
+        run.Do("click " + Buttons + "ChangTableBtn", "click " + Buttons + "TableUI/lower", "wait 6");
+        string road = Screen(run, "MainGame/LOBBY/RecordTable/RecordTable_big/RecordTable_UI");
+        Assert.Contains("RecordTable_UI/PlayerText: 1\n", road);
+        Assert.Contains("SymbolSlot/0/1/Score: 9\n", road);
+    }
+
+    [Fact]
+    public void LeavingMidRoundLeavesTheBetInItsRoundWhichIsSettled()
+    {
+        using var run = Enter(PlayerNine).Do("click MainGame/LOBBY/Chips/1", "click " + Areas + "Banker", "wait 1",
+            "click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
+        Assert.Null(Seat(run));
+        Assert.Equal(100100, Me(run).Coin);
     }
 
     [Fact]

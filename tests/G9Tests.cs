@@ -100,6 +100,18 @@ public class G9Tests
     }
 
     [Fact]
+    public void OpeningTheTopBarsMenuStopsAuto()
+    {
+        using var run = InGame(Enumerable.Repeat(Board(), 10).ToArray());
+        run.Do("click MainGame/AutoSpinBtn", "click MainGame/MainGameAutoTable/10", "click MainGame/SpinBtn", "wait 3",
+            "click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/Button_menu", "wait 5");
+        int spins = run.player.server.commands.received.Count(c => c == 10009);
+        run.Do("wait 10");
+        Assert.Equal("0", Text("MainGame/AutoSpinCountTxt"));
+        Assert.Equal(spins, run.player.server.commands.received.Count(c => c == 10009));
+    }
+
+    [Fact]
     public void TheAutoTableClosesByItself()
     {
         using var run = InGame();
@@ -140,10 +152,10 @@ public class G9Tests
         Assert.Equal(36, bonusBoard.GetComponentsInChildren<Text>().Length);
         run.Do("wait 50");
         Assert.False(Find("MainGame/Bonuslogo"));
-        Assert.Equal("1000000", Layer.instance.winEffectUI.transform.Find("JackPot/BG/CoinTxt").GetComponent<Text>().text);
+        Assert.Equal("9000000", Layer.instance.winEffectUI.transform.Find("JackPot/BG/CoinTxt").GetComponent<Text>().text);
         // Four main rounds of 50,000, bonus boards of 50,000 (100,000 for the line of four 3s) and the jackpot.
-        Assert.Equal("1,500,000", Text("MainGame/WinMoneyText"));
-        Assert.Equal("1300000", Text("MainGame/LastBonus/0"));
+        Assert.Equal("9,500,000", Text("MainGame/WinMoneyText"));
+        Assert.Equal("9300000", Text("MainGame/LastBonus/0"));
     }
 
     [Fact]
