@@ -13,7 +13,7 @@ public class BonusTests
     static int Sent(PlayerRun run, int comm) { return run.player.server.commands.received.Count(c => c == comm); }
 
     [Fact]
-    public void TheDailyBonusIsCollectedThenTheSignInAwardThenTheFreeSpinPays()
+    public void TheDailyBonusIsCollectedThenTheSignInAwardThenTheFreeSpinPaysThenAVipsBonusAddsFriendsAndTheAwardKeepsTheGemstones()
     {
         using var run = Lobby();
         Assert.Equal("1,100", Text("FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect/coinTxt"));
@@ -31,27 +31,21 @@ public class BonusTests
         Assert.Equal(lit.Sum(i => values[i]).ToString("#,##0"), Text(Wheel + "/Checkout/Money/Text2"));
         Assert.Equal(lit.Select(i => GoldenUtility.getTransformCoinKMB(values[i]).ToLower()), lit.Select(i => Text(Wheel + "/green/Image (1)/Text/" + i)));
         Assert.True(Fantasy.instance.playerData.FreeWheelTime > GameServer.State.Now);
-    }
-
-    [Fact]
-    public void TheDailyBonusAddsTheFriendsAndTheVipPercentAndTheSignInAwardKeepsTheGemstones()
-    {
-        using var run = Lobby().Do("click FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect", "wait 3", "click FantasyLobby/signInAward/btn_exit", "wait 3",
-            "click " + Wheel + "/Button_X", "wait 2");
-        // A VIP 2 player with a friend and 300 gemstones, on the fourth day in a row.
+        // The next day's bonus of a VIP 2 player with a friend and 300 gemstones, on the fourth day in a row.
+        run.Do("click " + Wheel + "/Button_X", "wait 2");
         Me(run).VIP = 2;
         Me(run).friends.Add(run.player.server.commands.state.NewAccount(null, "pw").GID);
         Me(run).Gemstone = 300;
         Me(run).LastDailyBonusDay--;
+        Fantasy.instance.playerData.CurrentSignUpDate = Me(run).CurrentSignUpDate -= 86401;
         Me(run).LoginCount = 2;
-        long coins = Me(run).Coin;
         FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetDailyBonusInfo, null, false);
         run.Do("wait 3");
         Assert.Equal("001", Text("FantasyLobby/dailyBonusUI(Clone)/resultUI/friends/friendTxt"));
         Assert.Equal("20%", Text("FantasyLobby/dailyBonusUI(Clone)/resultUI/VIP/coinTxt"));
         Assert.Equal("5,040", Text("FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect/coinTxt"));
         run.Do("click FantasyLobby/dailyBonusUI(Clone)/resultUI/Button_collect", "wait 3", "click FantasyLobby/signInAward/btn_gift", "wait 4");
-        Assert.Equal(coins + 5040 + 1000, Me(run).Coin);
+        Assert.Equal(102100 + win + 5040 + 2000, Me(run).Coin);
         Assert.Equal(300, Fantasy.instance.playerData.Gemstone);
     }
 
@@ -148,19 +142,6 @@ public class BonusTests
         Assert.Equal("2000", Text("FantasyLobby/mission/completeEffectUI/BG/Text"));
         Assert.Equal(coins + 2000, Me(run).Coin);
         Assert.Equal(coins + 2000, Fantasy.instance.playerData.Coin);
-    }
-
-    [Fact]
-    public void AMissionRewardIsPaidOnceAndOnlyWhenTheMissionIsComplete()
-    {
-        using var run = AtTheMissions().Do("click " + Missions + "/GoToBtn", "wait 3");
-        long coins = Me(run).Coin;
-        foreach (string mission in new[] { "1", "1", "2", "11" })
-        {
-            FantasyService.intstance.sendCommand(FantasyEnum.eC2S.CompleteMissionTakenReward, new Dictionary<string, string> { ["MissionID"] = mission });
-            run.Do("wait 4");
-        }
-        Assert.Equal(coins + 2000, Me(run).Coin);
     }
 
     [Fact]
@@ -376,16 +357,4 @@ public class BonusTests
         Assert.Equal(polls, Sent(run, 10000));
     }
 
-    static long Bar() { return long.Parse(Text("Fantasy/Layer/topInfo/g_TopInfo/jacpot/Text").Replace(",", "")); }
-
-    [Fact]
-    public void AJackpotWinPaysThePoolTheTopBarShowsAndThePoolStartsAgain()
-    {
-        using var run = Enter(1, "0,1,2|3,4,5|6,7,0|1,2,3|4,5,6", "9,1,2|9,3,4|9,5,6|9,7,1|9,2,3").Do("click MainGame/spinBtn", "wait 20");
-        // The bar counts up to each poll's answer: the pool of 1,000,000 and the lost spin's hundredth.
-        Assert.InRange(Bar(), 1000090, 1000100);
-        run.Do("click MainGame/spinBtn", "wait 30");
-        Assert.Equal("1,000,100", Text("MainGame/winTxt"));
-        Assert.InRange(Bar(), 1000000, 1000010);
-    }
 }

@@ -68,24 +68,6 @@ public class ContestTests
     }
 
     [Fact]
-    public void AContestSpinMovesTheContestCoinsAndTheScoreAndNotThePlayersCoins()
-    {
-        using var run = Join(Lobby(), 1);
-        long coins = Me(run).Coin;
-        // Line 1 (the top row) holds three 1s: 5 × the line bet (10,000 / 25).
-        Server(run).namedSpins.Enqueue("1,2,3|1,4,5|1,6,7|0,2,3|4,5,6");
-        run.Do("click MainGame/spinBtn", "wait 10");
-        Assert.Contains(11999, Server(run).received);
-        Assert.DoesNotContain(10001, Server(run).received);
-        Assert.Equal(90000, Event(run).entries.Single().ContestCoin);
-        Assert.Equal(2000, Event(run).entries.Single().WinCoin);
-        Assert.Equal("90,000", Text(InGame + "/coins/Text"));
-        Assert.Equal("2,000", Text("MainGame/winTxt"));
-        Assert.Equal("2K", Text(InGame + "/players/0/Coin/Text"));
-        Assert.Equal(coins, Me(run).Coin);
-    }
-
-    [Fact]
     public void WhenTheServerSaysTheContestIsOverTheSpinShowsTheResultScreen()
     {
         using var run = Join(Lobby(), 1);

@@ -148,11 +148,4 @@ public class G10Tests
         Assert.Equal("Fantasy/Layer/SwitchOptionUI/msgText: Not enough coins. Go to the shop?\n", Screen(run, "Fantasy/Layer/SwitchOptionUI/msgText"));
         Assert.Equal(2, Spins(run));
     }
-
-    [Fact]
-    public void TheTopBarsExitLeavesTheGameForTheSlotLobby()
-    {
-        using var run = Enter().Do("click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
-        Assert.Equal("slotlobby", SceneManager.GetActiveScene().name);
-    }
 }

@@ -213,21 +213,14 @@ public class G15Tests
     }
 
     [Fact]
-    public void LeavingMidRoundLeavesTheBetInItsRoundWhichIsSettled()
-    {
-        using var run = Enter(PlayerNine).Do("click MainGame/LOBBY/Chips/1", "click " + Areas + "Banker", "wait 1",
-            "click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
-        Assert.Null(Seat(run));
-        Assert.Equal(100100, Me(run).Coin);
-    }
-
-    [Fact]
     public void LeavingFreesTheSeatAndTheTableKeepsItsRoadForTheNextEntry()
     {
-        using var run = Enter(PlayerNine).Do("click MainGame/LOBBY/Chips/1", "click " + Areas + "Banker", "wait 50",
+        // Left mid-round: the bet stays in its round, which is settled (the banker loses to the player's nine).
+        using var run = Enter(PlayerNine).Do("click MainGame/LOBBY/Chips/1", "click " + Areas + "Banker", "wait 1",
             "click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
         Assert.Equal("lobby", SceneManager.GetActiveScene().name);
         Assert.Contains(12010, run.player.server.commands.received);
+        Assert.Equal(100100, ServerCoin(run));
         Assert.Equal(ServerCoin(run), Fantasy.instance.playerData.Coin);
         Assert.Null(Seat(run));
         run.Do("click FantasyLobby/Gamelobby/SlotBtn", "wait 3", "click SlotLobby/Scroll_View/Viewport/Content/14", "wait 4");

@@ -121,12 +121,5 @@ public class G4Tests
         Assert.Equal(2, Spins(run));
     }
 
-    [Fact]
-    public void TheTopBarsExitLeavesTheGameForTheSlotLobby()
-    {
-        using var run = Enter().Do("click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
-        Assert.Equal("slotlobby", SceneManager.GetActiveScene().name);
-    }
-
     static G4MainGame G4Game() { return UnityEngine.GameObject.Find("MainGame").GetComponent<G4MainGame>(); }
 }

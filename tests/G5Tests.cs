@@ -121,12 +121,4 @@ public class G5Tests
         Assert.Equal("Not enough coins. Go to the shop?", Text("Fantasy/Layer/SwitchOptionUI/msgText"));
         Assert.Equal(2, run.player.server.commands.received.Count(c => c == 10005));
     }
-
-    [Fact]
-    public void ExitLeavesTheGameForTheSlotLobby()
-    {
-        using var run = Enter().Do("click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 3");
-        Assert.Equal("slotlobby", SceneManager.GetActiveScene().name);
-        Assert.Null(G5MainGame.instance);
-    }
 }

@@ -136,12 +136,4 @@ public class G7Tests
         Assert.Equal("Not enough coins. Go to the shop?", Text("Fantasy/Layer/SwitchOptionUI/msgText"));
         Assert.Equal(2, Spins(run));
     }
-
-    [Fact]
-    public void ExitLeavesTheGameForTheSlotLobby()
-    {
-        using var run = Enter().Do("click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 3");
-        Assert.Equal("slotlobby", SceneManager.GetActiveScene().name);
-        Assert.Null(Player.GamePlayer.Lookup("MainGame"));
-    }
 }

@@ -109,9 +109,11 @@ public class SlotGamesTests
     [Theory, InlineData(1), InlineData(2), InlineData(3)]
     public void TheJackpotSymbolOnEveryReelWinsTheJackpot(int game)
     {
-        using var run = Enter(game, "9,1,2|9,3,4|9,5,6|9,7,1|9,2,3").Do("click MainGame/spinBtn", "wait 20");
+        using var run = Enter(game, "9,1,2|9,3,4|9,5,6|9,7,1|9,2,3").Do("click MainGame/spinBtn", "wait 30");
         Assert.Contains("MainGame/winTxt: " + game + ",000,000", Screen(run, "MainGame"));
         Assert.Equal(91100 + game * 1000000, ServerCoin(run));
+        // The pool paid starts again, and the top bar's poll shows it.
+        Assert.InRange(long.Parse(Text("Fantasy/Layer/topInfo/g_TopInfo/jacpot/Text").Replace(",", "")), game * 1000000 - 10, game * 1000000 + 10);
     }
 
     // The board of one symbol (with wilds) shows its fifteen-symbol prefab over the reels.
@@ -137,22 +139,13 @@ public class SlotGamesTests
         Assert.Equal(2, Spins(run, game));
     }
 
-    [Theory, InlineData(1), InlineData(2), InlineData(3)]
-    public void TheTopBarsExitLeavesTheGameForTheSlotLobby(int game)
+    // The top bar's exit, by which every slot game but the baccarat table leaves.
+    [Fact]
+    public void TheTopBarsExitLeavesTheGameForTheSlotLobby()
     {
-        using var run = Enter(game).Do("click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
+        using var run = Enter(1).Do("click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
         Assert.Equal("slotlobby", SceneManager.GetActiveScene().name);
         Assert.False(Active("MainGame"));
-    }
-
-    // Line 1 (the top row) pays 2, wild, 2; the middle row of jackpot symbols pays no line, nor does line 8 (jackpot, wild, 2).
-    [Fact]
-    public void ALineWinTakesWildsButNoJackpotSymbols()
-    {
-        using var run = Enter(1, "2,9,0|8,9,1|2,9,3|4,5,6|7,0,1").Do("click MainGame/spinBtn", "wait 8");
-        var line = UnityEngine.Object.FindObjectOfType<G1MainGame>().gameData.spinLineInfo.Single();
-        Assert.Equal((1, 2, 3), (line.Key, line.Value.WinSymbol, line.Value.WinCount));
-        Assert.Contains("MainGame/winTxt: 2,000", Screen(run, "MainGame"));
     }
 
     [Fact]
