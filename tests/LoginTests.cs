@@ -8,6 +8,9 @@ using static SlotGameRun;
 public class LoginTests
 {
     const string Guest = "click LoginMgr/login/login_bg2/GuestButton";
+    const string TopBar = "Fantasy/Layer/topInfo/n_TopInfo";
+    // The top bar's head picture.
+    static Sprite Head() { return Player.GamePlayer.Lookup(TopBar + "/Button_user/mask/Image").GetComponent<UnityEngine.UI.Image>().sprite; }
 
     [Fact]
     public void VersionCheckOpensTheLoaderWhichLoadsEveryTableThenTheLoginView()
@@ -45,12 +48,14 @@ public class LoginTests
         Assert.Contains("n_TopInfo/Level/Text: 1", bar);
         Assert.Contains("n_TopInfo/gold/Text: 10", bar);
         Assert.DoesNotContain("FantasyLobby/", bar);
+        Assert.Same(Fantasy.instance.headImgList[(int)account.ProfilePic], Head());
     }
 
     [Fact]
     public void ASecondStartLogsInWithTheSavedAccount()
     {
-        var first = new PlayerRun().Do("wait 8", Guest, "wait 3");
+        var first = new PlayerRun().Do("wait 8", Guest, "wait 3", "click " + TopBar + "/Button_user", "wait 1",
+            "click Fantasy/Layer/playerInfo/profilePage/Button/Button_camera", "click Fantasy/Layer/playerInfo/profilePage/avatarChangePage/Selectyouravatar/head9", "wait 1");
         first.Dispose();
         string copy = System.IO.Path.GetTempFileName();
         System.IO.File.Copy(first.prefsFile, copy, true);   // the second start reads the files, not the first one's memory
@@ -60,6 +65,7 @@ public class LoginTests
         GameServer.Account account = first.player.server.commands.state.accounts.Values.Single();
         Assert.Equal(account.GID, Fantasy.instance.playerData.GID);
         Assert.Equal(account.Coin, Fantasy.instance.playerData.Coin);
+        Assert.Same(Fantasy.instance.headImgList[9], Head());
     }
 
     [Fact]

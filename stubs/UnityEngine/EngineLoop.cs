@@ -184,7 +184,11 @@ namespace UnityEngine
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
                 Type t = f.FieldType;
-                if (f.GetValue(target) != null || t.IsAbstract || t.IsInterface) continue;
+                object held = f.GetValue(target);
+                bool plain = t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && t.IsClass && t.IsSerializable && !t.IsArray && !t.IsGenericType && depth <= 5;
+                // An instance that a field initializer made is filled inside, as Unity's deserializer overwrites it.
+                if (held != null && plain) FillObject(held, c, depth + 1);
+                if (held != null || t.IsAbstract || t.IsInterface) continue;
                 object value;
                 // As Unity's deserializer does, a serialized string is never null, nor an instance of a [Serializable] class.
                 if (t == typeof(string)) value = "";
@@ -193,7 +197,7 @@ namespace UnityEngine
                     value = t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t);
                 else if (!typeof(Object).IsAssignableFrom(t))
                 {
-                    if (!t.IsClass || !t.IsSerializable || t.IsArray || t.IsGenericType || depth > 5 || t.GetConstructor(Type.EmptyTypes) == null) continue;
+                    if (!plain || t.GetConstructor(Type.EmptyTypes) == null) continue;
                     value = Activator.CreateInstance(t);
                     FillObject(value, c, depth + 1);
                 }
