@@ -172,6 +172,7 @@ namespace UnityEngine
 
         static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
         static bool IsCollection(Type t) { return t.IsArray || IsList(t); }
+        static bool IsElement(Type t) { return !IsCollection(t) && (typeof(Object).IsAssignableFrom(t) || IsEngineType(t) || t.IsSerializable && t != typeof(object)); }
 
         static void FillFields(Component c)
         {
@@ -185,15 +186,15 @@ namespace UnityEngine
             {
                 Type t = f.FieldType;
                 object held = f.GetValue(target);
-                bool plain = t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && t.IsClass && t.IsSerializable && !t.IsArray && !t.IsGenericType && depth <= 5;
+                bool plain = t != typeof(string) && t != typeof(object) && !typeof(Object).IsAssignableFrom(t) && t.IsClass && t.IsSerializable && !t.IsArray && !t.IsGenericType && depth <= 5;
                 // An instance that a field initializer made is filled inside, as Unity's deserializer overwrites it.
                 if (held != null && plain) FillObject(held, c, depth + 1);
                 if (held != null || t.IsAbstract || t.IsInterface) continue;
                 object value;
                 // As Unity's deserializer does, a serialized string is never null, nor an instance of a [Serializable] class.
                 if (t == typeof(string)) value = "";
-                // Nor a serialized array or list (Unity serializes no nested ones).
-                else if (t.IsArray ? t.GetArrayRank() == 1 && !IsCollection(t.GetElementType()) : IsList(t) && !IsCollection(t.GetGenericArguments()[0]))
+                // Nor a serialized array or list (Unity serializes no nested ones, nor ones of a type it does not serialize).
+                else if (t.IsArray ? t.GetArrayRank() == 1 && IsElement(t.GetElementType()) : IsList(t) && IsElement(t.GetGenericArguments()[0]))
                     value = t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t);
                 else if (!typeof(Object).IsAssignableFrom(t))
                 {
