@@ -103,9 +103,10 @@ public class BonusTests
     const string Missions = "FantasyLobby/mission/missionItemContent/missionItem(Clone)";
 
     static PlayerRun AtTheMissions() { return AtTheWheel().Do("click " + Wheel + "/Button_X", "wait 2", "click FantasyLobby/LeftMenu/MissionBtn", "wait 3"); }
-    static void MissionTab(NewMission.MissionTypeEnum tab)
+    // The tabs all bear their prefab's name: the n-th is named by the README's `[n]`.
+    static void MissionTab(PlayerRun run, NewMission.MissionTypeEnum tab)
     {
-        FantasyLobby.instance.mission.transform.Find("missionTypeBtnContent").GetChild((int)tab).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        run.Do("click FantasyLobby/mission/missionTypeBtnContent/missionTypeBtn(Clone)[" + ((int)tab + 1) + "]");
     }
 
     [Fact]
@@ -138,7 +139,7 @@ public class BonusTests
     public void TheChallengeMissionsAreRefreshedForTheirCost()
     {
         using var run = AtTheMissions();
-        MissionTab(NewMission.MissionTypeEnum.Challenge);
+        MissionTab(run, NewMission.MissionTypeEnum.Challenge);
         long coins = Me(run).Coin;
         run.Do("click FantasyLobby/mission/bottomTrans/3daysALLBtn", "wait 2");
         Assert.Equal(coins - 5000, Me(run).Coin);
@@ -153,7 +154,7 @@ public class BonusTests
         using var run = AtTheMissions().Do("click FantasyLobby/mission/TopButton/Button_x", "wait 1");
         Me(run).records[1] = new GameServer.PlayRecord { Spins = 30 };
         run.Do("click FantasyLobby/LeftMenu/MissionBtn", "wait 3");
-        MissionTab(NewMission.MissionTypeEnum.ThreeDays);
+        MissionTab(run, NewMission.MissionTypeEnum.ThreeDays);
         long coins = Me(run).Coin;
         run.Do("click FantasyLobby/mission/bottomTrans/ExtraBonusBtn", "wait 2");
         Assert.Equal(coins + 10000, Me(run).Coin);

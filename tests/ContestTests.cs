@@ -19,13 +19,12 @@ public class ContestTests
     static ContestEvent Event(PlayerRun run) { return Server(run).state.contestEvents.Last(); }
 
     // Opens the contest list and signs up for the contest of the game. The list's items all bear their prefab's name,
-    // so the item is clicked by its place in the list.
+    // so the item is named by its place in the list (the README's `[n]`).
     static PlayerRun Join(PlayerRun run, int game)
     {
         run.Do("click FantasyLobby/Gamelobby/ContestBtn", "wait 6");
         int item = Server(run).state.contests.FindIndex(c => c.ContestGame == game);
-        Player.GamePlayer.Lookup(Items).transform.GetChild(item).GetComponent<Button>().onClick.Invoke();
-        return run.Do("wait 6");
+        return run.Do("click " + Items + "/contestItem(Clone)[" + (item + 1) + "]", "wait 6");
     }
 
     [Fact]

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -119,7 +120,8 @@ namespace Player
             return new T[0];
         }
 
-        // The active object at a path from its scene root, without making it.
+        // The active object at a path from its scene root, without making it. Of active siblings that share a name,
+        // `name[n]` is the n-th (from 1), `name` the first.
         public static GameObject Lookup(string path)
         {
             string[] parts = path.Trim('/').Split('/');
@@ -127,12 +129,20 @@ namespace Player
             foreach (string part in parts.Skip(1))
             {
                 if (t == null) return null;
-                t = t.Cast<Transform>().FirstOrDefault(c => c.name == part && c.gameObject.activeInHierarchy);
+                Match nth = Regex.Match(part, @"^(.*)\[(\d+)\]$");
+                string name = nth.Success ? nth.Groups[1].Value : part;
+                t = t.Cast<Transform>().Where(c => c.name == name && c.gameObject.activeInHierarchy).Skip(nth.Success ? int.Parse(nth.Groups[2].Value) - 1 : 0).FirstOrDefault();
             }
             return t == null ? null : t.gameObject;
         }
 
-        public static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+        // The path that Lookup takes, `[n]` naming the n-th of active siblings that share a name.
+        public static string PathOf(Transform t)
+        {
+            if (t.parent == null) return t.name;
+            int n = t.parent.Cast<Transform>().TakeWhile(c => c != t).Count(c => c.name == t.name && c.gameObject.activeInHierarchy) + 1;
+            return PathOf(t.parent) + "/" + t.name + (n > 1 ? "[" + n + "]" : "");
+        }
 
         // Prints the path and text of each active Text and InputField under the path (the whole scene without one): the screen.
         public void Show(string path)
