@@ -53,7 +53,7 @@ public class G4Tests
     [Fact]
     public void AutoSpinsForTheChosenCountUntilStopped()
     {
-        using var run = Enter(NoWin, NoWin, NoWin, NoWin, NoWin).Do("click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 20");
+        using var run = Enter(NoWin, NoWin, NoWin, NoWin, NoWin).Do("click MainGame/autoBtn", "click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 20");
         int spins = Spins(run);
         Assert.InRange(spins, 2, 9);
         Assert.Equal("MainGame/autoTxt: " + (10 - spins) + "\n", Screen(run, "MainGame/autoTxt"));

@@ -50,7 +50,7 @@ public class G5Tests
     [Fact]
     public void AutoSpinsCountDownUntilStopped()
     {
-        using var run = Enter(Enumerable.Repeat(Losing, 10).ToArray()).Do("click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 15");
+        using var run = Enter(Enumerable.Repeat(Losing, 10).ToArray()).Do("click MainGame/autoBtn", "click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 15");
         int left = int.Parse(Text("MainGame/autoTxt"));
         Assert.InRange(left, 1, 8);
         run.Do("click MainGame/stopBtn", "wait 10");

@@ -60,7 +60,7 @@ public class G6Tests
     public void AutoSpinsForTheChosenCountOrWithoutEndOnALongPressUntilStopped()
     {
         using var run = Enter(Enumerable.Repeat(Lose, 20).ToArray());
-        run.Do("click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 5");
+        run.Do("click MainGame/autoBtn", "click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 5");
         int spins = Spins(run);
         Assert.True(spins > 1);
         Assert.Equal((10 - spins).ToString(), Text("MainGame/autoTxt"));

@@ -52,7 +52,7 @@ public class G7Tests
     [Fact]
     public void AutoSpinsCountDownUntilStoppedThenTheSpinButtonIsBack()
     {
-        using var run = Enter(Enumerable.Repeat(Losing, 10).ToArray()).Do("click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 15");
+        using var run = Enter(Enumerable.Repeat(Losing, 10).ToArray()).Do("click MainGame/autoBtn", "click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 15");
         Assert.InRange(int.Parse(Text("MainGame/autoTxt")), 1, 8);
         run.Do("click MainGame/stopBtn");
         int spins = Spins(run);

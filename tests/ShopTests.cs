@@ -19,10 +19,10 @@ public class ShopTests
     public void EachTabOfTheShopShowsItsItems()
     {
         using var run = Lobby().Do("click " + Bar + "/shopBtns/normal", "wait 2");
-        Assert.Contains("goldPage/ScrollView/Viewport/Content/goldItemPref(Clone)/GoldCountTxt: 990", Screen(run, Shop));
+        Assert.Contains("goldPage/ScrollView/Viewport/Content/goldItemPref(Clone)[4]/GoldCountTxt: 990", Screen(run, Shop));
         run.Do("click " + Shop + "/GroupBtn/Viewport/Content/Coin", "wait 2");
         string coins = Screen(run, Shop);
-        Assert.Contains("coinPage/ScrollView/Viewport/Content/coinItemPref(Clone)/TotalCoinTxt: 180,000", coins);
+        Assert.Contains("coinPage/ScrollView/Viewport/Content/coinItemPref(Clone)[2]/TotalCoinTxt: 180,000", coins);
         Assert.DoesNotContain("goldPage", coins);
         run.Do("click " + Shop + "/GroupBtn/Viewport/Content/Activity", "wait 2");
         Assert.Contains("activityPage/ScrollView/Viewport/Content/ShopActivity0/CountLimit/Count: 1", Screen(run, Shop));

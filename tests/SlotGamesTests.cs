@@ -28,6 +28,7 @@ public class SlotGamesTests
         // Line 1 (the top row) holds three 1s: 5 × the line bet (10,000 / 25).
         using var run = Enter(game, "1,2,3|1,4,5|1,6,7|0,2,3|4,5,6").Do("click MainGame/spinBtn", "wait 10");
         Assert.Equal(new[] { 1, 1, 1, 0, 4, 2, 4, 6, 2, 5 }, new[] { 0, 1 }.SelectMany(r => Enumerable.Range(0, 5).Select(c => Cell(c, r))));
+        Assert.Matches(@"MainGame/columnCtrl/4/0/2(/symbol6\(Clone\))?: symbol6", Screen(run, "MainGame/columnCtrl"));
         Assert.Contains("MainGame/winTxt: 2,000", Screen(run, "MainGame"));
         Assert.Contains("g_TopInfo/coins/Text: 93,100", Screen(run, "Fantasy/Layer/topInfo"));
     }
@@ -62,7 +63,7 @@ public class SlotGamesTests
     [Theory, InlineData(1), InlineData(2), InlineData(3)]
     public void AutoSpinsForTheCountPickedUntilStopped(int game)
     {
-        using var run = Enter(game, Enumerable.Repeat(Lose, 10).ToArray()).Do("click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 10");
+        using var run = Enter(game, Enumerable.Repeat(Lose, 10).ToArray()).Do("click MainGame/autoBtn", "click MainGame/autoPanelObj/10", "click MainGame/spinBtn", "wait 10");
         int spins = Spins(run, game);
         Assert.InRange(spins, 2, 9);
         Assert.Contains("autoTxt: " + (10 - spins), Screen(run, "MainGame"));

@@ -144,7 +144,8 @@ namespace Player
             return PathOf(t.parent) + "/" + t.name + (n > 1 ? "[" + n + "]" : "");
         }
 
-        // Prints the path and text of each active Text and InputField under the path (the whole scene without one): the screen.
+        // Prints the path and text of each active Text and InputField under the path (the whole scene without one), and
+        // the name of each active Image's named sprite (a symbol sprite's label): the screen.
         public void Show(string path)
         {
             GameObject under = path == null ? null : Lookup(path);
@@ -155,6 +156,9 @@ namespace Player
             foreach (InputField field in UnityEngine.Object.FindObjectsOfType<InputField>().Where(x => x.isActiveAndEnabled))
                 if (under == null || field.transform.IsChildOf(under.transform))
                     output.WriteLine(PathOf(field.transform) + ": " + field.text);
+            foreach (Image image in UnityEngine.Object.FindObjectsOfType<Image>().Where(x => x.isActiveAndEnabled && x.sprite != null && x.sprite.name != ""))
+                if (under == null || image.transform.IsChildOf(under.transform))
+                    output.WriteLine(PathOf(image.transform) + ": " + image.sprite.name);
         }
     }
 }

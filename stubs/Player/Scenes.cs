@@ -254,7 +254,7 @@ namespace Player
             Inactive("MainGame/bonusGame/FreeSpinOpening");
             Inactive("MainGame/bonusGame/FreeSpinEnding");
             GameObject main = Add("MainGame", typeof(G4MainGame), typeof(G4WebService));
-            G4MainGame game = main.GetComponent<G4MainGame>();
+            G4MainGame game = ClosedAutoPanel(main.GetComponent<G4MainGame>());
             for (int c = 0; c < 5; c++) game.columnCtrl.columnList.Add(Add("MainGame/columnCtrl/" + c, typeof(G4Column)).GetComponent<G4Column>());
             game.gameUI.freeSpinCountTxt.transform.SetParent(game.gameUI.freeSpinCount.transform);
             game.gameUI.jpCountTxt.transform.SetParent(game.gameUI.jpOddsPanel.transform);
@@ -271,12 +271,12 @@ namespace Player
             prefabs.gameObject.SetActive(false);
         }
 
-        // G1: the slot screen, the controller and its web service, the 11 symbol sprites and animations the code indexes,
-        // and the egg pick's 3 eggs (one for each count of free games: 6, 9, 12).
+        // G1: the slot screen, the controller and its web service, the 11 symbol sprites (named, as `show` prints them) and
+        // animations the code indexes, and the egg pick's 3 eggs (one for each count of free games: 6, 9, 12).
         static void G1()
         {
             SlotScreen(typeof(G1InfoPage));
-            G1MainGameUI ui = Add("MainGame", typeof(G1MainGame), typeof(G1WebService)).GetComponent<G1MainGame>().gameUI;
+            G1MainGameUI ui = ClosedAutoPanel(Add("MainGame", typeof(G1MainGame), typeof(G1WebService)).GetComponent<G1MainGame>()).gameUI;
             for (int i = 0; i < 11; i++)
             {
                 ui.symbolList.Add(new Sprite { name = "symbol" + i });
@@ -290,7 +290,7 @@ namespace Player
         static void G2()
         {
             SlotScreen(typeof(G2InfoPage));
-            G2MainGameUI ui = Add("MainGame", typeof(G2MainGame), typeof(G2WebService)).GetComponent<G2MainGame>().gameUI;
+            G2MainGameUI ui = ClosedAutoPanel(Add("MainGame", typeof(G2MainGame), typeof(G2WebService)).GetComponent<G2MainGame>()).gameUI;
             for (int i = 0; i < 11; i++)
             {
                 ui.symbolList.Add(new Sprite { name = "symbol" + i });
@@ -301,14 +301,16 @@ namespace Player
                 Enumerable.Range(0, 3).Select(i => Add("MainGame/bonusGame/FreeSpinChoose/Box" + i, typeof(Button))).ToArray());
         }
 
-        // G3: as G2, with its symbols as prefabs, and no pick.
+        // G3: as G2, with its symbols as prefabs (kept under an inactive object, each labelled with its name), and no pick.
         static void G3()
         {
             SlotScreen(typeof(G3InfoPage));
-            G3MainGameUI ui = Add("MainGame", typeof(G3MainGame), typeof(G3WebService)).GetComponent<G3MainGame>().gameUI;
+            G3MainGameUI ui = ClosedAutoPanel(Add("MainGame", typeof(G3MainGame), typeof(G3WebService)).GetComponent<G3MainGame>()).gameUI;
+            Inactive("MainGame/symbolList");
             for (int i = 0; i < 11; i++)
             {
-                ui.symbolList.Add(Add("MainGame/symbol" + i));
+                ui.symbolList.Add(Add("MainGame/symbolList/symbol" + i, typeof(Text)));
+                ui.symbolList[i].GetComponent<Text>().text = "symbol" + i;
                 ui.symbolAnimList.Add(Add("MainGame/symbolAnim" + i));
             }
             for (int i = 0; i < 4; i++) ui.FifteenSymbolList.Add(Add("MainGame/fifteenSymbol" + i));
@@ -346,18 +348,39 @@ namespace Player
             Inactive("MainGame/payTable", infoPage);
         }
 
+        // The auto panel starts closed, as the game's auto button opens it: the game's own closeAutoChose closes it once
+        // the game's Start has wired its count buttons (found only while it is open).
+        static T ClosedAutoPanel<T>(T game) where T : MonoBehaviour
+        {
+            game.Invoke("closeAutoChose", 0);
+            return game;
+        }
+
+        // The pay table's language pages that G5InfoPage shows one of (Chinese, simplified Chinese, English), each labelled
+        // with its language; the pay table closed.
+        static void LanguagePages(GameObject payTable)
+        {
+            payTable.SetActive(false);
+            G5InfoPage info = payTable.AddComponent<G5InfoPage>();
+            foreach (string language in new[] { "zhTW", "zhCN", "EN" })
+            {
+                info.languageObjList.Add(payTable.transform.Find(language).gameObject);
+                payTable.transform.Find(language).gameObject.AddComponent<Text>().text = language;
+            }
+        }
+
         // G5: a 3×3 grid of cells on 8 lines, the box bonus (5 boxes), the dragon; the inspector's links to the
-        // slot, line and bonus parts, and the lists the code indexes (10 symbols, 3 info pages, the sound lists).
+        // slot, line and bonus parts, and the lists the code indexes (10 symbols, named, the sound lists); the pay table's
+        // language pages.
         static void G5()
         {
             var main = Add("MainGame", typeof(G5.G5MainGame), typeof(G5WebService)).GetComponent<G5.G5MainGame>();
             G5.G5MainGameUI ui = main.mainGameUI;
-            for (int i = 0; i < 10; i++) { ui.symbolList.Add(new Sprite()); ui.symbolAnimList.Add(Add("MainGame/symbolAnimList/" + i)); }
+            for (int i = 0; i < 10; i++) { ui.symbolList.Add(new Sprite { name = "symbol" + i }); ui.symbolAnimList.Add(Add("MainGame/symbolAnimList/" + i)); }
             ui.winAnimationList.Add(Add("MainGame/dragon", typeof(Animator), typeof(G5.G5DragonAnimCtrl)).GetComponent<Animator>());
             foreach (string count in new[] { "10", "Auto" }) Add("MainGame/autoPanelObj/" + count, typeof(UnityEngine.UI.Button));
-            ui.payTable.SetActive(false);
-            var info = ui.payTable.AddComponent<G5InfoPage>();
-            for (int i = 0; i < 3; i++) info.languageObjList.Add(Add("MainGame/payTable/" + i));
+            ClosedAutoPanel(main.userInterfaceCtrl);
+            LanguagePages(ui.payTable);
             // The slot part starts before its cells, which it numbers.
             main.symbolSlotCtrl = Add("MainGame/Slot/Cells", typeof(G5.G5SymbolSlotCtrl)).GetComponent<G5.G5SymbolSlotCtrl>();
             for (int i = 0; i < 9; i++)
@@ -378,7 +401,8 @@ namespace Player
         }
 
         // G7: 6 reels of 4 rows (each reel two strips of 4 rows and 3 big-symbol slots), 50 lines, a pay table of 3
-        // pages, 13 symbols; the free game's parts on the bonus object, as the inspector links them.
+        // pages, 13 symbols (kept under an inactive object, each labelled with its number); the free game's parts on the
+        // bonus object, as the inspector links them.
         static void G7()
         {
             for (int c = 0; c < 6; c++)
@@ -389,19 +413,19 @@ namespace Player
             }
             for (int i = 0; i < 50; i++) Add("MainGame/lineCtrl/" + i);
             Add("MainGame/bonusGame", typeof(G7FreeGame));
+            PayTable(typeof(G7InfoPage));
             GameObject main = Add("MainGame", typeof(G7MainGame), typeof(G7WebService));
             // The wild arrows' layer lies beside the reels, not among them.
             Add("MainGame/columnCtrl/wildEffect").transform.SetParent(main.transform, false);
-            G7MainGameUI ui = main.GetComponent<G7MainGame>().gameUI;
-            for (int i = 0; i < 13; i++) { ui.symbolList.Add(Add("MainGame/symbolList/" + i)); ui.symbolAnimList.Add(Add("MainGame/symbolAnimList/" + i)); }
-            foreach (string count in new[] { "10", "Auto" }) Add("MainGame/autoPanelObj/" + count, typeof(UnityEngine.UI.Button));
-            ui.payTable.SetActive(false);
-            for (int i = 0; i < 3; i++)
+            G7MainGameUI ui = ClosedAutoPanel(main.GetComponent<G7MainGame>()).gameUI;
+            Inactive("MainGame/symbolList");
+            for (int i = 0; i < 13; i++)
             {
-                Add("MainGame/payTable/Page/" + i).SetActive(i == 0);
-                Add("MainGame/payTable/UI/Point/" + i + "/point").SetActive(i == 0);
+                ui.symbolList.Add(Add("MainGame/symbolList/" + i, typeof(UnityEngine.UI.Text)));
+                ui.symbolList[i].GetComponent<UnityEngine.UI.Text>().text = i.ToString();
+                ui.symbolAnimList.Add(Add("MainGame/symbolAnimList/" + i));
             }
-            ui.payTable.AddComponent<G7InfoPage>();
+            foreach (string count in new[] { "10", "Auto" }) Add("MainGame/autoPanelObj/" + count, typeof(UnityEngine.UI.Button));
         }
 
         // Game 13: "MainGame" holds the controller and its web service; the parts its fields name (columnCtrl,
@@ -588,7 +612,7 @@ namespace Player
         static void G6()
         {
             SlotScreen(typeof(G6InfoPage));
-            G6MainGame main = Add("MainGame", typeof(G6MainGame), typeof(G6WebService)).GetComponent<G6MainGame>();
+            G6MainGame main = ClosedAutoPanel(Add("MainGame", typeof(G6MainGame), typeof(G6WebService)).GetComponent<G6MainGame>());
             Transform symbols = Inactive("MainGame/symbolList").transform, anims = Inactive("MainGame/symbolAnimList").transform;
             for (int i = 0; i < 11; i++)
             {
