@@ -467,8 +467,8 @@ namespace Player
         }
 
         // G8: the UI holder, whose symbol prefabs (types 0 to 5, and 6 the electric shock), 10 lines and 6 bonus history
-        // texts the code indexes, its auto-count buttons (named by count) and its closed pay table; then the controller and
-        // its web service.
+        // texts the code indexes, its auto-count buttons (named by count) and its closed pay table with its language pages;
+        // then the controller and its web service.
         static void G8()
         {
             var ui = Add("MainGame/mainGameUI", typeof(global::G8.G8MainGameUI)).GetComponent<global::G8.G8MainGameUI>();
@@ -479,7 +479,7 @@ namespace Player
             ui.HistoryTextList = new UnityEngine.UI.Text[6];
             for (int i = 0; i < 6; i++) ui.HistoryTextList[i] = Add("MainGame/mainGameUI/History" + i, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
             foreach (string count in new[] { "10", "20", "50", "100", "Auto" }) Add("MainGame/mainGameUI/autoPanelObj/" + count, typeof(UnityEngine.UI.Button));
-            ui.payTable.SetActive(false);
+            LanguagePages(ui.payTable);
             Add("MainGame", typeof(global::G8.G8WebService), typeof(global::G8.G8MainGame));
         }
 
