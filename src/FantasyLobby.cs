@@ -90,12 +90,12 @@ public class FantasyLobby : MonoBehaviour {
 		Lobby_AudioPool.instance.BGM_Lobby();
 		CheckAndUpdateLuckyWheelCoundDown();
 
-		// The player read back: a game or a contest left may have moved the coins without the lobby knowing.
-		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.PlayerInfo, null, false);
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetSignInAwardInfo, null, false);
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetDailyBonusInfo, null, false);
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetBillBoardExclamtion, null, false);
 		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.GetPlayerMissionCompleteCount, null, false);
+		// The player read back last: a game or a contest left, or the day's bonus, may have moved the coins.
+		FantasyService.intstance.sendCommand(FantasyEnum.eC2S.PlayerInfo, null, false);
 
 		// A window that the player left a game or the slot lobby for opens again here.
 		if (Fantasy.instance.isShowContestUI) {

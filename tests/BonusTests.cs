@@ -118,7 +118,7 @@ public class BonusTests
         using var run = AtTheWheel().Do("click " + Wheel + "/Button_?", "wait 1");
         Assert.Equal("The higher your level, the bigger the wheel.", Text(Wheel + "/morewheel/Desc"));
         Assert.Equal(6, global::Player.GamePlayer.Lookup(Wheel + "/morewheel/redScrollView/Viewport/Content").transform.childCount);
-        Assert.EndsWith("redShell(Clone)/red (2)/Image (1)/Text/5: 60\n", Screen(run, Wheel + "/morewheel/redScrollView"));
+        Assert.EndsWith("redShell(Clone)[6]/red (2)/Image (1)/Text/5: 60\n", Screen(run, Wheel + "/morewheel/redScrollView"));
         run.Do("click " + Wheel + "/morewheel/Button_X", "wait 1");
         Assert.False(FantasyLobby.instance.transform.Find("luckyWheel/luckywheel/wheel/morewheel").gameObject.activeSelf);
     }

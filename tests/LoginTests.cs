@@ -44,7 +44,8 @@ public class LoginTests
         Assert.Equal(account.name, PlayerPrefs.GetString("Account"));
         Assert.Equal(account.GID, Fantasy.instance.playerData.GID);
         string bar = Screen(run, "Fantasy/Layer/topInfo");
-        Assert.Contains("n_TopInfo/coins/Text: 100K", bar);
+        // The new account's 100,000 coins and the day's bonus that the lobby asked for, read back.
+        Assert.Contains("n_TopInfo/coins/Text: 101.1K", bar);
         Assert.Contains("n_TopInfo/Level/Text: 1", bar);
         Assert.Contains("n_TopInfo/gold/Text: 10", bar);
         Assert.DoesNotContain("FantasyLobby/", bar);

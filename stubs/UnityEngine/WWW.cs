@@ -12,7 +12,8 @@ namespace UnityEngine
 {
     public class WWW : CustomYieldInstruction
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        // One connection to a server, so that it takes the requests in the order they were made and runs repeat.
+        static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { MaxConnectionsPerServer = 1 }) { Timeout = TimeSpan.FromSeconds(30) };
         // As over a network, an answer is seen no sooner than a round trip of game time after its request.
         const float roundTrip = 0.1f;
         readonly float sentAt = Time.unscaledTime;

@@ -12,6 +12,5 @@ public class WebViewObject : MonoBehaviour
 
     public void SetMargins(int left, int top, int right, int bottom) { }
     public void SetVisibility(bool v) { visible = v; }
-    public bool GetVisibility() { return visible; }
     public void LoadURL(string url) { this.url = url; }
 }
