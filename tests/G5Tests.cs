@@ -1,7 +1,6 @@
 using System.Linq;
 using G5;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static SlotGameRun;

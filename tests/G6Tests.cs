@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static SlotGameRun;
