@@ -66,6 +66,10 @@ public class FantasyLobby : MonoBehaviour {
 		// Entering the lobby: no game is on, its top bar shows and the loading screen finishes.
 		isBackFromGame = Fantasy.instance.gameID > 0;
 		Fantasy.instance.gameID = 0;
+		// The lobby shows its own bar alone: a contest's result window leaves the in-game bar open.
+		if (Layer.instance.topInfo.g_TopInfo.gameObject.activeSelf) {
+			Layer.instance.topInfo.g_TopInfo.closeUI();
+		}
 		Layer.instance.topInfo.openUI();
 		Layer.instance.topInfo.n_TopInfo.setMialCount();
 		StartCoroutine(Loading.instance.gameLoad.percentToFull());

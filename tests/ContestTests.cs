@@ -67,16 +67,17 @@ public class ContestTests
     }
 
     [Fact]
-    public void WhenTheServerSaysTheContestIsOverTheSpinShowsTheResultScreen()
+    public void WhenTheServerSaysTheContestIsOverTheSpinShowsTheResultScreenWhoseLobbyButtonShowsTheLobbysBarAlone()
     {
         using var run = Join(Lobby(), 1);
         Event(run).EndTime = State.Now - 1;
         run.Do("click MainGame/spinBtn", "wait 10");
         Assert.Equal("0", Text(InGame + "/endMsgPanel/Message/ScoreTxt"));
         Assert.Equal(100000, Event(run).entries.Single().ContestCoin);
-        run.Do("click " + InGame + "/endMsgPanel/TournamentBtn", "wait 10");
+        run.Do("click " + InGame + "/endMsgPanel/lobbytBtn", "wait 10");
         Assert.Equal("lobby", SceneManager.GetActiveScene().name);
-        Assert.NotNull(Player.GamePlayer.Lookup("FantasyLobby/contest"));
+        Assert.Null(Player.GamePlayer.Lookup("Fantasy/Layer/topInfo/g_TopInfo"));
+        Assert.Equal(GoldenUtility.getTransformCoinKMB(Me(run).Coin), Text("Fantasy/Layer/topInfo/n_TopInfo/coins/Text"));
     }
 
     // Each game's contest spin: the one-time bet out of the contest coins, not the player's coins; the spin of the last
