@@ -318,7 +318,7 @@ public class BonusTests
         Assert.Equal("+10%", Text("Fantasy/Layer/vipMessage/Info/ExtraCoins/Text"));
         run.Do("click Fantasy/Layer/vipMessage/OKBtn", "click Fantasy/Layer/topInfo/n_TopInfo/Button_VIP", "wait 1");
         Assert.Equal("Bronze", Text("Fantasy/Layer/vipUI/VIP/Title"));
-        Assert.Equal("102/400", Text("Fantasy/Layer/vipUI/VIP/bar/Text"));
+        Assert.Equal("2/400", Text("Fantasy/Layer/vipUI/VIP/bar/Text"));
     }
 
     [Fact]
@@ -334,6 +334,7 @@ public class BonusTests
         Assert.Equal(ServerCoin(run).ToString("#,##0"), Text("Fantasy/Layer/topInfo/g_TopInfo/coins/Text"));
         Assert.Equal(1, Me(run).VIP);
         Assert.Equal(1, Fantasy.instance.playerData.VIP);
+        Assert.Equal(0, Fantasy.instance.playerData.VIP_EXP);
         run.Do("wait 6");
         Assert.False(Layer.instance.levelUp.gameObject.activeSelf);
     }
