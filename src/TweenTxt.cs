@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Counts the Text of an object from one value to another over game time. The text ends on the
-/// exact target value, so callers can read it back as a number.
+/// exact target value, so callers can read it back as a number; in between it shows the nearest
+/// whole value, so that a count restarted just before its end from its own text still reaches it.
 /// </summary>
 public class TweenTxt : MonoBehaviour
 {
@@ -74,7 +75,7 @@ public class TweenTxt : MonoBehaviour
             setValue(toValue);
             return;
         }
-        setValue(fromValue + (long)((toValue - fromValue) * (double)(elapsed / duration)));
+        setValue(fromValue + (long)System.Math.Round((toValue - fromValue) * (double)(elapsed / duration)));
     }
 
     void setValue(long value)

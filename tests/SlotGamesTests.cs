@@ -113,8 +113,8 @@ public class SlotGamesTests
         using var run = Enter(game, "9,1,2|9,3,4|9,5,6|9,7,1|9,2,3").Do("click MainGame/spinBtn", "wait 30");
         Assert.Contains("MainGame/winTxt: " + game + ",000,000", Screen(run, "MainGame"));
         Assert.Equal(91100 + game * 1000000, ServerCoin(run));
-        // The pool paid starts again, and the top bar's poll shows it.
-        Assert.InRange(long.Parse(Text("Fantasy/Layer/topInfo/g_TopInfo/jacpot/Text").Replace(",", "")), game * 1000000 - 10, game * 1000000 + 10);
+        // The pool paid starts again, and the top bar's poll shows it exactly.
+        Assert.Equal(game + ",000,000", Text("Fantasy/Layer/topInfo/g_TopInfo/jacpot/Text"));
     }
 
     // The board of one symbol (with wilds) shows its fifteen-symbol prefab over the reels.
