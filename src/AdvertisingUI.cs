@@ -88,7 +88,7 @@ public class AdvertisingUI : MonoBehaviour
         // adsindex moves forward one step per call and goes back to 0 after the last entry. With 3
         // entries the sequence is 1, 2, 0, 1.
         Fantasy.instance.adsindex++;
-        if (Fantasy.instance.adsindex == _data.Count)
+        if (Fantasy.instance.adsindex >= _data.Count)
             Fantasy.instance.adsindex = 0;
 
         var mainData = _data[Fantasy.instance.adsindex] as Dictionary<string, object>;
