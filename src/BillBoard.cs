@@ -658,8 +658,9 @@ public class BillBoard : MonoBehaviour
 
                 // Separate sprites are made for the row and for the cache, both from the same
                 // texture.
-                headImg.sprite = Sprite.Create(img.texture, new Rect(0, 0, img.texture.width, img.texture.height), new Vector2(0, 0));
                 PreLoadFBImage[fbID] = Sprite.Create(img.texture, new Rect(0, 0, img.texture.width, img.texture.height), new Vector2(0, 0));
+                if (headImg != null)
+                    headImg.sprite = Sprite.Create(img.texture, new Rect(0, 0, img.texture.width, img.texture.height), new Vector2(0, 0));
             }
         }
         else
