@@ -196,7 +196,7 @@ public class FantasyCashUI : MonoBehaviour
             
             int RewardVIPLV = (int)Fantasy.instance.playerData.VIP;
             float vipValue = Tables.instance.vipTable.ExtraCoins[RewardVIPLV];
-            int initPrecent = RewardVIPLV == 0 ? 0 : 100;
+            int initPrecent = 100;
             GameObject itemObj = Instantiate(coinItemPref);
             itemObj.transform.SetParent(scrollViewCont);
             itemObj.transform.localPosition = new Vector3(0, 0, 0);
@@ -300,6 +300,7 @@ public class FantasyCashUI : MonoBehaviour
         // TodayHasReward 1 means claimable and 0 means already claimed. Any other value shows 0/1
         // with the button disabled.
         if (cashData.freePackageInfo.TodayHasReward == 1){
+            takenBtn.onClick.RemoveAllListeners();
             takenBtn.onClick.AddListener(() =>
             {
                 onClickTakeFreePackage(takenBtn);
