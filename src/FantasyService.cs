@@ -112,14 +112,14 @@ public class FantasyService : WebService {
         }
         send((int)comm, data);
         // With nothing pending, the circle is set to isShowLoading unless noUIUse is on. With
-        // anything pending, it is set to isShowLoading as well.
+        // anything pending, it is kept open.
         if(commList.Count == 0 && !Loading.instance.noUIUse)
             {
             Loading.instance.isOpenCircleLoading(isShowLoading);
         }
         else if (commList.Count > 0)
             {
-            Loading.instance.isOpenCircleLoading(isShowLoading);
+            Loading.instance.isOpenCircleLoading(true);
             }
     }
 
