@@ -165,6 +165,9 @@ public class FriendsUI : MonoBehaviour {
 				noFriendTxt.SetActive (true);
 				showOnlinePlayerBtn.gameObject.SetActive (true);
 				groupSendGiftBtn.gameObject.SetActive (false);
+			} else {
+				noFriendTxt.SetActive (false);
+				groupSendGiftBtn.gameObject.SetActive (needSendGiftCount >= 1);
 			}
 		} else {
 			F.transform.Find ("FriendScrollView").GetComponent<ScrollRect> ().enabled = true;
