@@ -748,8 +748,9 @@ public class G10MainGame : MonoBehaviour {
 			}
 			return;
 		}
-		// The main coin balance is lowered by the bet in contest mode as well.
-		Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+		// The main coin balance is lowered by the bet outside contest mode only.
+		if (!Fantasy.instance.isContest)
+			Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
 		Layer.instance.topInfo.updateCoin(0);
 		if (autoCount > 0)
 			autoCount--;
