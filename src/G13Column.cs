@@ -83,15 +83,15 @@ public class G13Column : MonoBehaviour
                     
                         // Early stop in free game with at least three BAR_WILD results.
                         // endSpinCount/6 is integer division, so the default 3 gives 0. This path
-                        // skips endSpin and finishSpin, so no bounce, no bonus or jackpot counting
-                        // and no stop sound.
+                        // stops through endSpin and finishSpin just like the normal stop, only
+                        // sooner.
                         if (stopFlag && spinCount > endSpinCount / 6 && mainGame.isFreeGame && getSymbolTypeCount(G13SymbolType.BAR_WILD) >= 3)
                         {
                             for (int i = 0; i < symbolList_1.Count; i++)
                             {
                                 setSymbol(symbolList_1[i].gameObject, int.Parse(symbolResultList[i].ToString()));
                             }
-                            spinFinish = true;
+                            endSpin();
                             spinFlag = false;
                             return;
                         }
