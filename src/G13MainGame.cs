@@ -305,7 +305,10 @@ public class G13MainGame : MonoBehaviour
             return;
         }
         //玩家扣押注分
-        Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+        if (!Fantasy.instance.isContest)
+        {
+            Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+        }
         Layer.instance.topInfo.updateCoin(0);//更新玩家游戲幣
         //是自動滾FALSE自減少
         if (autoCount > 0)
