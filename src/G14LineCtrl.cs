@@ -391,7 +391,7 @@ public class G14LineCtrl : MonoBehaviour {
             else {
                 effectCoin = m_mainGame.gameRunData.mainGameWinCoin;
             }
-            Layer.instance.winEffectUI.closeEffect();
+            m_mainGame.showWinAnim(effectCoin, false, false);
             yield return new WaitForSeconds(6f);
             Layer.instance.winEffectUI.closeEffect();
         }
