@@ -10,6 +10,7 @@ public class G15FixAutoPage : MonoBehaviour
     public delegate void Call();
 
     float LevelGapParts;
+    bool clearingOtherSide;
 
     enum G15AreaType
     {
@@ -163,6 +164,7 @@ public class G15FixAutoPage : MonoBehaviour
     /// <param name="pos"></param>
     void ValueChang(int pos = -1)
     {
+        if (clearingOtherSide) return;
         float value = BarCS[pos].MyScrollbar.value;
         // With the default chips: gap = 20000 - 300 = 19700, LevelGapParts = 19700 / 300 ≈ 65.67
         // and Ceil(66.67) = 67. A value of 0.5 gives 33 steps, so 33 * 300 = 9900. A value of 1
@@ -189,6 +191,7 @@ public class G15FixAutoPage : MonoBehaviour
 
         // The banker side and the player side are exclusive, so one side is zeroed. Tie never
         // clears either side. Resetting a scrollbar may fire ValueChang again for that bar.
+        clearingOtherSide = true;
         if (pos == (int)G15AreaType.Banker || pos == (int)G15AreaType.Bpair)
         {
             CoinBetSet((int)G15AreaType.Player, 0);
@@ -203,6 +206,7 @@ public class G15FixAutoPage : MonoBehaviour
             BarCS[(int)G15AreaType.Banker].MyScrollbar.value = 0;
             BarCS[(int)G15AreaType.Bpair].MyScrollbar.value = 0;
         }
+        clearingOtherSide = false;
 
 
         CheckCoin();
@@ -211,6 +215,7 @@ public class G15FixAutoPage : MonoBehaviour
     {
         // One press moves the slider by one step of the first chip value. The step size comes from
         // LevelGapParts, which ValueChang sets.
+        LevelGapParts = (float)(serverChipsList[3] - serverChipsList[(int)G15AreaType.Ppair]) / serverChipsList[(int)G15AreaType.Ppair];
         float oneLevel = 1.0f / LevelGapParts;
         BarCS[pos].MyScrollbar.value += oneLevel;
         CheckCoin();

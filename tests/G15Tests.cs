@@ -169,13 +169,13 @@ public class G15Tests
     {
         const string page = "MainGame/LOBBY/FixAutoPage/";
         using var run = Enter(PlayerNine, PlayerNine).Do("click " + Buttons + "AUTOBet", "click MainGame/LOBBY/AutoModePage/Fix",
-            "click " + page + "Tie/Add", "click " + page + "Player/Add", "click " + page + "Player/Add", "type " + page + "RoundDrop 10",
+            "click " + page + "Tie/Add", "click " + page + "Banker/Add", "click " + page + "Player/Add", "click " + page + "Player/Add", "type " + page + "RoundDrop 10",
             "click " + page + "Start", "wait 1");
-        Assert.Equal(new long[] { 0, 200, 10000, 0, 0 }, Seat(run).bet);
+        Assert.Equal(new long[] { 0, 200, 100, 0, 0 }, Seat(run).bet);
         run.Do("wait 50");
         Assert.Equal("MainGame/LOBBY/GameButton/AUTOBet/AutoText: Stop auto(8)\n", Screen(run, Buttons + "AUTOBet"));
-        Assert.Equal(new long[] { 0, 200, 10000, 0, 0 }, Seat(run).bet);
-        Assert.Equal("MainGame/GameArea/BetAmountPanel/Tie/1: 10.0K\n", Total(run, "Tie"));
+        Assert.Equal(new long[] { 0, 200, 100, 0, 0 }, Seat(run).bet);
+        Assert.Equal("MainGame/GameArea/BetAmountPanel/Tie/1: 100\n", Total(run, "Tie"));
     }
 
     [Fact]
