@@ -183,9 +183,8 @@ public class G15MirrorInfoPage : MonoBehaviour
             // Each badge is a single object that is re-parented, so showing it on one seat removes
             // it from the previous one.
             rateRank1.transform.SetParent(Player[Seat].transform);
-            // The badge sits 305 above the seat's world y. For example, a world y of 10 gives a
-            // local y of 315.
-            float posy = Player[Seat].transform.position.y + 305f;
+            // The badge sits 305 above the seat's origin, in the seat's local space.
+            float posy = 305f;
             rateRank1.transform.localPosition = new Vector2(0, posy);
         }
 
@@ -193,7 +192,7 @@ public class G15MirrorInfoPage : MonoBehaviour
         {
             rateRank2.SetActive(true);
             rateRank2.transform.SetParent(Player[Seat].transform);
-            float posy = Player[Seat].transform.position.y + 305f;
+            float posy = 305f;
             rateRank2.transform.localPosition = new Vector2(0, posy);
         }
     }
@@ -208,7 +207,7 @@ public class G15MirrorInfoPage : MonoBehaviour
             profitRank1.SetActive(true);
             profitRank1.transform.SetParent(Player[Seatnum].transform);
             // Same as the win-rate badge, with an offset of 149 instead of 305.
-            float posy = Player[Seatnum].transform.position.y + 149f;
+            float posy = 149f;
             profitRank1.transform.localPosition = new Vector2(0, posy);
         }
 
@@ -216,7 +215,7 @@ public class G15MirrorInfoPage : MonoBehaviour
         {
             profitRank2.SetActive(true);
             profitRank2.transform.SetParent(Player[Seatnum].transform);
-            float posy = Player[Seatnum].transform.position.y + 149f;
+            float posy = 149f;
             profitRank2.transform.localPosition = new Vector2(0, posy);
         }
     }
