@@ -21,8 +21,8 @@ public struct G1JackPotInfo
     /// <param name="isShowEffect">錢:重要性，可視特效</param>
     public G1JackPotInfo(Int64 coin = 0, bool isShowEffect = false)
     {
-        this.JackPotTotalWin = 0;
-        this.isShowJackPotWin = false;
+        this.JackPotTotalWin = coin;
+        this.isShowJackPotWin = isShowEffect;
   
     }
 }
