@@ -9,6 +9,7 @@ public class G1LineCtrl : MonoBehaviour {
     private List<GameObject> lineObjList = new List<GameObject>();
     private bool isShowOverWinEffect = false;
     private bool isShowOverJPEffect = false;
+    private Coroutine showLineRoutine;
 
 	// Use this for initialization
 	void Awake () {
@@ -39,8 +40,8 @@ public class G1LineCtrl : MonoBehaviour {
     /// </summary>
     void startShowLine(bool isAuto) {
         disableAllLine();
-        StopCoroutine("showAllWinLine");
-        StartCoroutine(showAllWinLine(isAuto));
+        if (showLineRoutine != null) StopCoroutine(showLineRoutine);
+        showLineRoutine = StartCoroutine(showAllWinLine(isAuto));
     }
 
     /// <summary>
@@ -188,7 +189,7 @@ public class G1LineCtrl : MonoBehaviour {
     /// 顯示免費模式的所有得分線
     /// </summary>
     public void showFreeGameWinLine(Dictionary<int,G1LineInfo> lineInfo) {
-        StopCoroutine("showAllWinLine");
+        if (showLineRoutine != null) StopCoroutine(showLineRoutine);
         StartCoroutine(showFreeGameAllWinLine(lineInfo));
     }
     /// <summary>
