@@ -230,7 +230,10 @@ public class G1MainGame : MonoBehaviour {
             return;
         }
 		
-		Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+		if(!Fantasy.instance.isContest)
+		{
+			Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+		}
 		Layer.instance.topInfo.updateCoin(0);
 
         if (autoCount > 0)
