@@ -10,6 +10,7 @@ public class G2LineCtrl : MonoBehaviour {
 	G2MainGame mainGame;
 	bool isShowOverWinEffect;
 	bool isShowOverJPEffect;
+	Coroutine showLineRoutine;
 
 
 	void  Awake (){
@@ -33,10 +34,9 @@ public class G2LineCtrl : MonoBehaviour {
 
 	void startShowLine(bool isAuto){
 		disableAllLine ();
-		// Stopping by name only affects a coroutine started with the same string; this one is
-		// started from an IEnumerator, so an earlier run may keep going alongside the new one.
-		StopCoroutine ("showAllWinLine");
-		StartCoroutine (showAllWinLine(isAuto));
+		// The earlier run is stopped through its handle, so only one display runs at a time.
+		if (showLineRoutine != null) StopCoroutine (showLineRoutine);
+		showLineRoutine = StartCoroutine (showAllWinLine(isAuto));
 	}
 
 	IEnumerator showAllWinLine(bool isAuto){
@@ -205,7 +205,7 @@ public class G2LineCtrl : MonoBehaviour {
 	/// continueFreeGame, even when nothing won.
 	/// </summary>
 	public void showFreeGameWinLine(Dictionary<int,G2LineInfo> lineInfo){
-		StopCoroutine ("showAllWinLine");
+		if (showLineRoutine != null) StopCoroutine (showLineRoutine);
 		StartCoroutine (showFreeGameAllWinLine (lineInfo));
 
 	}
