@@ -297,9 +297,12 @@ public class G2MainGame : MonoBehaviour {
             return;
         }
 
-        // The bet is taken from the local coins before the request; a successful reply then
-        // overwrites Coin with the server's PlayerCoin.
-        Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+        // Outside contest mode the bet is taken from the local coins before the request; a
+        // successful reply then overwrites Coin with the server's PlayerCoin.
+        if (false == Fantasy.instance.isContest)
+        {
+            Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+        }
         Layer.instance.topInfo.updateCoin(0);
 
         if (autoCount > 0)
