@@ -12,6 +12,7 @@ public class G3LineCtrl : MonoBehaviour
 
     bool isShowOverWinEffect;
     bool isShowOverJPEffect;
+    Coroutine winLineRoutine;
     void Awake()
     {
         for (int i = 0; i < transform.childCount; i++)
@@ -38,10 +39,11 @@ public class G3LineCtrl : MonoBehaviour
     void startShowLine(bool isAuto)
     {
         disableAllLine();
-        // Stops by name only a coroutine started by that name, so it does not stop a showG3WinLine
-        // already running from a StartCoroutine(IEnumerator) call.
-        StopCoroutine("showAllWinLine");
-        StartCoroutine(showG3WinLine(isAuto));
+        if (winLineRoutine != null)
+        {
+            StopCoroutine(winLineRoutine);
+        }
+        winLineRoutine = StartCoroutine(showG3WinLine(isAuto));
     }
 
     /// <summary>
@@ -210,7 +212,10 @@ public class G3LineCtrl : MonoBehaviour
 
     public void showFreeGameWinLine(Dictionary<int, G3LineInfo> lineInfo)
     {
-        StopCoroutine("showAllWinLine");
+        if (winLineRoutine != null)
+        {
+            StopCoroutine(winLineRoutine);
+        }
         StartCoroutine(showFreeGameAllWinLine(lineInfo));
     }
 
