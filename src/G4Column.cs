@@ -444,8 +444,8 @@ public class G4Column : MonoBehaviour
     for (int i = 0; i < symbolResultList.Count; ++i)
     {
       int smbolType = symbolResultList[i];
-      // Only bonus slots are collected, whichever effect type was asked for.
-      if (smbolType == (int)G4SymbolType.SYMBOL_BONUS)
+      // Only slots holding the requested effect type are collected.
+      if (smbolType == (int)symbolType)
       {
         spiecalIndexList.Add(i);
       }
