@@ -241,9 +241,8 @@ namespace G5 {
         }
 
         public override void closeShowLine() {
-            // Stops the clip at the current index, which has already moved past the last one
-            // played.
-            mainGame.gameAudio.stopSound(_winSoundList[_winSoundIndex]);
+            // Stops the last clip played, one step behind the current index.
+            mainGame.gameAudio.stopSound(_winSoundList[(_winSoundIndex + _winSoundList.Length - 1) % _winSoundList.Length]);
             disableAllLine();
             StopAllCoroutines();
 
