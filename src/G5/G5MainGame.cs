@@ -161,9 +161,12 @@ namespace G5
             }
             else
             {
-                // The bet is deducted locally right away so the display updates before the server
-                // reply; spinCallBack then replaces Coin with the server's PlayerCoin.
-                Fantasy.instance.playerData.Coin -= gameInfo.betList[betData.nowBetIndex];
+                // Outside contest mode the bet is deducted locally right away so the display updates
+                // before the server reply; spinCallBack then replaces Coin with the server's PlayerCoin.
+                if (!Fantasy.instance.isContest)
+                {
+                    Fantasy.instance.playerData.Coin -= gameInfo.betList[betData.nowBetIndex];
+                }
                 View.inst.setBetNowMoney();
                 // Only a positive count is decreased; any other nonzero value keeps isAutoSpin
                 // true with no decrement.
