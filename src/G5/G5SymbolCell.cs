@@ -134,6 +134,10 @@ namespace G5
                 {
                     _curSpeed -= SPEED_DROP_ACCELERATION_Y * deltaTime;
                 }
+                else if (_curSpeed < SPEED_DROP_Y_MAX)
+                {
+                    _curSpeed += SPEED_DROP_ACCELERATION_Y * deltaTime;
+                }
             }
             else
             {
