@@ -456,9 +456,12 @@ public class G7MainGame : MonoBehaviour
             return;
         }
 
-        // Taken from the local balance at once so the top bar updates. The normal reply later
-        // replaces Coin with PlayerCoin.
-        Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+        // Outside contest mode, taken from the local balance at once so the top bar updates. The
+        // normal reply later replaces Coin with PlayerCoin.
+        if (!Fantasy.instance.isContest)
+        {
+            Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+        }
         Layer.instance.topInfo.updateCoin(0);
         if (autoCount > 0)
         {
