@@ -635,7 +635,11 @@ public class G9MainGame : MonoBehaviour {
             if (MainGameWin > 0) {
                 yield return new WaitForSeconds(2f);
             }
-            onClickSpin();
+            if (AutoCount != 0) {
+                onClickSpin();
+            } else {
+                buttonSwitch(false);
+            }
         } else {
             buttonSwitch(false);
 

@@ -100,6 +100,17 @@ public class G9Tests
     }
 
     [Fact]
+    public void StopPressedWhileAutoWaitsAfterAWinStartsNoFurtherSpin()
+    {
+        // Each round wins (a line of 1 on the top row) and auto waits 2 s after it; 5.5 s in, the first round's wait is on.
+        using var run = InGame(Enumerable.Repeat(Board((0, 1), (1, 1), (2, 1)) + "|0,1,2", 10).ToArray());
+        run.Do("click MainGame/AutoSpinBtn", "click MainGame/MainGameAutoTable/10", "click MainGame/SpinBtn", "wait 5.5",
+            "click MainGame/StopBtn", "wait 10");
+        Assert.Equal(1, run.player.server.commands.received.Count(c => c == 10009));
+        Assert.True(Find("MainGame/SpinBtn").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
     public void OpeningTheTopBarsMenuStopsAuto()
     {
         using var run = InGame(Enumerable.Repeat(Board(), 10).ToArray());
