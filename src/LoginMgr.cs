@@ -144,6 +144,7 @@ public class LoginMgr : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+            instance = null;
     }
 }
