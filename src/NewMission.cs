@@ -258,10 +258,7 @@ public class NewMission : MonoBehaviour
         {
             transform.Find("MissionUI/ThreeDescTxt").gameObject.SetActive(true);
 
-            if (!missionData.threeDayMissionItemStatus())
-            {
-                bottomTrans.Find("3daysALLBtn").GetComponent<Button>().interactable = false;
-            }
+            bottomTrans.Find("3daysALLBtn").GetComponent<Button>().interactable = missionData.threeDayMissionItemStatus();
         }
     }
 
