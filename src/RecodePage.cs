@@ -107,8 +107,8 @@ public class RecodePage : MonoBehaviour {
             subObjectItem.transform.localPosition = new Vector3(0f, 0f, 0f);
             subObjectItem.transform.localScale = new Vector3(1f, 1f, 1f);
             subObjectItem.transform.GetComponent<Text>().text = Tables.instance.stringTable.getString(subItem[0].ToString());
-            // Still reads subItem[2], so a sub-row of exactly two elements throws here.
-            subObjectItem.transform.Find("ValueText").GetComponent<Text>().text = long.Parse(subItem[1].ToString()).ToString("#,##0") + " " + Tables.instance.stringTable.getString(subItem[2].ToString());
+            // The unit string is appended only when the sub-row carries a third element.
+            subObjectItem.transform.Find("ValueText").GetComponent<Text>().text = long.Parse(subItem[1].ToString()).ToString("#,##0") + (subItem.Count > 2 ? " " + Tables.instance.stringTable.getString(subItem[2].ToString()) : "");
         }
     }
 
