@@ -85,6 +85,7 @@ public class TopInfoUIGame : MonoBehaviour
         mailCountTxt = mailCountObj.transform.Find("Text").GetComponent<UnityEngine.UI.Text>();
 
         anim = transform.Find("Top_UI").GetComponent<Animator>();
+        menuObj = transform.Find("Top_UI/Button_menu").gameObject;
 
         headImg = transform.Find("Top_UI/UiPanel/Button_user/mask/Image").GetComponent<UnityEngine.UI.Image>();
 
@@ -181,6 +182,9 @@ public class TopInfoUIGame : MonoBehaviour
         onEvent += payTableCB;
         stopAutoEvent += stopAutoCB;
         btn_PayTable.gameObject.SetActive(true);
+        menuObj.SetActive(true);
+        PayTableImage.sprite = changTableSprite[0];
+        isPayTableOn = false;
 
         if (Fantasy.instance.isContest)
         {
