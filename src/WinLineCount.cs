@@ -14,7 +14,7 @@ public class WinLineCount : MonoBehaviour {
 			obj = _obj.AddComponent<WinLineCount>();
 		}
 		
-		obj.onEvent += func;
+		obj.onEvent = func;
 		obj.startAnim(winMoney,autoDestroy);
 	}
 
