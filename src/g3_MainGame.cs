@@ -304,7 +304,10 @@ public class G3MainGame : MonoBehaviour
 		}
 		// The coin is deducted locally so the balance drops at once. spinCallBack later replaces
 		// it with the server's PlayerCoin.
-		Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+		if (!Fantasy.instance.isContest)
+		{
+			Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+		}
 		Layer.instance.topInfo.updateCoin(0);
 
 
