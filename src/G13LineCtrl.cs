@@ -16,6 +16,7 @@ public class G13LineCtrl : MonoBehaviour {
 
     private bool isShowOverWinEffect = false;
     private bool isShowOverJPEffect = false;
+    private Coroutine showLineRoutine;
     void Awake()
     {
         for (int i = 0; i < transform.childCount;i++)
@@ -43,10 +44,8 @@ public class G13LineCtrl : MonoBehaviour {
     {
 
         disableAllLine();
-        // Stopping by name does not stop a coroutine started from an IEnumerator, so a previous
-        // showAllWinLine loop may keep running.
-        StopCoroutine("showAllWinLine");
-        StartCoroutine(showAllWinLine(isAuto));
+        if (showLineRoutine != null) StopCoroutine(showLineRoutine);
+        showLineRoutine = StartCoroutine(showAllWinLine(isAuto));
     }
 
 

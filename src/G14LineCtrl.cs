@@ -7,6 +7,7 @@ public class G14LineCtrl : MonoBehaviour {
     G14MainGame m_mainGame;
     bool isShowOverWinEffect = false;
     bool isShowOverJPEffect = false;
+    Coroutine showLineRoutine;
     
     
 
@@ -30,8 +31,8 @@ public class G14LineCtrl : MonoBehaviour {
     //主機台顯示完整連線
     void startShowLine(bool isAuto) {
         disableAllLine(true);
-        StopCoroutine("processShowAllWinLine");
-        StartCoroutine(processShowAllWinLine(isAuto));
+        if (showLineRoutine != null) StopCoroutine(showLineRoutine);
+        showLineRoutine = StartCoroutine(processShowAllWinLine(isAuto));
     }
 
     /// <summary>
@@ -310,7 +311,7 @@ public class G14LineCtrl : MonoBehaviour {
     }
 
     public void showExtraWildWinLine(Dictionary<int, G14LineInfo> lineInfo) {
-        StopCoroutine("showAllWinLine");
+        if (showLineRoutine != null) StopCoroutine(showLineRoutine);
         StartCoroutine(processExtraWildWin(lineInfo));
     }
 
@@ -404,7 +405,7 @@ public class G14LineCtrl : MonoBehaviour {
     
     //免費機台顯示連線
     public void showFreeGameWinLine(Dictionary<int, G14LineInfo> lineInfo) {
-        StopCoroutine("showAllWinLine");
+        if (showLineRoutine != null) StopCoroutine(showLineRoutine);
         StartCoroutine(processFreeGameWin(lineInfo));
     }
 

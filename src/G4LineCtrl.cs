@@ -13,6 +13,7 @@ public class G4LineCtrl : MonoBehaviour
 	private G4MainGame mainGame;
 	bool isShowOverWinEffect= false;
 	bool isShowOverJPEffect = false;
+	Coroutine showLineRoutine;
 
 	private void Awake()
 	{
@@ -37,10 +38,8 @@ public class G4LineCtrl : MonoBehaviour
 	private void startShowLine(bool isAuto)
 	{
 		disableAllLine ();
-		// Stopping by name only affects coroutines started with the string overload, so an earlier
-		// StartCoroutine(IEnumerator) run of showAllWinLine is not stopped here.
-		this.StopCoroutine ("showAllWinLine");
-		StartCoroutine (showAllWinLine(isAuto));
+		if (showLineRoutine != null) StopCoroutine (showLineRoutine);
+		showLineRoutine = StartCoroutine (showAllWinLine(isAuto));
 
 	}
 
@@ -139,7 +138,7 @@ public class G4LineCtrl : MonoBehaviour
 
 	public void showFreeGameWinLine(Dictionary<int,G4LineInfo> lineInfo,int nowSpinCount)
 	{
-		this.StopCoroutine ("showAllWinLine");
+		if (showLineRoutine != null) StopCoroutine (showLineRoutine);
 		StartCoroutine (showFreeGameAllWinLine(lineInfo,nowSpinCount));
 	}
 

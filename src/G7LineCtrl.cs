@@ -11,6 +11,7 @@ public class G7LineCtrl : MonoBehaviour {
     List<GameObject> lineObjList = new List<GameObject>();
     bool isShowOverWinEffect = false;
     bool isShowOverJPEffect = false;
+    Coroutine showLineRoutine;
 
     void Awake()
     {
@@ -35,10 +36,8 @@ public class G7LineCtrl : MonoBehaviour {
     void startShowLine(bool isAuto)
     {
         disableAllLine();
-        // Stopping by name has no effect on a coroutine started from an IEnumerator. It is the
-        // disableAllLine call and the reset flags that restart the display.
-        StopCoroutine("showAllWinLine");
-        StartCoroutine(showAllWinLine(isAuto));
+        if (showLineRoutine != null) StopCoroutine(showLineRoutine);
+        showLineRoutine = StartCoroutine(showAllWinLine(isAuto));
     }
 
     IEnumerator showAllWinLine( bool isAuto)
@@ -306,7 +305,7 @@ public class G7LineCtrl : MonoBehaviour {
 
     public void showFreeGameWinLine(Dictionary<int, G7LineInfo> lineInfo)
     {
-        StopCoroutine("showAllWinLine");
+        if (showLineRoutine != null) StopCoroutine(showLineRoutine);
         StartCoroutine(showFreeGameAllWinLine(lineInfo));
     }
 
