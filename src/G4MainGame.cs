@@ -231,7 +231,10 @@ public class G4MainGame : MonoBehaviour {
             return;
         }
 		
-		Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+		if(!Fantasy.instance.isContest)
+		{
+			Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+		}
 		Layer.instance.topInfo.updateCoin(0);
 
         if (autoCount > 0)

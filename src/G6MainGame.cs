@@ -255,7 +255,10 @@ public class G6MainGame : MonoBehaviour
             return;
         }
         //玩家扣押注分
-        Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+        if (!Fantasy.instance.isContest)
+        {
+            Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+        }
         Layer.instance.topInfo.updateCoin(0);
         if (autoCount > 0)
         {

@@ -419,9 +419,11 @@ public class G9MainGame : MonoBehaviour {
             isAuto = true;
         }
 
-        // The bet is taken off locally for display. spinServerCallBack sets Coin to the server's
-        // PlayerCoin when the reply arrives.
-        Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+        // Outside contest mode, the bet is taken off locally for display. spinServerCallBack sets
+        // Coin to the server's PlayerCoin when the reply arrives.
+        if (!G9IsContest) {
+            Fantasy.instance.playerData.Coin -= gameInfo.betList[nowBetIndex];
+        }
         Layer.instance.topInfo.updateCoin(0);
         G9Audio.Btn_Spin();
         buttonSwitch(true);

@@ -1118,7 +1118,10 @@ namespace G8
             }
 
             //将值扣除投注金额
-            Fantasy.instance.playerData.Coin -= gameInfo.betList[betData.nowBetIndex];
+            if (!Fantasy.instance.isContest)
+            {
+                Fantasy.instance.playerData.Coin -= gameInfo.betList[betData.nowBetIndex];
+            }
             View.inst.setBetNowMoney();
             if (userInterfaceCtrl.autoCount > 0)
             {
