@@ -80,8 +80,9 @@ public class ContestTests
         Assert.Equal(GoldenUtility.getTransformCoinKMB(Me(run).Coin), Text("Fantasy/Layer/topInfo/n_TopInfo/coins/Text"));
     }
 
-    // Each game's contest spin: the one-time bet out of the contest coins, not the player's coins; the spin of the last
-    // ones ends the contest with the result screen and the score (in G10's manual play, at the next spin's coin check).
+    // Each game's contest spin: the one-time bet out of the contest coins, not the player's coins (the server's or the
+    // client's); the spin of the last ones ends the contest with the result screen and the score (in G10's manual play,
+    // at the next spin's coin check).
     [Theory]
     [InlineData(1, "MainGame/spinBtn", "0,1,2|3,4,5|6,7,0|1,2,3|4,5,6")]
     [InlineData(2, "MainGame/spinBtn", "0,1,2|3,4,5|6,7,0|1,2,3|4,5,6")]
@@ -111,6 +112,7 @@ public class ContestTests
         Assert.Equal("0", Text(InGame + "/coins/Text"));
         Assert.Equal("50,000", Text(InGame + "/endMsgPanel/Message/ScoreTxt"));
         Assert.Equal(coins, Me(run).Coin);
+        Assert.Equal(coins, Fantasy.instance.playerData.Coin);
     }
 
     [Fact]
