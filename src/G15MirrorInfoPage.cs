@@ -184,16 +184,14 @@ public class G15MirrorInfoPage : MonoBehaviour
             // it from the previous one.
             rateRank1.transform.SetParent(Player[Seat].transform);
             // The badge sits 305 above the seat's origin, in the seat's local space.
-            float posy = 305f;
-            rateRank1.transform.localPosition = new Vector2(0, posy);
+            rateRank1.transform.localPosition = new Vector2(0, 305f);
         }
 
         if(RankID == 2)
         {
             rateRank2.SetActive(true);
             rateRank2.transform.SetParent(Player[Seat].transform);
-            float posy = 305f;
-            rateRank2.transform.localPosition = new Vector2(0, posy);
+            rateRank2.transform.localPosition = new Vector2(0, 305f);
         }
     }
 
@@ -207,16 +205,14 @@ public class G15MirrorInfoPage : MonoBehaviour
             profitRank1.SetActive(true);
             profitRank1.transform.SetParent(Player[Seatnum].transform);
             // Same as the win-rate badge, with an offset of 149 instead of 305.
-            float posy = 149f;
-            profitRank1.transform.localPosition = new Vector2(0, posy);
+            profitRank1.transform.localPosition = new Vector2(0, 149f);
         }
 
         if (RankID == 2)
         {
             profitRank2.SetActive(true);
             profitRank2.transform.SetParent(Player[Seatnum].transform);
-            float posy = 149f;
-            profitRank2.transform.localPosition = new Vector2(0, posy);
+            profitRank2.transform.localPosition = new Vector2(0, 149f);
         }
     }
 }
