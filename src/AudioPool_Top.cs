@@ -260,8 +260,8 @@ public class TopLayer_AudioPool : MonoBehaviour
     public void BonusYouWin()
     {
         WinEffectSound();
-        Background.loop = false;
         DoBGM(BGM.BonusYouWin);
+        Background.loop = false;
     }
     public void BigWin()
     {

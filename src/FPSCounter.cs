@@ -17,15 +17,15 @@ public class FPSCounter : MonoBehaviour {
 	{
 		get
 		{
-			// The array is filled once, on the first read, and later counts are not copied into
-			// it. Start must have filled the dictionary before this read.
+			// The array is made on the first read and refilled with the latest counts on each read.
+			// Start must have filled the dictionary before this read.
 			if (asCounts_ == null)
 			{
 				asCounts_ = new short[6];
-				for (int idx = 0; idx <= 5; idx++)
-				{
-					asCounts_[idx] = dicFPSCount[(eFPSRate)idx];
-				}
+			}
+			for (int idx = 0; idx <= 5; idx++)
+			{
+				asCounts_[idx] = dicFPSCount[(eFPSRate)idx];
 			}
 			return asCounts_;
 		}

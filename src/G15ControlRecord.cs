@@ -54,12 +54,12 @@ public class G15ControlRecord : MonoBehaviour
     {
         allTextChang(historySummary);
         HistoryPos = -1;
-        // Entry 0 is a placeholder. With 10 entries the last real round is 9, so HistoryPos is 8
+        // Entry 0 is a placeholder. With 10 entries the last real round is 9, so HistoryPos is 9
         // and SpaceRowPos is 8, the start of column 2.
         if (History.Count > 1)
         {
             int tempt = History.Count - 1; //因為第一個是空值
-            HistoryPos = tempt - 1;
+            HistoryPos = tempt;
             SpaceRowPos = (tempt / 4) * 4;
             previousWinArea = History[tempt][1];
         }
@@ -83,6 +83,7 @@ public class G15ControlRecord : MonoBehaviour
         allTextChang(historySummary);
         HistoryPos = -1;
         closeAllRecord();
+        record88List = new List<int>[88];
         SpaceRowPos = 0;
         previousWinArea = -1;
         enterHistory(History, historySummary);
@@ -252,7 +253,7 @@ public class G15ControlRecord : MonoBehaviour
     public void changAllRecord()
     {
         // Copies cell i+4 into i and nulls the source, so the last column is left empty. A null
-        // source leaves the target cell as it was.
+        // source empties the target cell too.
         for (int i = 0; i < 84; i++)
         {
             if (record88List[i + 4] != null)
@@ -262,6 +263,10 @@ public class G15ControlRecord : MonoBehaviour
                 Cs88[i].pointHandle(record88List[i][0]);
                 Cs88[i].winnerHandle(record88List[i][1]);
                 Cs88[i].whoPairHandle(record88List[i][2]);
+            }
+            else
+            {
+                record88List[i] = null;
             }
 
         }

@@ -108,6 +108,7 @@ public class G15MainGame : MonoBehaviour
         // Keep the coroutine so baccaratEnter can stop it. Unless the enter reply arrives first,
         // the player is sent to the disconnect flow after 9 seconds.
         copyTimeOut = TimeOut();
+        StartCoroutine(copyTimeOut);
     }
 
     /// <summary>
@@ -534,6 +535,8 @@ public class G15MainGame : MonoBehaviour
         {
             Debug.LogWarning("再次下注 coin" + step1Coin);
             playerWager[selfPos].BetInfo = new List<long>(RebetRecord);
+            myGameMoney -= longAddTotal(RebetRecord);
+            playerSeat[selfPos].seatCoinText.text = transFormKMBChips(myGameMoney, 0);
             for (int i = 0; i < 5; i++)
             {
                 if (RebetRecord[i] > 0)
@@ -1940,8 +1943,8 @@ public class G15MainGame : MonoBehaviour
                     playerSeat[i].Other.SetActive(true);
                     playerSeat[i].playerName.text = otherPlayer["PlayerName"].ToString();
                     playerSeat[i].seatCoinText.text = transFormKMBChips(TrueCoin, 0);
-                    // A listener is added on every poll, so repeated clicks can fire the follow
-                    // switch more than once.
+                    // The listener is set anew on every poll, so a click fires the follow switch once.
+                    MirrorCS.Player[seatPos].mingleBtn.onClick.RemoveAllListeners();
                     MirrorCS.Player[seatPos].mingleBtn.onClick.AddListener(() =>
                     {
                         MirrorCS.clickSpecifyFollowSwitch(seatPos, gidList[seatPos]);
@@ -2362,9 +2365,9 @@ public class G15MainGame : MonoBehaviour
     #endregion
     #region UI跳出時準備給伺服器請求
     /// <summary>
-    /// If already following, this first sends a cancel (mirrorGID 0). Either way the picker is
-    /// opened and the state becomes inMirrorUI; mirrorFailCheck uses that state to read the
-    /// server's answer.
+    /// If already following, this only sends a cancel (mirrorGID 0) and the state becomes
+    /// cancelMirror. Otherwise the picker is opened and the state becomes inMirrorUI;
+    /// mirrorFailCheck uses the state to read the server's answer.
     /// </summary>
     void mirrorUIOpen(string option)
     {
@@ -2377,6 +2380,7 @@ public class G15MainGame : MonoBehaviour
             g15UI.mirrorBtn.interactable = false;
             MirrorState = state.cancelMirror;
             netG15Service.sendMirrorMode(mirrorRound, MirrorCS.mirrorGID, 12004);
+            return;
         }
         else
         {

@@ -194,6 +194,7 @@ public class ProfilePage : MonoBehaviour {
                 }
                 #region set player exp bar numeber and texture
                 expBarImg.fillAmount = percent;//bar length
+                playerExpTxt.gameObject.SetActive(true);
                 // Must come after the percent and fill lines, since it overwrites both for the max
                 // level case.
                 if (nextExp == 0)
@@ -298,6 +299,7 @@ public class ProfilePage : MonoBehaviour {
                 }
                 #region set player exp bar numeber and texture
                 expBarImg.fillAmount = percent;//bar length
+                playerExpTxt.gameObject.SetActive(true);
                 if (nextExp == 0)
                 {
                     playerExpTxt.gameObject.SetActive(false);

@@ -137,6 +137,8 @@ public class G13Tests
         for (int i = 0; i < 40 && Text("MainGame/bonusGame/winEffectPanelList/3/Txt/TotalWin/TotalWin_Txt") != "600,000"; i++) run.Do("wait 0.25");
         Assert.Equal("60", Text("MainGame/bonusGame/winEffectPanelList/3/Txt/Multiplier/MultiplierTxt"));
         Assert.Equal("600,000", Text("MainGame/bonusGame/winEffectPanelList/3/Txt/TotalWin/TotalWin_Txt"));
+        // The bonus win's track plays once, as the other win tracks do.
+        Assert.False(TopLayer_AudioPool.instance.transform.parent.GetComponent<UnityEngine.AudioSource>().loop);
         run.Do("wait 20");
         Assert.False(Active("MainGame/bonusGame/bonusGameUI"));
         Assert.Equal("600000", Text("MainGame/winTxt"));

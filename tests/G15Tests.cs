@@ -95,6 +95,7 @@ public class G15Tests
         run.Do("click " + Buttons + "RebetBet", "wait 1");
         Assert.Equal(new long[] { 0, 0, 0, 1000, 0 }, Seat(run).bet);
         Assert.Equal("MainGame/GameArea/BetAmountPanel/Banker/1: 1.0K\n", Total(run, "Banker"));
+        Assert.Equal("MainGame/GameArea/PlayerSeat/0/0/coin_Text: 99.1K\n", Screen(run, "MainGame/GameArea/PlayerSeat/0/0/coin_Text"));
     }
 
     [Fact]
@@ -194,6 +195,14 @@ public class G15Tests
         // The player's natural 9 beats the banker: both seats lose their 1K.
         Assert.Equal("MainGame/GameArea/PlayerSeat/0/0/lose/Text: -1.0K\nMainGame/GameArea/PlayerSeat/1/0/lose/Text: -1.0K\n",
             Screen(run, "MainGame/GameArea/PlayerSeat/0/0/lose") + Screen(run, "MainGame/GameArea/PlayerSeat/1/0/lose"));
+
+        // Stop mirror only cancels: the picker stays shut, and the table can be changed again.
+        run.Do("wait 10", "click " + Buttons + "MirrorButton", "wait 1");
+        Assert.Equal(0, Seat(run).mirrorGID);
+        Assert.Equal("MainGame/LOBBY/GameButton/MirrorButton/MirrorText: Mirror\n", Screen(run, Buttons + "MirrorButton"));
+        Assert.False(Active("MainGame/LOBBY/mingleChoose/MRUI/Start"));
+        run.Do("click " + Buttons + "ChangTableBtn");
+        Assert.Equal("MainGame/LOBBY/GameButton/TableUI/high/Text: 10K~500K\n", Screen(run, Buttons + "TableUI/high"));
     }
 
     [Fact]
@@ -216,7 +225,7 @@ public class G15Tests
     public void LeavingFreesTheSeatAndTheTableKeepsItsRoadForTheNextEntry()
     {
         // Left mid-round: the bet stays in its round, which is settled (the banker loses to the player's nine).
-        using var run = Enter(PlayerNine).Do("click MainGame/LOBBY/Chips/1", "click " + Areas + "Banker", "wait 1",
+        using var run = Enter(PlayerNine, PlayerNine).Do("click MainGame/LOBBY/Chips/1", "click " + Areas + "Banker", "wait 1",
             "click Fantasy/Layer/topInfo/g_TopInfo/Top_UI/UiPanel/Button_Exit", "wait 5");
         Assert.Equal("lobby", SceneManager.GetActiveScene().name);
         Assert.Contains(12010, run.player.server.commands.received);
@@ -228,5 +237,9 @@ public class G15Tests
         string road = Screen(run, "MainGame/LOBBY/RecordTable/RecordTable_big/RecordTable_UI");
         Assert.Contains("RecordTable_UI/PlayerText: 1\n", road);
         Assert.Contains("SymbolSlot/0/1/Score: 9\n", road);
+        // The next round, with the same winner, goes under the restored one.
+        road = Screen(run.Do("wait 50"), "MainGame/LOBBY/RecordTable/RecordTable_big/RecordTable_UI");
+        Assert.Contains("SymbolSlot/0/1/Score: 9\n", road);
+        Assert.Contains("SymbolSlot/0/2/Score: 9\n", road);
     }
 }

@@ -34,6 +34,16 @@ public class SocialTests
         Assert.Contains("level/LvTxt: 1", screen);
         Assert.Contains("coins/Text: " + Me(run).Coin.ToString("#,##0"), screen);
         Assert.Contains("now_VIP/Text: Member", screen);
+
+        // A player at the top level shows MAX in place of the exp numbers; the next profile shows its numbers again.
+        Account other = Other(run, "Ann");
+        other.LV = 30;
+        run.Do("click Fantasy/Layer/playerInfo/Button/Button_x", "click LobbyUI/Button_friends", "wait 1",
+            "type " + Friends + "/F/searchGIDTxt " + other.GID, "click " + Friends + "/F/searchPlayerByGIDBtn", "wait 1");
+        Assert.Contains("level/percent: MAX\n", Screen(run, Profile));
+        Assert.DoesNotContain("level/exp:", Screen(run, Profile));
+        run.Do("click Fantasy/Layer/playerInfo/Button/Button_x", "click Fantasy/Layer/topInfo/n_TopInfo/Button_user", "wait 1");
+        Assert.Contains("level/exp: 0/1,000\n", Screen(run, Profile));
     }
 
     [Fact]
